@@ -8,10 +8,6 @@ using System.Net;
 
 namespace BattleTech
 {
-	public delegate bool delegadoClienteNuevoAceptado(bool aceptado, Servidor serv, Mech mech);
-	public delegate bool delegadoConectarServidor(string IP);
-	public delegate bool delegadoEnviarDatosCliente(string nombre, Color color, bool jugAutomatico, string fichero);
-	public delegate DatosConfiguracion delegadoRecibirConfiguracionServidor();
 
 	public class FormClienteNuevo : System.Windows.Forms.Form
 	{
