@@ -18,8 +18,8 @@ namespace BattleTech
 		// Instanciamos el objeto conexion a esa BD, extrayendo el directorio de la aplicación.
 		private System.Data.OleDb.OleDbConnection conexion = new System.Data.OleDb.OleDbConnection
 			("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:System database=" + 
-			s + "\\bd\\BATTLETECH.mdw;Password=<PASSWORD>;User ID=usuario_bd;Data Source=" + 
-			s + "\\bd\\BattleTechBD.mdb");
+			Path.Combine(s, "bd", "BATTLETECH.mdw") + ";Password=<PASSWORD>;User ID=usuario_bd;Data Source=" + 
+			Path.Combine(s, "bd", "BattleTechBD.mdb"));
 		private System.Data.OleDb.OleDbDataReader myDataReader = null;
 
 		private Mech mech;		// El mech por defecto con el que vamos a trabajar.

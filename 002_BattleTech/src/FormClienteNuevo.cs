@@ -515,7 +515,7 @@ namespace BattleTech
 
 			if (configJuego.MaxValorCombate > 0)
 			{
-				if (mech.CosteTotal > configJuego.MaxValorCombate)
+				if (mech.ValorCombate > configJuego.MaxValorCombate)
 				{
 					MessageBox.Show("El mech excede del valor de combate máximo permitido.\nElija otro Mech.");
 					return false;

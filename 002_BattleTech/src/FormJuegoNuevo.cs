@@ -427,7 +427,7 @@ namespace BattleTech
 			//Valor de combate
 			if (configJuego.MaxValorCombate>0)
 				for (int i=0;i<vectorMechs.Length;i++)
-					if (vectorMechs[i].CosteTotal>configJuego.MaxValorCombate)
+					if (vectorMechs[i].ValorCombate>configJuego.MaxValorCombate)
 						{MessageBox.Show("El mech nº " + (i+1).ToString() + 
 							" excede del valor de combate máximo permitido." +
 							"\nElija otro Mech.");

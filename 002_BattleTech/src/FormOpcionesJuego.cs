@@ -73,7 +73,7 @@ namespace BattleTech
 
 			//<comentario desc="Directorio de la aplicación, donde se encuentra la base de datos">
 			string Directorio=Application.StartupPath;
-			OleDbConnection conexion =new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:System database="+Directorio+"\\bd\\BATTLETECH.mdw;Password=<password>;User ID=usuario;Data Source="+Directorio+"\\bd\\BattleTechBD.mdb");
+			OleDbConnection conexion =new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:System database="+System.IO.Path.Combine(Directorio,"bd","BATTLETECH.mdw")+";Password=<password>;User ID=usuario;Data Source="+System.IO.Path.Combine(Directorio,"bd","BattleTechBD.mdb"));
 			OleDbCommand	comando;
 			OleDbDataReader lectorDatos=null;
 			ElementoListaEquipo Elemento;

@@ -24,6 +24,35 @@ namespace BattleTech
             linea = file.ReadLine();
         }
 
+        // Lee un mapa BME_3: la cabecera y después cada hexágono, columna a columna,
+        // con su esquina y su centro en pantalla (los usa la línea de visión).
+        public Mapa read(string fichero)
+        {
+            int ancho, alto;
+            StreamReader file = new StreamReader(fichero);
+
+            try
+            {
+                leerInfoMapa(file, out ancho, out alto);
+                crearMapa(ancho, alto);
+                for (int columna = 0; columna < ancho; columna++)
+                    for (int fila = 0; fila < alto; fila++)
+                    {
+                        if (file.EndOfStream)
+                            throw new EndOfStreamException();
+                        Hexagono hex = leerHexagono(file);
+                        hex.Esquina = Mapa.calculaEsquina(fila, columna);
+                        hex.Centro = new System.Drawing.Point(hex.Esquina.X + 29, hex.Esquina.Y + 25);
+                        mapa.MapaHex[fila, columna] = hex;
+                    }
+            }
+            finally
+            {
+                file.Close();
+            }
+            return mapa;
+        }
+
         private void crearMapa(int ancho, int alto)
         {
             mapa = new Mapa(ancho, alto);
@@ -33,7 +62,7 @@ namespace BattleTech
         {
             string entrada;
             int totalLineasHex = 71;
-            int ultimaLineaUtilHex = 15;
+            int ultimaLineaUtilHex = 18;
 
             Hexagono hex = new Hexagono();
 

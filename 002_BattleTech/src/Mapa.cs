@@ -1484,6 +1484,6 @@ namespace BattleTech
 
 		// Antes estaba en Hexagono como estatico
 		// Debido a problemas con esto, muevo esto a Mapa, que se entiende mejor
-		private static Bitmap bmHex = new Bitmap(Application.StartupPath + @"\imag\Masks\ground.bmp");
+		private static Bitmap bmHex = new Bitmap(Path.Combine(Application.StartupPath, "imag", "Masks", "ground.bmp"));
 	}
 }
