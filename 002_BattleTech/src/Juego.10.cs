@@ -25,7 +25,7 @@ namespace BattleTech
                         InfoEquipo item = (InfoEquipo)ie.Current;
                         if (item.Operativo)
                         {
-                            ac("\t\t  >> " + item.ToString() + " expulsada." + Environment.NewLine);
+                            EventoTextoLog("\t\t  >> " + item.ToString() + " expulsada." + Environment.NewLine);
                             int indiceMunicion = -1;
                             for (int i = 0; i < vectorEstados[Jugador].mech.NumEquipo && indiceMunicion == -1; i++)
                                 if (vectorEstados[Jugador].mech.Equipo[i] == item)
@@ -48,7 +48,7 @@ namespace BattleTech
                     if (vectorEstados[Jugador].FinTurno.vectorExpulsadas[i])
                     {
                         vectorEstados[Jugador].listaMunicionExpulsar.Add(vectorEstados[Jugador].FinTurno.vectorMunicion[i]);
-                        ac("\t\t  >> " + vectorEstados[Jugador].FinTurno.vectorMunicion[i].ToString() +
+                        EventoTextoLog("\t\t  >> " + vectorEstados[Jugador].FinTurno.vectorMunicion[i].ToString() +
                             " preparada para ser expulsada." + Environment.NewLine);
                     }
                 // RADIADORES:
@@ -58,13 +58,13 @@ namespace BattleTech
                     {
                         vectorEstados[Jugador].mech.Radiadores += vectorEstados[Jugador].FinTurno.numRadiadoresEncender;
                         vectorEstados[Jugador].radiadoresApagados -= vectorEstados[Jugador].FinTurno.numRadiadoresEncender;
-                        ac("\t\t  >> " + vectorEstados[Jugador].FinTurno.numRadiadoresEncender.ToString() + " radiadores encendidos." + Environment.NewLine);
+                        EventoTextoLog("\t\t  >> " + vectorEstados[Jugador].FinTurno.numRadiadoresEncender.ToString() + " radiadores encendidos." + Environment.NewLine);
                     }
                     if (vectorEstados[Jugador].FinTurno.numRadiadoresApagar > 0)
                     {
                         vectorEstados[Jugador].mech.Radiadores -= vectorEstados[Jugador].FinTurno.numRadiadoresApagar;
                         vectorEstados[Jugador].radiadoresApagados += vectorEstados[Jugador].FinTurno.numRadiadoresApagar;
-                        ac("\t\t  >> " + vectorEstados[Jugador].FinTurno.numRadiadoresApagar.ToString() + " radiadores apagados." + Environment.NewLine);
+                        EventoTextoLog("\t\t  >> " + vectorEstados[Jugador].FinTurno.numRadiadoresApagar.ToString() + " radiadores apagados." + Environment.NewLine);
                     }
                 }
                 // GARROTE:
@@ -75,13 +75,13 @@ namespace BattleTech
                     if (vectorEstados[Jugador].tipoGarrote == 0)
                     {
                         mapaJuego.MapaHex[vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa].NumGarrotes++;
-                        ao(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                        ae(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                        EventoHexagonoModificado(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                        EventoPintarHexagono(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
                     }
-                    ac("\t\t  >> Garrote soltado." + Environment.NewLine);
+                    EventoTextoLog("\t\t  >> Garrote soltado." + Environment.NewLine);
                 }
                 // Quitar las pantallas que indican las situaciones excepcionales haber ocurrido en el turno anterior:
-                an();
+                EventoQuitarControl();
             }
 
             // Actualizar el estado y los datos del Mech:
@@ -96,13 +96,13 @@ namespace BattleTech
                     if (tirada >= valor)
                     {
                         vectorEstados[Jugador].mechWarrior.consciente = true;
-                        ac("\t\t  El MechWarrior ha recuperado la consciencia." + Environment.NewLine);
+                        EventoTextoLog("\t\t  El MechWarrior ha recuperado la consciencia." + Environment.NewLine);
                     }
                     else
-                        ac("\t\t  El MechWarrior sigue inconsciente." + Environment.NewLine);
+                        EventoTextoLog("\t\t  El MechWarrior sigue inconsciente." + Environment.NewLine);
                 }
                 else
-                    ac("\t\t  El MechWarrior está consciente." + Environment.NewLine);
+                    EventoTextoLog("\t\t  El MechWarrior está consciente." + Environment.NewLine);
 
                 // Me ocupo del turno del fuego de kilos y kilos de munición
                 if (vectorEstados[Jugador].mechArdiendo)
@@ -110,14 +110,14 @@ namespace BattleTech
                     if (vectorEstados[Jugador].turnosArdiendo == 0)
                     {
                         vectorEstados[Jugador].mechArdiendo = false;
-                        ac("\t\t  El Mech ha dejado de arder." + Environment.NewLine);
+                        EventoTextoLog("\t\t  El Mech ha dejado de arder." + Environment.NewLine);
                     }
                     else vectorEstados[Jugador].turnosArdiendo--;
                 }
 
                 if (vectorEstados[Jugador].ultimoTurno != -1)
-                    at(Jugador, ref vectorEstados[Jugador]);
-                ag(Jugador, ref vectorEstados[Jugador]);
+                    EventoEstadoMechModificado(Jugador, ref vectorEstados[Jugador]);
+                EventoActualizarFormulario(Jugador, ref vectorEstados[Jugador]);
             }
             // Comprobar el siguiente jugador y el fin del juego
             if (indiceJugador < numJugadores - 1)
@@ -144,30 +144,30 @@ namespace BattleTech
         {
             int i = 0;
             for (; i < numJugadores; i++)
-                ag(i, ref vectorEstados[i]);
+                EventoActualizarFormulario(i, ref vectorEstados[i]);
             pintarMechsMapa();
-            ac(Environment.NewLine + "JUEGO TERMINADO. RESULTADOS:" + Environment.NewLine);
+            EventoTextoLog(Environment.NewLine + "JUEGO TERMINADO. RESULTADOS:" + Environment.NewLine);
             if (FServidor != null)
             {
                 for (int j = 0; j < numJugadores; j++)
                     if (vectorEstados[j].mechOperativo)
-                        ac("\t- Jugador " + j + " (" + vectorClientes[j].cliente.nombre + "): GANADOR." + Environment.NewLine);
+                        EventoTextoLog("\t- Jugador " + j + " (" + vectorClientes[j].cliente.nombre + "): GANADOR." + Environment.NewLine);
                     else if (vectorEstados[j].ultimoTurno != -1)
-                        ac("\t- Jugador " + j + " (" + vectorClientes[j].cliente.nombre + "): Último turno: " +
+                        EventoTextoLog("\t- Jugador " + j + " (" + vectorClientes[j].cliente.nombre + "): Último turno: " +
                             vectorEstados[j].ultimoTurno.ToString() + ", última fase: " + vectorEstados[j].ultimaFase.ToString() + "." + Environment.NewLine);
             }
             else
             {
                 for (int j = 0; j < numJugadores; j++)
                     if (vectorEstados[j].mechOperativo)
-                        ac("\t- Jugador " + j + ": GANADOR." + Environment.NewLine);
+                        EventoTextoLog("\t- Jugador " + j + ": GANADOR." + Environment.NewLine);
                     else
-                        ac("\t- Jugador " + j + ": Último turno: " + vectorEstados[j].ultimoTurno.ToString() +
+                        EventoTextoLog("\t- Jugador " + j + ": Último turno: " + vectorEstados[j].ultimoTurno.ToString() +
                         ", última fase: " + vectorEstados[j].ultimaFase.ToString() + "." + Environment.NewLine);
             }
 
             faseActual = faseJuego.FinJuego;
-            ah();
+            EventoJuegoTerminado();
         }
     }
 }

@@ -29,7 +29,7 @@ namespace BattleTech
 					if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Cadera")
 					{
 						contadorPartes--;
-						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 							caderaIzqIntacta = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 						else
 							caderaDerIntacta = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -37,7 +37,7 @@ namespace BattleTech
 					else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Pierna")
 					{
 						contadorPartes--;
-						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 							piernaIzqIntacta = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 						else
 							piernaDerIntacta = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -45,7 +45,7 @@ namespace BattleTech
 					else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Muslo")
 					{
 						contadorPartes--;
-						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 							musloIzqIntacta = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 						else
 							musloDerIntacto = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -53,14 +53,14 @@ namespace BattleTech
 					else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Pie")
 					{
 						contadorPartes--;
-						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 							pieIzqIntacto = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 						else
 							pieDerIntacto = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 					}
 			
-				if((!caderaDerIntacta && !caderaIzqIntacta) || (!caderaDerIntacta && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteIzq]) || 
-					(!caderaIzqIntacta && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteDer]) || (!vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteIzq] && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteDer]))
+				if((!caderaDerIntacta && !caderaIzqIntacta) || (!caderaDerIntacta && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PI]) || 
+					(!caderaIzqIntacta && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PD]) || (!vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PI] && !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PD]))
 				{
 					vectorEstados[jugadorObjetivo].andarActual = 0;
 					vectorEstados[jugadorObjetivo].correrActual = 0;
@@ -80,18 +80,18 @@ namespace BattleTech
 							vectorEstados[jugadorObjetivo].saltarActual = 0;
 						else if(!posActual.ConCarretera && posActual.TerrenoFinal == tipoTerreno.Agua && posActual.Nivel == -1 || (posActual.Nivel >= 0 && posActual.ConRio)) 
 						{
-							for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer].Length;i++)
-								if(vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer][i].Nombre == "Retroreactor")
-									if(!vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer][i].Impactado)
+							for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD].Length;i++)
+								if(vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD][i].Nombre == "Retroreactor")
+									if(!vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD][i].Impactado)
 										vectorEstados[jugadorObjetivo].saltarActual -= 1;	
 
-							for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq].Length;i++)
-								if(vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq][i].Nombre == "Retroreactor")
-									if(!vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq][i].Impactado)
+							for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI].Length;i++)
+								if(vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI][i].Nombre == "Retroreactor")
+									if(!vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI][i].Impactado)
 										vectorEstados[jugadorObjetivo].saltarActual -= 1;						
 						}	
 					}
-					if(!vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteIzq] || !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) LocEnum.ParteDer])
+					if(!vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PI] || !vectorEstados[jugadorObjetivo].parteMechOperativa[(int) partesMech.PD])
 					{
 						vectorEstados[jugadorObjetivo].correrActual = 0;
 						if(!vectorEstados[jugadorObjetivo].enSuelo)
@@ -257,7 +257,7 @@ namespace BattleTech
 									penaMov = 2;
 									finMov = false;
 									ldvActual = cantLevantarse;
-									if(!vectorEstados[Jugador].parteMechOperativa[(int) LocEnum.ParteDer] || !vectorEstados[Jugador].parteMechOperativa[(int) LocEnum.ParteIzq])
+									if(!vectorEstados[Jugador].parteMechOperativa[(int) partesMech.PD] || !vectorEstados[Jugador].parteMechOperativa[(int) partesMech.PI])
 										if(acumuladorMov < puntosMov)
 											acumuladorMov = puntosMov-1;
 								}
@@ -447,7 +447,7 @@ namespace BattleTech
 											acumuladorMov++;
 											penaMov++;
 										}
-										else if(terrenoHexagonoFinal == tipoTerreno.Liso && !hexagonoFinal.ConRio)
+										else if(terrenoHexagonoFinal == tipoTerreno.Hierba && !hexagonoFinal.ConRio)
 										{
 											acumuladorMov++;
 											penaMov++;
@@ -623,7 +623,7 @@ namespace BattleTech
 				
 				if(sacado < minimoSacar) //la MASC falla
 				{
-					ac("\t\t  El MASC ha fallado. Actuadores de las piernas se congelados." + System.Environment.NewLine);
+					EventoTextoLog("\t\t  El MASC ha fallado. Actuadores de las piernas se congelados." + System.Environment.NewLine);
 					bool caderaIzqOp=true, piernaIzqOp=true, musloIzqOp=true, pieIzqOp=true, caderaDerOp=true,
 						piernaDerOp=true, musloDerOp=true, pieDerOp=true;
 				
@@ -632,7 +632,7 @@ namespace BattleTech
 						if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Cadera")
 						{
 							contadorPartes--;
-							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 								caderaIzqOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 							else
 								caderaDerOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -640,7 +640,7 @@ namespace BattleTech
 						else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Pierna")
 						{
 							contadorPartes--;
-							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 								piernaIzqOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 							else
 								piernaDerOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -648,7 +648,7 @@ namespace BattleTech
 						else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Muslo")
 						{
 							contadorPartes--;
-							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 								musloIzqOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 							else
 								musloDerOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -656,7 +656,7 @@ namespace BattleTech
 						else if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Nombre == "Pie")
 						{
 							contadorPartes--;
-							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) LocEnum.ParteIzq)
+							if(vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Loc == (int) partesMech.PI)
 								pieIzqOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
 							else
 								pieDerOp = vectorEstados[jugadorObjetivo].mech.Actuadores[numActuador].Operativo;
@@ -665,18 +665,18 @@ namespace BattleTech
 					if(caderaDerOp)
 					{
 						bool caderaDer = false;
-						for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer].Length && !caderaDer;i++)
-							if(vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer][i].Nombre == "Cadera")
+						for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD].Length && !caderaDer;i++)
+							if(vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD][i].Nombre == "Cadera")
 							{
-								vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer][i].Impactado = true;
-								vectorEstados[jugadorObjetivo].mech.Actuadores[vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteDer][i].IndiceActuador].Operativo = false;
+								vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD][i].Impactado = true;
+								vectorEstados[jugadorObjetivo].mech.Actuadores[vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PD][i].IndiceActuador].Operativo = false;
 								caderaDer = true;
 							}
 						if(!pieDerOp)
 						{
 							vectorEstados[jugadorObjetivo].modChequeosGeneral-=1;
 							if(pieIzqOp)
-								vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[Posiciones.Caida] = false;
+								vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[2] = false;
 						}
 						if(!piernaDerOp)
 							vectorEstados[jugadorObjetivo].modChequeosGeneral-=1;
@@ -690,18 +690,18 @@ namespace BattleTech
 					if(caderaIzqOp)
 					{
 						bool caderaIzq = false;
-						for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq].Length && !caderaIzq;i++)
-							if(vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq][i].Nombre == "Cadera")
+						for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI].Length && !caderaIzq;i++)
+							if(vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI][i].Nombre == "Cadera")
 							{
-								vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq][i].Impactado = true;
-								vectorEstados[jugadorObjetivo].mech.Actuadores[vectorEstados[jugadorObjetivo].mech.Slots[(int) LocEnum.ParteIzq][i].IndiceActuador].Operativo = false;
+								vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI][i].Impactado = true;
+								vectorEstados[jugadorObjetivo].mech.Actuadores[vectorEstados[jugadorObjetivo].mech.Slots[(int) partesMech.PI][i].IndiceActuador].Operativo = false;
 								caderaIzq = true;
 							}
 						if(!pieIzqOp)
 						{
 							vectorEstados[jugadorObjetivo].modChequeosGeneral-=1;
 							if(pieDerOp)
-								vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[Posiciones.Caida] = false;
+								vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[2] = false;
 						}
 						if(!piernaIzqOp)
 							vectorEstados[jugadorObjetivo].modChequeosGeneral-=1;
@@ -714,12 +714,12 @@ namespace BattleTech
 					}
 
 					vectorEstados[jugadorObjetivo].puedeAtacarPatadasI = vectorEstados[jugadorObjetivo].puedeAtacarPatadasD = false;
-					vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[Posiciones.Correr] = vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[Posiciones.Andar] = true;
+					vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[1] = vectorEstados[jugadorObjetivo].vectorChequeosMovimientos[0] = true;
 					return false;
 				}
 				else		
 				{
-					ac("\t\t  El MASC ha funcionado correctamente." + System.Environment.NewLine);
+					EventoTextoLog("\t\t  El MASC ha funcionado correctamente." + System.Environment.NewLine);
 					return true;
 				}
 			}

@@ -56,14 +56,14 @@ namespace BattleTech
                     {
                         bool ChequeoRealizado = false;
                         if (!destino.ConCarretera)
-                            if (destino.Objeto == tipoObjeto.EdificioPequeno || destino.edificioDerrumbado || (destino.TerrenoFinal == tipoTerreno.Agua && destino.Nivel <= -1) ||
+                            if (destino.Objeto == tipoObjeto.Escombros || destino.edificioDerrumbado || (destino.TerrenoFinal == tipoTerreno.Agua && destino.Nivel <= -1) ||
                                 (destino.Nivel >= 0 && destino.ConRio)) ChequeoRealizado = true;
                         if (ChequeoRealizado || vectorEstados[Jugador].vectorChequeosMovimientos[2])
                         {
                             int mod = vectorEstados[Jugador].modChequeosGeneral;
                             if (!destino.ConCarretera)
                             {
-                                if (destino.Objeto == tipoObjeto.EdificioPequeno || destino.edificioDerrumbado) mod++;
+                                if (destino.Objeto == tipoObjeto.Escombros || destino.edificioDerrumbado) mod++;
                                 if (destino.TerrenoFinal == tipoTerreno.Agua)
                                     if (destino.Nivel <= -3 || (destino.Nivel == -2 && destino.ConRio))
                                         mod++;
@@ -77,7 +77,7 @@ namespace BattleTech
                     if (!vectorEstados[Jugador].enSuelo && destino.TerrenoFinal == tipoTerreno.Pantano && !Edificio && !destino.ConCarretera)
                     {
                         vectorEstados[Jugador].atascado = true;
-                        ac("\t\t  El mech se ha atascado en el hexágono " + hex + "." + Environment.NewLine);
+                        EventoTextoLog("\t\t  El mech se ha atascado en el hexágono " + hex + "." + Environment.NewLine);
                     }
 
                     if (vectorEstados[Jugador].mechArdiendo && !destino.ConCarretera)
@@ -86,14 +86,14 @@ namespace BattleTech
                             destino.Nivel <= -2) || (destino.Nivel == -1 && destino.ConRio))))
                         {
                             vectorEstados[Jugador].mechArdiendo = false;
-                            ac("\t\t  El mech ha dejado de arder al sumergirse en la casilla " + hex + "." + Environment.NewLine);
+                            EventoTextoLog("\t\t  El mech ha dejado de arder al sumergirse en la casilla " + hex + "." + Environment.NewLine);
 
                             if (configJuego.Incendios)
                             {
                                 listaFuego.Add(new DatosFuego(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa, Turno, "Incendiario"));
-                                ao(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                                ae(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                                ac("\t\t  Hexágono " + hex + ": incendiado." + Environment.NewLine);
+                                EventoHexagonoModificado(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                                EventoPintarHexagono(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                                EventoTextoLog("\t\t  Hexágono " + hex + ": incendiado." + Environment.NewLine);
                             }
                         }
                 }
@@ -135,7 +135,7 @@ namespace BattleTech
                                      && !(hex2.accion == "Atras")
                                      || (!origen.Carretera[hex2.lado]
                                      || !destino.Carretera[(hex2.lado + 3) % 6]))
-                                        if (hex2.accion == "Adelante" || hex2.accion == "Atras") if (destino.Objeto == tipoObjeto.EdificioPequeno
+                                        if (hex2.accion == "Adelante" || hex2.accion == "Atras") if (destino.Objeto == tipoObjeto.Escombros
                                          || destino.edificioDerrumbado
                                          || (destino.TerrenoFinal == tipoTerreno.Agua && destino.Nivel <= -1)
                                                                                                 || (destino.Nivel >= 0 && destino.ConRio)) ChequeoRealizado = true;
@@ -156,7 +156,7 @@ namespace BattleTech
                                     {
                                         if (!destino.ConCarretera)
                                         {
-                                            if (destino.Objeto == tipoObjeto.EdificioPequeno || destino.edificioDerrumbado) mod += 1;
+                                            if (destino.Objeto == tipoObjeto.Escombros || destino.edificioDerrumbado) mod += 1;
 
                                             if (destino.TerrenoFinal ==
                                                 tipoTerreno.Agua)
@@ -235,7 +235,7 @@ namespace BattleTech
                                     {
                                         vectorEstados[Jugador].atascado = true;
                                         continuar = false;
-                                        ac("\t\t  El mech se ha atascado en el hexágono " + hex + "." + Environment.NewLine);
+                                        EventoTextoLog("\t\t  El mech se ha atascado en el hexágono " + hex + "." + Environment.NewLine);
                                     }
                                 }
 
@@ -245,14 +245,14 @@ namespace BattleTech
                                     ((destino.TerrenoFinal == tipoTerreno.Agua && destino.Nivel <= -2) || (destino.Nivel == -1 && destino.ConRio))))
                                     {
                                         vectorEstados[Jugador].mechArdiendo = false;
-                                        ac("\t\t  El mech ha dejado de arder al sumergirse en la casilla " + hex + "." + Environment.NewLine);
+                                        EventoTextoLog("\t\t  El mech ha dejado de arder al sumergirse en la casilla " + hex + "." + Environment.NewLine);
 
                                         if (configJuego.Incendios)
                                         {
                                             listaFuego.Add(new DatosFuego(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa, Turno, "Incendiario"));
-                                            ao(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                                            ae(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                                            ac("\t\t  Hexágono " + hex + ": incendiado." + Environment.NewLine);
+                                            EventoHexagonoModificado(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                                            EventoPintarHexagono(vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
+                                            EventoTextoLog("\t\t  Hexágono " + hex + ": incendiado." + Environment.NewLine);
                                         }
                                     }
                             }
@@ -276,7 +276,7 @@ namespace BattleTech
                 }
             }
 
-            an();
+            EventoQuitarControl();
 
             switch (vectorEstados[Jugador].MovimientoTurno.tipoMovimiento)
             {
@@ -304,18 +304,18 @@ namespace BattleTech
             }
 
             if (vectorEstados[Jugador].caidaTurno)
-                if (vectorEstados[Jugador].ultimoTurno != -1) au(Jugador, ref vectorEstados[Jugador]);
+                if (vectorEstados[Jugador].ultimoTurno != -1) EventoVidaMechModificada(Jugador, ref vectorEstados[Jugador]);
 
             if (vectorEstados[Jugador].caidaTurno && vectorEstados[Jugador].tipoMovimiento != tipoMov.Saltar)
                 if (vectorEstados[Jugador].andarActual > 0 || vectorEstados[Jugador].correrActual > 0)
                 {
-                    if (vectorEstados[Jugador].ultimoTurno != -1) at(Jugador, ref vectorEstados[Jugador]);
+                    if (vectorEstados[Jugador].ultimoTurno != -1) EventoEstadoMechModificado(Jugador, ref vectorEstados[Jugador]);
                     pintarMechsMapa();
-                    ag(Jugador, ref vectorEstados[Jugador]);
-                    av(Jugador,
+                    EventoActualizarFormulario(Jugador, ref vectorEstados[Jugador]);
+                    EventoMensaje(Jugador,
                         "Se ha producido una caida y quedan puntos de movimiento disponibles." + Environment.NewLine +
                         "Puede intentar moverse de nuevo.");
-                    ai(Jugador, ref vectorEstados[Jugador]);
+                    EventoPonerControlMovimiento(Jugador, ref vectorEstados[Jugador]);
                     return;
                 }
 
@@ -344,14 +344,14 @@ namespace BattleTech
             int puntosMov = vectorEstados[Jugador].puntosMovConsumidos;
             int distanciaRec = vectorEstados[Jugador].distanciaRecorrida;
 
-            ac("\t\t  " + vectorEstados[Jugador].tipoMovimiento.ToString() + " hasta: Hexágono " + hexFinal + ", Lado " +
+            EventoTextoLog("\t\t  " + vectorEstados[Jugador].tipoMovimiento.ToString() + " hasta: Hexágono " + hexFinal + ", Lado " +
                 (vectorEstados[Jugador].ladoHex + 1) + "." + Environment.NewLine);
-            ac("\t\t  Puntos de movimiento consumidos: " + puntosMov + ", Distancia recorrida: " + distanciaRec + " hexágonos." + Environment.NewLine);
-            ac("\t\t  ## Calor generado por el movimiento: " + vectorEstados[Jugador].calorMovimiento + "." + Environment.NewLine);
+            EventoTextoLog("\t\t  Puntos de movimiento consumidos: " + puntosMov + ", Distancia recorrida: " + distanciaRec + " hexágonos." + Environment.NewLine);
+            EventoTextoLog("\t\t  ## Calor generado por el movimiento: " + vectorEstados[Jugador].calorMovimiento + "." + Environment.NewLine);
 
-            if (vectorEstados[Jugador].ultimoTurno != -1) at(Jugador, ref vectorEstados[Jugador]);
+            if (vectorEstados[Jugador].ultimoTurno != -1) EventoEstadoMechModificado(Jugador, ref vectorEstados[Jugador]);
             pintarMechsMapa();
-            ag(Jugador, ref vectorEstados[Jugador]);
+            EventoActualizarFormulario(Jugador, ref vectorEstados[Jugador]);
 
             if (indiceJugador < numJugadores - 1)
             {
@@ -366,22 +366,22 @@ namespace BattleTech
             }
         }
 
-        private void pintarMechsMapa() { af(ref vectorEstados); }
+        private void pintarMechsMapa() { EventoPintarMechsMapa(ref vectorEstados); }
 
         public void faseReaccionJugador()
         {
             faseActual = faseJuego.Reaccion;
 
-            if (indiceJugador == numJugadores - 1) ac("Fase Reacción Turno " + Turno + ":" + Environment.NewLine);
+            if (indiceJugador == numJugadores - 1) EventoTextoLog("Fase Reacción Turno " + Turno + ":" + Environment.NewLine);
 
             Jugador = vectorNumerosJugador[indiceJugador];
 
             if (vectorEstados[Jugador].mechOperativo)
             {
-                ac("\t- Jugador " + Jugador + ":" + Environment.NewLine);
+                EventoTextoLog("\t- Jugador " + Jugador + ":" + Environment.NewLine);
 
                 if (vectorEstados[Jugador].mechWarrior.consciente && !vectorEstados[Jugador].mechDesconectado)
-                    aj(Jugador, ref vectorEstados[Jugador]);
+                    EventoPonerControlReaccion(Jugador, ref vectorEstados[Jugador]);
                 else
                 {
                     if (indiceJugador > 0)
@@ -426,12 +426,12 @@ namespace BattleTech
 
             if (datosAccionReac.cambioEncaramiento != 1)
             {
-                if (vectorEstados[Jugador].ultimoTurno != -1) at(Jugador, ref vectorEstados[Jugador]);
+                if (vectorEstados[Jugador].ultimoTurno != -1) EventoEstadoMechModificado(Jugador, ref vectorEstados[Jugador]);
                 pintarMechsMapa();
             }
 
-            ac("\t\t  Torso Lado: " + (vectorEstados[Jugador].ladoTorso + 1) + Environment.NewLine);
-            an();
+            EventoTextoLog("\t\t  Torso Lado: " + (vectorEstados[Jugador].ladoTorso + 1) + Environment.NewLine);
+            EventoQuitarControl();
 
             if (indiceJugador > 0)
             {
@@ -450,7 +450,7 @@ namespace BattleTech
         {
             faseActual = faseJuego.AtaqueArmas;
 
-            if (indiceJugador == 0) ac("Fase Ataque con Armas Turno " + Turno + ":" + Environment.NewLine);
+            if (indiceJugador == 0) EventoTextoLog("Fase Ataque con Armas Turno " + Turno + ":" + Environment.NewLine);
 
             Jugador = vectorNumerosJugador[indiceJugador];
 
@@ -510,15 +510,15 @@ namespace BattleTech
                         }
                     }
 
-                    ak(Jugador, numJugadores, ref vectorEstados, ref mapaJuego);
+                    EventoPonerControlAtaqueArmas(Jugador, numJugadores, ref vectorEstados, ref mapaJuego);
                 }
 
                 else
                 {
                     if (vectorEstados[Jugador].mechOperativo)
                     {
-                        ac("\t- Jugador " + Jugador + ":" + Environment.NewLine);
-                        ac("\t\t  ## Calor generado por el ataque con armas: 0." + Environment.NewLine);
+                        EventoTextoLog("\t- Jugador " + Jugador + ":" + Environment.NewLine);
+                        EventoTextoLog("\t\t  ## Calor generado por el ataque con armas: 0." + Environment.NewLine);
                     }
 
                     vectorEstados[Jugador].AtaqueArmasTurno = null;

@@ -269,7 +269,7 @@ namespace BattleTech
                 case partesMech.BI:
 
                     int parteAux = (int)pm;
-                    ap(jugadorObjetivo, parteAux);
+                    EventoAmputarMiembro(jugadorObjetivo, parteAux);
 
                     vectorEstados[jugadorObjetivo].parteMechOperativa[parteAux] = false;
                     vectorEstados[jugadorObjetivo].mech.Blindaje[parteAux] = 0;
@@ -278,8 +278,8 @@ namespace BattleTech
                     int fila = vectorEstados[jugadorObjetivo].filaMapa;
                     int columna = vectorEstados[jugadorObjetivo].columnaMapa;
                     mapaJuego.MapaHex[fila, columna].NumGarrotes++;
-                    ao(fila, columna);
-                    ae(fila, columna);
+                    EventoHexagonoModificado(fila, columna);
+                    EventoPintarHexagono(fila, columna);
 
                     if (pm == partesMech.PD || pm == partesMech.PI)
                     {

@@ -22,7 +22,7 @@ namespace BattleTech
 
             // Modificador por localización del objetivo
             if (jugadorObjetivo != jugadorObjetivoPrimario)     // Si el objetivo no es el primario, calculamos el modificador por localización al que esta apuntando el jugador
-                if ((int)vectorEstados[jugadorActual].vectorAngulosTorso[jugadorObjetivo] == (int)anguloDisparo.Centro)
+                if ((int)vectorEstados[jugadorActual].vectorAngulosTorso[jugadorObjetivo] == (int)anguloDisparo.Frontal)
                     Result++;
                 else
                     Result += 2;
@@ -175,7 +175,7 @@ namespace BattleTech
         public void aceptarAtaqueArmasJugador()        // El jugador acepta en ataque con armas de los mechs
         {
             // Declaramos que no se puede dar marcha atras!!!
-            an();
+            EventoQuitarControl();
 
             if (!vectorEstados[Jugador].AtaqueArmasTurno.cogerGarrote)   // Si el jugador ha cogido mazo, no hay que calcular tiradas de impactar
                 calculaTiradasImpactarAtaqueArmas(Jugador);

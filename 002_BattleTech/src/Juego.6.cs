@@ -12,7 +12,7 @@ namespace BattleTech
 
             if (vectorEstados[Jugador].AtaqueArmasTurno != null)
             {
-                ((delegadoTextoLog)ac).Invoke("	- Jugador " + Jugador
+                ((delegadoTextoLog)EventoTextoLog).Invoke("	- Jugador " + Jugador
                     + ":" + Environment.NewLine);
 
                 if (vectorEstados[Jugador].AtaqueArmasTurno.cogerGarrote)
@@ -27,12 +27,12 @@ namespace BattleTech
                         vectorEstados[Jugador].tipoGarrote = 0;
                         hex.NumGarrotes--;
 
-                        ((delegadoHexagonoModificado)ao).Invoke(
+                        ((delegadoHexagonoModificado)EventoHexagonoModificado).Invoke(
                             vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                        ((delegadoPintarHexagono)ae).Invoke(
+                        ((delegadoPintarHexagono)EventoPintarHexagono).Invoke(
                             vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
 
-                        ((delegadoTextoLog)ac).Invoke("	  >> Garrote"
+                        ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
                             + " listo para usar." + Environment.NewLine);
                     }
                     else if (hex.Objeto == tipoObjeto.BosqueLigero
@@ -41,7 +41,7 @@ namespace BattleTech
                         vectorEstados[Jugador].conGarrote = true;
                         vectorEstados[Jugador].tipoGarrote = 1;
 
-                        ((delegadoTextoLog)ac).Invoke("	  >> Garrote"
+                        ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
                             + " listo para usar (1 sólo impacto)." + Environment.NewLine);
                     }
                     else if (hex.edificioDerrumbado && hex.Objeto != tipoObjeto.EdificioLigero)
@@ -63,11 +63,11 @@ namespace BattleTech
                             vectorEstados[Jugador].conGarrote = true;
                             vectorEstados[Jugador].tipoGarrote = 0;
 
-                            ((delegadoTextoLog)ac).Invoke("	  >> Garrote"
+                            ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
                                 + " listo para usar." + Environment.NewLine);
                         }
                         else
-                            ((delegadoTextoLog)ac).Invoke("	  >> No se"
+                            ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> No se"
                                 + " encontro un Garrote adecuado entre los"
                                 + " escombros del edificio."
                                 + Environment.NewLine);
@@ -91,7 +91,7 @@ namespace BattleTech
                         if (vectorEstados[Jugador]
                             .AtaqueArmasTurno.vectorDisparadas[i])
                         {
-                            ((delegadoTextoLog)ac).Invoke("		·" + " " +
+                            ((delegadoTextoLog)EventoTextoLog).Invoke("		·" + " " +
                                 arma.ToString() + " :" + Environment.NewLine);
 
                             int jugObjDisparo = -1;
@@ -131,7 +131,7 @@ namespace BattleTech
                                         if (arma.Especial == "Focal_OS")
                                             arma.Operativo = false;
 
-                                        ((delegadoTextoLog)ac).Invoke("		" +
+                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		" +
                                             "  ¡¡El disparo" +
                                             " impactó!! al Jugador " + jugObjDisparo
                                             + " (Tirada: "
@@ -174,7 +174,7 @@ namespace BattleTech
                                                     .parteConNarcTurnoJugador
                                                     [jugObjDisparo,
                                                     indiceParteImpLoc] = Turno;
-                                                ((delegadoTextoLog)ac).Invoke(
+                                                ((delegadoTextoLog)EventoTextoLog).Invoke(
                                                     "		  > Radiobaliza Narc"
                                                     + " colocada en "
                                                     + parteImpLoc.ToString()
@@ -188,7 +188,7 @@ namespace BattleTech
                                                     .parteConiNarcTurnoJugador
                                                     [jugObjDisparo,
                                                     indiceParteImpLoc] = Turno;
-                                                ((delegadoTextoLog)ac).Invoke(
+                                                ((delegadoTextoLog)EventoTextoLog).Invoke(
                                                     "		  > Radiobaliza iNarc"
                                                     + " colocada en "
                                                     + parteImpLoc.ToString()
@@ -208,7 +208,7 @@ namespace BattleTech
 
                                             if (tiradaImpUltra == 2)
                                             {
-                                                ((delegadoTextoLog)ac)
+                                                ((delegadoTextoLog)EventoTextoLog)
                                                     .Invoke("		  > Arma"
                                                     + " DESTRUIDA a causa de"
                                                     + " un disparo a doble"
@@ -248,7 +248,7 @@ namespace BattleTech
 
                                                     int pupaAusar = arma.Pupa;
 
-                                                    ((delegadoTextoLog)ac)
+                                                    ((delegadoTextoLog)EventoTextoLog)
                                                         .Invoke("		  > Impacto"
                                                         + " " + (j + 1)
                                                         + " de la doble cadencia: "
@@ -302,7 +302,7 @@ namespace BattleTech
                                                         vectorEstados[Jugador]
                                                         .vectorListasHexLDV[jugObjDisparo]))
                                                     {
-                                                        ((delegadoTextoLog)ac).Invoke("		  >>"
+                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
                                                        + " Impactos incrementados"
                                                        + " por Artemis IV."
                                                        + Environment.NewLine);
@@ -311,7 +311,7 @@ namespace BattleTech
                                                             = (tiradaImpactosMis + 2) % 13;
                                                     }
                                                     else
-                                                        ((delegadoTextoLog)ac).Invoke("		  >>"
+                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
                                                         + " Incremento en impactos por"
                                                         + " Artemis IV interferido por"
                                                         + " Guardián ECM."
@@ -329,7 +329,7 @@ namespace BattleTech
                                                         vectorEstados[Jugador]
                                                         .vectorListasHexLDV[jugObjDisparo]))
                                                     {
-                                                        ((delegadoTextoLog)ac).Invoke("		  >>"
+                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
                                                         + " Impactos incrementados por"
                                                         + " Narc."
                                                         + Environment.NewLine);
@@ -338,7 +338,7 @@ namespace BattleTech
                                                             = (tiradaImpactosMis + 2) % 13;
                                                     }
                                                     else
-                                                        ((delegadoTextoLog)ac).Invoke("		  >>"
+                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
                                                         + " Incremento en impactos por"
                                                         + " Narc interferido por"
                                                         + " Guardián ECM."
@@ -406,7 +406,7 @@ namespace BattleTech
 
                                                     if (numSubMun > 1)
                                                     {
-                                                        ((delegadoTextoLog)ac)
+                                                        ((delegadoTextoLog)EventoTextoLog)
                                                             .Invoke("		  > Grupo"
                                                             + " de " + numSubMun
                                                             + " submuniciones: "
@@ -419,7 +419,7 @@ namespace BattleTech
                                                     }
                                                     else
                                                     {
-                                                        ((delegadoTextoLog)ac)
+                                                        ((delegadoTextoLog)EventoTextoLog)
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 submunición: "
                                                             + pupa + " Punto de Daño en "
@@ -459,7 +459,7 @@ namespace BattleTech
                                                     vectorEstados[jugObjDisparo]
                                                         .turnosArdiendo = 3 * impactosMis;
 
-                                                    ((delegadoTextoLog)ac).Invoke("		  >"
+                                                    ((delegadoTextoLog)EventoTextoLog).Invoke("		  >"
                                                         + " Mech del Jugador "
                                                         + jugObjDisparo.ToString()
                                                         + " INCENDIADO "
@@ -496,7 +496,7 @@ namespace BattleTech
 
                                                         int pupa = arma.Pupa;
 
-                                                        ((delegadoTextoLog)ac)
+                                                        ((delegadoTextoLog)EventoTextoLog)
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 misil: " + pupa
                                                             + " Puntos de Daño en "
@@ -560,7 +560,7 @@ namespace BattleTech
 
                                                     if (numMis > 1)
                                                     {
-                                                        ((delegadoTextoLog)ac)
+                                                        ((delegadoTextoLog)EventoTextoLog)
                                                             .Invoke("		  > Grupo"
                                                             + " de " + numMis
                                                             + " misiles: "
@@ -574,7 +574,7 @@ namespace BattleTech
                                                     }
                                                     else
                                                     {
-                                                        ((delegadoTextoLog)ac)
+                                                        ((delegadoTextoLog)EventoTextoLog)
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 misil: "
                                                             + pupa + " Puntos de"
@@ -629,7 +629,7 @@ namespace BattleTech
 
                                             int pupaArma = arma.Pupa;
 
-                                            ((delegadoTextoLog)ac)
+                                            ((delegadoTextoLog)EventoTextoLog)
                                                 .Invoke("		  > "
                                                 + pupaArma + " Puntos de Daño en "
                                                 + parteImpLoc.ToString()
@@ -660,7 +660,7 @@ namespace BattleTech
                                     else if (arma.Especial != "Focal"
                                         && arma.Especial != "Focal_OS")
                                     {
-                                        ((delegadoTextoLog)ac).Invoke("		  El disparo"
+                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  El disparo"
                                             + " no impactó al Jugador "
                                             + jugObjDisparo + " (Tirada: "
                                             + tiradaImpactarMech
@@ -672,7 +672,7 @@ namespace BattleTech
                                     }
                                     else
                                     {
-                                        ((delegadoTextoLog)ac).Invoke("		  El dispositivo"
+                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  El dispositivo"
                                             + " de apuntado focal no ha podido fijar al"
                                             + " jugador " + jugObjDisparo + " (Tirada: "
                                             + tiradaImpactarMech
@@ -728,12 +728,12 @@ namespace BattleTech
                                     .vectorTiradasImpactarHexagono[i]) || distHex == 1)
                                 {
                                     if (distHex == 1)
-                                        ((delegadoTextoLog)ac).Invoke("		  ¡"
+                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  ¡"
                                        + "¡El disparo impactó!! al hexágono "
                                        + infoHex
                                        + " (Hexágono adyacente)." + Environment.NewLine);
                                     else
-                                        ((delegadoTextoLog)ac).Invoke("		  ¡"
+                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  ¡"
                                      + "¡El disparo impactó!! al hexágono "
                                      + infoHex + " (Tirada: " + tiradaImpactarHex
                                      + ", Tirada necesaria para impactar: "
@@ -903,7 +903,7 @@ namespace BattleTech
 
                                                     if (tiradaImpBosque > 5)
                                                     {
-                                                        ((delegadoTextoLog)ac).Invoke(
+                                                        ((delegadoTextoLog)EventoTextoLog).Invoke(
                                                             "		  > " + pupa
                                                             + " Puntos de Daño en el"
                                                             + " bosque del hexágono "
@@ -926,13 +926,13 @@ namespace BattleTech
                                 ((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj]).Objeto
                                 = tipoObjeto.Escombros;
 
-                            ((delegadoTextoLog)ac).Invoke("		  >>> Bosque del"
+                            ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>> Bosque del"
                                 + " hexágono " + infoHex
                                 + " devastado." + Environment.NewLine);
 
-                            ((delegadoHexagonoModificado)ao)
+                            ((delegadoHexagonoModificado)EventoHexagonoModificado)
                                 .Invoke(filaObj, columnaObj);
-                            ((delegadoPintarHexagono)ae)
+                            ((delegadoPintarHexagono)EventoPintarHexagono)
                                 .Invoke(filaObj, columnaObj);
                                                         }
                                                     }
@@ -970,7 +970,7 @@ namespace BattleTech
                                         }
                                         else
                                         {
-                                            ((delegadoTextoLog)ac)
+                                            ((delegadoTextoLog)EventoTextoLog)
                                                 .Invoke("		  > " + pupa
                                                 + " Puntos de Daño en el edificio"
                                                 + " del hexágono " + infoHex + "."
@@ -996,7 +996,7 @@ namespace BattleTech
                                                 }
                                                 else
                                                 {
-                                                    ((delegadoHexagonoModificado)ao)
+                                                    ((delegadoHexagonoModificado)EventoHexagonoModificado)
                                                         .Invoke(filaObj, columnaObj);
                                                 }
                                             }
@@ -1018,7 +1018,7 @@ namespace BattleTech
                                 }
                                 else
                                 {
-                                    ((delegadoTextoLog)ac).Invoke("		  El disparo"
+                                    ((delegadoTextoLog)EventoTextoLog).Invoke("		  El disparo"
                                        + " no impactó en el hexágono " + infoHex
                                        + " (Tirada: " + tiradaImpactarHex
                                        + ", Tirada necesaria para impactar: "
@@ -1033,7 +1033,7 @@ namespace BattleTech
                             else if (!disparoImpactado && (int)(vectorEstados[Jugador]
                                 .AtaqueArmasTurno.vectorTipoObjetivos[i]) == (int)(tipoObjetivo.Mech)
                                 && (arma.Especial == "Focal" || arma.Especial == "Focal_OS"))
-                                ((delegadoTextoLog)ac).Invoke("		  " +
+                                ((delegadoTextoLog)EventoTextoLog).Invoke("		  " +
                                     "Al ser un arma Focal y no haberse" +
                                     " fijado el objetivo, el arma no" +
                                     " se ha disparado." + Environment.NewLine);
@@ -1042,7 +1042,7 @@ namespace BattleTech
                                 .AtaqueArmasTurno.vectorTipoObjetivos[i]) != (int)(tipoObjetivo.Mech)
                                 && vectorEstados[Jugador]
                                 .AtaqueArmasTurno.vectorTipoObjetivos[i] != tipoObjetivo.Hexagono)
-                                ((delegadoTextoLog)ac).Invoke("		  " +
+                                ((delegadoTextoLog)EventoTextoLog).Invoke("		  " +
                                     "Disparada sin objetivo."
                                     + Environment.NewLine);
 
@@ -1074,7 +1074,7 @@ namespace BattleTech
                     }
                 }
 
-                ((delegadoTextoLog)ac).Invoke("		  ## Calor generado por"
+                ((delegadoTextoLog)EventoTextoLog).Invoke("		  ## Calor generado por"
                     + " el ataque con armas: "
                     + vectorEstados[Jugador].calorArmas + "."
                     + Environment.NewLine);
@@ -1092,8 +1092,8 @@ namespace BattleTech
                 for (int i = 0; i < numJugadores; i++)
                     if (vectorEstados[i].ultimoTurno != -1)
                     {
-                        ((delegadoEstadoMechModificado)at).Invoke(i, ref vectorEstados[i]);
-                        ((delegadoEstadoMechModificado)au).Invoke(i, ref vectorEstados[i]);
+                        ((delegadoEstadoMechModificado)EventoEstadoMechModificado).Invoke(i, ref vectorEstados[i]);
+                        ((delegadoEstadoMechModificado)EventoVidaMechModificada).Invoke(i, ref vectorEstados[i]);
                     }
 
                 if (jugadoresOperativos <= 1) terminarJuego();
@@ -1124,7 +1124,7 @@ namespace BattleTech
                             }
 
                     for (int i = 0; i < numJugadores; i++)
-                        ((delegadoActualizarFormulario)ag).Invoke(i,
+                        ((delegadoActualizarFormulario)EventoActualizarFormulario).Invoke(i,
                             ref vectorEstados[i]);
 
                     // Volvemos a comenzar con el primer jugador

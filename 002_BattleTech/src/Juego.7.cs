@@ -1,5 +1,4 @@
 using System;
-using ManejoMecEquip;
 using System.Drawing;
 
 namespace BattleTech
@@ -12,7 +11,7 @@ namespace BattleTech
             faseActual = faseJuego.AtaqueFisico;
 
             if (indiceJugador == 0)
-                ac("Fase Ataques Físicos Turno " + Turno + ":" + Environment.NewLine);
+                EventoTextoLog("Fase Ataques Físicos Turno " + Turno + ":" + Environment.NewLine);
 
             Jugador = vectorNumerosJugador[indiceJugador];
 
@@ -75,11 +74,11 @@ namespace BattleTech
                     }
 
                     if (contArmasFisicas > 0 && !vectorEstados[Jugador].enSuelo && vectorEstados[Jugador].mechWarrior.consciente && !vectorEstados[Jugador].mechDesconectado)
-                       al(Jugador, numJugadores, ref vectorEstados, puedePunetazoI, puedePunetazoD, puedePatadaI, puedePatadaD, puedeGarrote);
+                       EventoPonerControlAtaqueFisico(Jugador, numJugadores, ref vectorEstados, puedePunetazoI, puedePunetazoD, puedePatadaI, puedePatadaD, puedeGarrote);
                     else
                     {
                         if (vectorEstados[Jugador].mechOperativo)
-                            ac("\t- Jugador " + Jugador.ToString() + ":" + Environment.NewLine);
+                            EventoTextoLog("\t- Jugador " + Jugador.ToString() + ":" + Environment.NewLine);
 
                         vectorEstados[Jugador].AtaqueFisicoTurno = null;
 
@@ -100,8 +99,8 @@ namespace BattleTech
                 {
                     if (vectorEstados[Jugador].mechOperativo)
                     {
-                        ac("\t- Jugador " + Jugador.ToString() + ":" + Environment.NewLine);
-                        ac("\t  Ataque físico perdido por coger Garrote." + Environment.NewLine);
+                        EventoTextoLog("\t- Jugador " + Jugador.ToString() + ":" + Environment.NewLine);
+                        EventoTextoLog("\t  Ataque físico perdido por coger Garrote." + Environment.NewLine);
                     }
 
                     vectorEstados[Jugador].AtaqueFisicoTurno = null;
@@ -351,7 +350,7 @@ namespace BattleTech
 
         public void aceptarAtaqueFisicoJugador()
         {
-            an();
+            EventoQuitarControl();
             calculaTiradasImpactarAtaqueFisico(Jugador);
 
             if (indiceJugador < numJugadores - 1)

@@ -9,11 +9,11 @@ namespace BattleTech
 			Jugador=vectorNumerosJugador[indiceJugador];
 			//Resuelve el ataque físico (si es que ha hecho alguno)
 			if(vectorEstados[Jugador].AtaqueFisicoTurno!=null) {
-				ac("\t- Jugador " + Jugador + ":" + Environment.NewLine);
+				EventoTextoLog("\t- Jugador " + Jugador + ":" + Environment.NewLine);
 				for(int i=0;i<vectorEstados[Jugador].AtaqueFisicoTurno.vectorArmas.Length;i++) {
 					InfoEquipo ie=vectorEstados[Jugador].AtaqueFisicoTurno.vectorArmas[i];
 					if(vectorEstados[Jugador].AtaqueFisicoTurno.vectorDisparadas[i]) {	//	Arma disparada
-						ac("		· " + ie.ToString()+" :" + Environment.NewLine);
+						EventoTextoLog("		· " + ie.ToString()+" :" + Environment.NewLine);
 						int jugadorObjetivo=-1;
 						for(int j=0;j<vectorEstados.Length&&jugadorObjetivo==-1;j++)
 							if(vectorEstados[j].mechOperativo && vectorEstados[j].filaMapa==
@@ -26,7 +26,7 @@ namespace BattleTech
 							if(tirada >= vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i]) {	// Impacto
 								if(configJuego.ChequeosPilotaje && ie.Nombre=="Pierna")
 									vectorEstados[jugadorObjetivo].numChequeosAtaqueFisico++;
-								ac("		  ¡¡El ataque impactó!! al Jugador " + jugadorObjetivo + " (Tirada: " + tirada +
+								EventoTextoLog("		  ¡¡El ataque impactó!! al Jugador " + jugadorObjetivo + " (Tirada: " + tirada +
 								   ", Tirada necesaria para impactar: "+
 								   vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i] + ")." +
 									Environment.NewLine);
@@ -87,9 +87,9 @@ namespace BattleTech
 								}
 								if(vectorEstados[Jugador].mech.MiometroTripleFuerza == true && vectorEstados[Jugador].calorActual >= 9) {
 									pupa *= 2;
-									ac("		  Daño del arma duplicado por el Miometro de Triple Fuerza." + Environment.NewLine);
+									EventoTextoLog("		  Daño del arma duplicado por el Miometro de Triple Fuerza." + Environment.NewLine);
 								}
-								ac("		  > " + pupa + " Puntos de Daño en " + pm + " al Jugador " + jugadorObjetivo + "." +
+								EventoTextoLog("		  > " + pupa + " Puntos de Daño en " + pm + " al Jugador " + jugadorObjetivo + "." +
 									Environment.NewLine);
 								quitaPuntosLocalizacion(jugadorObjetivo,ad,pm,pupa,false);
 								vectorEstados[jugadorObjetivo].puntosPupaDirectosTurno+=pupa;
@@ -99,7 +99,7 @@ namespace BattleTech
 							else {			// No impactó
 								if(configJuego.ChequeosPilotaje && ie.Nombre=="Pierna")
 									vectorEstados[Jugador].numChequeosAtaqueFisico++;
-								ac("		  El ataque no impactó al Jugador " + jugadorObjetivo + 
+								EventoTextoLog("		  El ataque no impactó al Jugador " + jugadorObjetivo + 
 									" (Tirada: " + tirada + ", Tirada necesaria para impactar: "+
 									vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i] + ")." +
 									 Environment.NewLine);
@@ -115,7 +115,7 @@ namespace BattleTech
 							strHex+=System.Convert.ToString(col+1);
 							if(fil<9) strHex+="0";
 							strHex+=System.Convert.ToString(fil+1);
-							ac("		  ¡¡El ataque impactó!! al hexágono " + strHex + " (Hexágono adyacente)." + Environment.NewLine);
+							EventoTextoLog("		  ¡¡El ataque impactó!! al hexágono " + strHex + " (Hexágono adyacente)." + Environment.NewLine);
 							if(!mapaJuego.MapaHex[fil,col].edificioDerrumbado)
 							{
 								if(mapaJuego.MapaHex[fil,col].Objeto==tipoObjeto.EdificioLigero ||
@@ -137,7 +137,7 @@ namespace BattleTech
 										else if(ie.Loc==3)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasD);
 									}
-									ac("		  > " + pupa +
+									EventoTextoLog("		  > " + pupa +
 										" Puntos de Daño en el edificio del hexágono " +
 										strHex + "." + Environment.NewLine);
 									if(configJuego.DerrumbarEdificios) {
@@ -146,7 +146,7 @@ namespace BattleTech
 											mapaJuego.MapaHex[fil,col].FCEdificio=0;
 											derrumbarEdificio(fil,col);
 										}
-										ao(fil,col);	// Repinta el hexágono del edificio
+										EventoHexagonoModificado(fil,col);	// Repinta el hexágono del edificio
 									}
 								}
 							}
@@ -154,7 +154,7 @@ namespace BattleTech
 						// Garrote inservible
 						if(ie.Nombre=="Garrote" && vectorEstados[Jugador].tipoGarrote==1) {
 							vectorEstados[Jugador].conGarrote=false;
-							ac("		  >> Garrote inservible." + Environment.NewLine);
+							EventoTextoLog("		  >> Garrote inservible." + Environment.NewLine);
 						}
 					}
 				}
@@ -166,8 +166,8 @@ namespace BattleTech
 			else {	//Sistema de FAST o solicitarFinalTurno
 				for(int j=0;j<numJugadores;j++)
 					if(vectorEstados[j].ultimoTurno!=-1){
-						at(j,ref vectorEstados[j]);
-						au(j,ref vectorEstados[j]);
+						EventoEstadoMechModificado(j,ref vectorEstados[j]);
+						EventoVidaMechModificada(j,ref vectorEstados[j]);
 					}
 				if(jugadoresOperativos<=1)
 					terminarJuego();
@@ -184,7 +184,7 @@ namespace BattleTech
 							}
 					}
 					for(int j=0;j<numJugadores;j++)
-						ag(j, ref vectorEstados[j]);
+						EventoActualizarFormulario(j, ref vectorEstados[j]);
 					//Paso del sistema de FAST a las fases de calor y final de turno
 					indiceJugador=0;
 					pintarMechsMapa();
@@ -279,7 +279,7 @@ namespace BattleTech
 				return;
 			if(!(municion!=null && (municion.MunEspecial=="Incendiario" || municion.MunEspecial=="Inferno"))){
 				if(mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Nada ||
-					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Transparente ||
+					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Escombros ||
 					mapaJuego.MapaHex[fila,columna].edificioDerrumbado)
 					return;
 				}
@@ -329,19 +329,19 @@ namespace BattleTech
 							listaFuego.Add(new DatosFuego(fila,columna,Turno,"Normal"));
 					else
 						listaFuego.Add(new DatosFuego(fila,columna,Turno,"Normal"));
-					ao(fila,columna);	// Repinta el hexágono del edificio
-					ae(fila,columna);	// Repinta el hexágono del fuego
-					ac("\t\t  >>> Hexágono " + strHex + " incendiado." + Environment.NewLine);
+					EventoHexagonoModificado(fila,columna);	// Repinta el hexágono del edificio
+					EventoPintarHexagono(fila,columna);	// Repinta el hexágono del fuego
+					EventoTextoLog("\t\t  >>> Hexágono " + strHex + " incendiado." + Environment.NewLine);
 				}
 			}
 		}
 		private void heridasMechWarrior(int jugadorObjetivo,int numHeridas) {
 			vectorEstados[jugadorObjetivo].mechWarrior.heridas+=numHeridas;
-			ac("		  >> " + numHeridas +" puntos de heridas al MechWarrior del Jugador " +
+			EventoTextoLog("		  >> " + numHeridas +" puntos de heridas al MechWarrior del Jugador " +
 				jugadorObjetivo + "." + Environment.NewLine);
 			if(vectorEstados[jugadorObjetivo].mechWarrior.heridas>=6) {
 				vectorEstados[jugadorObjetivo].mechOperativo=false;
-				ac("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
+				EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
 			}
 			else if(vectorEstados[jugadorObjetivo].mechWarrior.consciente){
 				int tirada=generador.Next(1,6)+generador.Next(1,6);
@@ -352,7 +352,7 @@ namespace BattleTech
 					tiradaNec=(vectorEstados[jugadorObjetivo].mechWarrior.heridas*2)+1;
 				if(tirada<tiradaNec) {
 					vectorEstados[jugadorObjetivo].mechWarrior.consciente=false;
-					ac("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo +
+					EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo +
 					   " inconsciente." + Environment.NewLine);
 				}
 			}
@@ -363,8 +363,8 @@ namespace BattleTech
 			mapaJuego.MapaHex[fila,columna].edificioDerrumbado=true;
 			int nivel=mapaJuego.MapaHex[fila,columna].Nivel;
 			mapaJuego.MapaHex[fila,columna].Nivel=0;
-			ao(fila,columna);	// Repinta el hexágono del edificio
-			ae(fila,columna);	// Repinta el hexágono del fuego (si lo hubiera)
+			EventoHexagonoModificado(fila,columna);	// Repinta el hexágono del edificio
+			EventoPintarHexagono(fila,columna);	// Repinta el hexágono del fuego (si lo hubiera)
 			// Si hubiera algún mech en él, lo derriba, produce impactos en él y puede herir al MechWarrior
 			int jugadorObjetivo=-1;
 			for(int j=0;j<vectorEstados.Length&&jugadorObjetivo==-1;j++)
@@ -372,7 +372,7 @@ namespace BattleTech
 				   fila && vectorEstados[j].columnaMapa==columna)
 					jugadorObjetivo=j;
 			if(jugadorObjetivo!=-1) {
-				ac("\t\t>>> EL MECH " + jugadorObjetivo + " HA CAIDO AL SUELO." +
+				EventoTextoLog("\t\t>>> EL MECH " + jugadorObjetivo + " HA CAIDO AL SUELO." +
 				   Environment.NewLine);
 				vectorEstados[jugadorObjetivo].enSuelo=true;
 				int tlp=generador.Next(1,6);
@@ -658,7 +658,7 @@ namespace BattleTech
 						numImp=3;
 						break;
 					default:
-						ac("\t\t  >>> IMPACTO CRÍTICO en " + pm + ". " +
+						EventoTextoLog("\t\t  >>> IMPACTO CRÍTICO en " + pm + ". " +
 						   pm + " destruida." + Environment.NewLine);
 						vectorEstados[jugadorObjetivo].parteMechOperativa[numPM]=false;
 						// Anula, para todos los jugadores, las marcas de Narc e iNarc sobre la parte destruida
@@ -674,7 +674,7 @@ namespace BattleTech
 							vectorEstados[jugadorObjetivo].mech.EstructuraInterna[numPM]=0;
 							vectorEstados[jugadorObjetivo].mechOperativo=false;
 							jugadoresOperativos--;
-							ac("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo +
+							EventoTextoLog("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo +
 							   " DESTRUIDO!!" + Environment.NewLine);
 						}
 						else{	// Tapado de slots de la parte impactada

@@ -23,7 +23,7 @@ namespace BattleTech
 					colCaida = vectorEstados[jugadorObjetivo].columnaMapa;
 				}
 			}
-			ac.Invoke("\t\t>>> EL MECH " + jugadorObjetivo.ToString() + 
+			EventoTextoLog.Invoke("\t\t>>> EL MECH " + jugadorObjetivo.ToString() + 
 				" HA CAIDO AL SUELO." + Environment.NewLine);
 			vectorEstados[jugadorObjetivo].filaMapa = filCaida;
 			vectorEstados[jugadorObjetivo].columnaMapa = colCaida;
@@ -148,7 +148,7 @@ namespace BattleTech
 			if(indiceJugador == 0)
 			{
 				// Comenzamos la fase de cálculo del calor.
-				ac.Invoke("Fase Calor Turno " + Turno + ":" + Environment.NewLine);
+				EventoTextoLog.Invoke("Fase Calor Turno " + Turno + ":" + Environment.NewLine);
 			}
 			Jugador = vectorNumerosJugador[indiceJugador];
 			if(vectorEstados[Jugador].mechOperativo)
@@ -205,8 +205,8 @@ namespace BattleTech
 					{
 						if(vectorEstados[Jugador].mech.Equipo[r].Nombre == "Radiador")
 						{
-							if((vectorEstados[Jugador].mech.Equipo[r].Loc == (int)partesMech.IzdaTrasera) ||
-								(vectorEstados[Jugador].mech.Equipo[r].Loc == (int)partesMech.DchaTrasera))
+							if((vectorEstados[Jugador].mech.Equipo[r].Loc == (int)partesMech.PI) ||
+								(vectorEstados[Jugador].mech.Equipo[r].Loc == (int)partesMech.PD))
 							{
 								hexAgua += eficiencia;
 							}
@@ -231,20 +231,20 @@ namespace BattleTech
 					vectorEstados[Jugador].calorActual -= capacidadDisipacion;
 					calorDisipado = capacidadDisipacion;
 				}
-				ac.Invoke("\t- Jugador " + Jugador.ToString() + ":" + 
+				EventoTextoLog.Invoke("\t- Jugador " + Jugador.ToString() + ":" + 
 					Environment.NewLine);
-				ac.Invoke("\t\t  Calor Acumulado: " + 
+				EventoTextoLog.Invoke("\t\t  Calor Acumulado: " + 
 					(vectorEstados[Jugador].calorActual + 
 					calorDisipado).ToString() + " Puntos de Calor (" + 
 					(impactosMotor * 5).ToString() + 
 					" por impactos en motores)." + Environment.NewLine);
-				ac.Invoke("\t\t  Capacidad de Disipación: " +
+				EventoTextoLog.Invoke("\t\t  Capacidad de Disipación: " +
 					capacidadDisipacion.ToString() + " Puntos de Calor." + 
 					Environment.NewLine);
-				ac.Invoke("\t\t  Puntos Disipados: " + 
+				EventoTextoLog.Invoke("\t\t  Puntos Disipados: " + 
 					calorDisipado.ToString() + " Puntos de Calor." + 
 					Environment.NewLine);
-				ac.Invoke("\t\t  ## Calor al final del turno: " + 
+				EventoTextoLog.Invoke("\t\t  ## Calor al final del turno: " + 
 					vectorEstados[Jugador].calorActual.ToString() + 
 					" Puntos de Calor." + Environment.NewLine);
 				// Comprobamos, si es necesario, si el mech se desconecta
@@ -282,8 +282,8 @@ namespace BattleTech
 						if(soldsTiradaDesconex >= limiteSolsTiradaDesconex)
 						{
 							vectorEstados[Jugador].mechDesconectado = false;
-							ac.Invoke("\t\t  >> Mech conectado de nuevo." + Environment.NewLine);
-							av.Invoke(Jugador, 
+							EventoTextoLog.Invoke("\t\t  >> Mech conectado de nuevo." + Environment.NewLine);
+							EventoMensaje.Invoke(Jugador, 
 								"El mech del jugador " + Jugador.ToString() + 
 								" ha sido conectado de nuevo.");
 						}
@@ -296,9 +296,9 @@ namespace BattleTech
 						if(soldsTirada < limiteSolsTiradaDesconex)
 						{
 							// El mech se ha desconectado.
-							ac.Invoke("\t\t  >> Mech DESCONECTADO a causa del calor." + 
+							EventoTextoLog.Invoke("\t\t  >> Mech DESCONECTADO a causa del calor." + 
 								Environment.NewLine);
-							av.Invoke(Jugador, 
+							EventoMensaje.Invoke(Jugador, 
 								"El mech del jugador " + Jugador.ToString() + 
 								" ha sido desconectado a causa del calor.");
 							// Chequeo de pilotaje.
@@ -381,7 +381,7 @@ namespace BattleTech
 								vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].Impactado = true;
 								vectorEstados[Jugador].mech.Equipo[
 									vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].IndiceEquipo].Operativo = false;
-								ac.Invoke("\t\t  >>> Explosión de munición a causa del calor en el slot nº " + 
+								EventoTextoLog.Invoke("\t\t  >>> Explosión de munición a causa del calor en el slot nº " + 
 									slotExplosion.ToString() + " de " + ((partesMech)locExplosion).ToString() +
 									": " + vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].Nombre + 
 									"." + Environment.NewLine);
@@ -464,7 +464,7 @@ namespace BattleTech
 								vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].Impactado = true;
 								vectorEstados[Jugador].mech.Equipo[
 									vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].IndiceEquipo].Operativo = false;
-								ac.Invoke("\t\t  >>> Explosión de munición a causa del calor en el slot nº " + 
+								EventoTextoLog.Invoke("\t\t  >>> Explosión de munición a causa del calor en el slot nº " + 
 									slotExplosion.ToString() + " de " + ((partesMech)locExplosion).ToString() +
 									": " + vectorEstados[Jugador].mech.Slots[locExplosion][slotExplosion].Nombre + 
 									"." + Environment.NewLine);
@@ -485,16 +485,16 @@ namespace BattleTech
 					{
 						if(vectorEstados[Jugador].ultimoTurno != -1)
 						{
-							au(Jugador, ref vectorEstados[Jugador]);
+							EventoVidaMechModificada(Jugador, ref vectorEstados[Jugador]);
 						}
 					}
 				} // if(configJuego.ExplosionMunicion)
 				// Comprobamos si es necesario actualizar la representación de los mechs.
 				if(vectorEstados[Jugador].ultimoTurno != -1)
 				{
-					at(Jugador, ref vectorEstados[Jugador]);
+					EventoEstadoMechModificado(Jugador, ref vectorEstados[Jugador]);
 				}
-				af(ref vectorEstados);
+				EventoPintarMechsMapa(ref vectorEstados);
 			}
 			// Si no hay más jugadores, pasamos a la fase de final de turno.
 			// A no ser que sólo queda un mech operativo de los que había, con
@@ -548,8 +548,8 @@ namespace BattleTech
 						(elementoListaFuego.tipo == "Normal") )
 					{
 						mapaJuego.MapaHex[f, c].ConFuego = false;
-						ao(elementoListaFuego.fila, elementoListaFuego.columna);
-						ae(elementoListaFuego.fila, elementoListaFuego.columna);
+						EventoHexagonoModificado(elementoListaFuego.fila, elementoListaFuego.columna);
+						EventoPintarHexagono(elementoListaFuego.fila, elementoListaFuego.columna);
 						string numeroHex = "";
 						if(c < 9)
 						{
@@ -561,7 +561,7 @@ namespace BattleTech
 							numeroHex += "0";
 						}
 						numeroHex += Convert.ToString(f + 1);
-						ac("\t- Hexágono " + numeroHex + ": fuego extinguido." +
+						EventoTextoLog("\t- Hexágono " + numeroHex + ": fuego extinguido." +
 							Environment.NewLine);
 					}
 				}
@@ -676,10 +676,10 @@ namespace BattleTech
 						{
 							// No hay humo.
 							mapaJuego.MapaHex[fN, cN].ConHumo = true;
-							ac("\t- Hexágono " + strHexProp + ": con humo." +
+							EventoTextoLog("\t- Hexágono " + strHexProp + ": con humo." +
 								Environment.NewLine);
-							ao(fN, cN);
-							ae(fN, cN);
+							EventoHexagonoModificado(fN, cN);
+							EventoPintarHexagono(fN, cN);
 						}
 						if(!mapaJuego.MapaHex[fN, cN].ConFuego &&
 							!(mapaJuego.MapaHex[fN, cN].Objeto == tipoObjeto.Nada) &&
@@ -692,11 +692,11 @@ namespace BattleTech
 							{
 								mapaJuego.MapaHex[fN, cN].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fN, cN, Turno, "Normal"));
-								ac("\t- Hexágono " + strHexProp + ": incendiado." +
+								EventoTextoLog("\t- Hexágono " + strHexProp + ": incendiado." +
 									Environment.NewLine);
 								// Actualizamos las imágenes.
-								ao(fN, cN);
-								ae(fN, cN);
+								EventoHexagonoModificado(fN, cN);
+								EventoPintarHexagono(fN, cN);
 							}
 						}
 					}
@@ -718,10 +718,10 @@ namespace BattleTech
 						{
 							// No hay humo.
 							mapaJuego.MapaHex[fNO, cNO].ConHumo = true;
-							ac("\t- Hexágono " + strHexProp + ": con humo." +
+							EventoTextoLog("\t- Hexágono " + strHexProp + ": con humo." +
 								Environment.NewLine);
-							ao(fNO, cNO);
-							ae(fNO, cNO);
+							EventoHexagonoModificado(fNO, cNO);
+							EventoPintarHexagono(fNO, cNO);
 						}
 						if(!mapaJuego.MapaHex[fNO, cNO].ConFuego &&
 							!(mapaJuego.MapaHex[fNO, cNO].Objeto == tipoObjeto.Nada) &&
@@ -734,11 +734,11 @@ namespace BattleTech
 							{
 								mapaJuego.MapaHex[fNO, cNO].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fNO, cNO, Turno, "Normal"));
-								ac("\t- Hexágono " + strHexProp + ": incendiado." +
+								EventoTextoLog("\t- Hexágono " + strHexProp + ": incendiado." +
 									Environment.NewLine);
 								// Actualizamos las imágenes.
-								ao(fNO, cNO);
-								ae(fNO, cNO);
+								EventoHexagonoModificado(fNO, cNO);
+								EventoPintarHexagono(fNO, cNO);
 							}
 						}
 					}
@@ -760,10 +760,10 @@ namespace BattleTech
 						{
 							// No hay humo.
 							mapaJuego.MapaHex[fSO, cSO].ConHumo = true;
-							ac("\t- Hexágono " + strHexProp + ": con humo." +
+							EventoTextoLog("\t- Hexágono " + strHexProp + ": con humo." +
 								Environment.NewLine);
-							ao(fSO, cSO);
-							ae(fSO, cSO);
+							EventoHexagonoModificado(fSO, cSO);
+							EventoPintarHexagono(fSO, cSO);
 						}
 						if(!mapaJuego.MapaHex[fSO, cSO].ConFuego &&
 							!(mapaJuego.MapaHex[fSO, cSO].Objeto == tipoObjeto.Nada) &&
@@ -776,11 +776,11 @@ namespace BattleTech
 							{
 								mapaJuego.MapaHex[fSO, cSO].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fSO, cSO, Turno, "Normal"));
-								ac("\t- Hexágono " + strHexProp + ": incendiado." +
+								EventoTextoLog("\t- Hexágono " + strHexProp + ": incendiado." +
 									Environment.NewLine);
 								// Actualizamos las imágenes.
-								ao(fSO, cSO);
-								ae(fSO, cSO);
+								EventoHexagonoModificado(fSO, cSO);
+								EventoPintarHexagono(fSO, cSO);
 							}
 						}
 					}
@@ -808,11 +808,11 @@ namespace BattleTech
 								strHexProp += "0";
 							}
 							strHexProp += Convert.ToString(f2 + 1);
-							ac("\t- Hexágono " + strHexProp + ": incendiado." +
+							EventoTextoLog("\t- Hexágono " + strHexProp + ": incendiado." +
 								Environment.NewLine);
 							// Actualizamos las imágenes.
-							ao(f2, c2);
-							ae(f2, c2);
+							EventoHexagonoModificado(f2, c2);
+							EventoPintarHexagono(f2, c2);
 						}
 					}
 				} // else if(configJuego.Viento)
@@ -826,7 +826,7 @@ namespace BattleTech
 			if(indiceJugador == 0)
 			{
 				// Comenzamos la fase de final de turno.
-				ac("Fase Final de Turno " + Turno + ":" + Environment.NewLine);
+				EventoTextoLog("Fase Final de Turno " + Turno + ":" + Environment.NewLine);
 			}
 			Jugador = vectorNumerosJugador[indiceJugador];
 			// Antes de permitir apagar o encender los radiadores, o
@@ -836,14 +836,14 @@ namespace BattleTech
 			{
 				vectorEstados[Jugador].ultimoTurno = Turno;
 				vectorEstados[Jugador].ultimaFase = faseActual;
-				ac("\t- Jugador " + Jugador.ToString() + ":" +
+				EventoTextoLog("\t- Jugador " + Jugador.ToString() + ":" +
 					Environment.NewLine);
 				if( (vectorEstados[Jugador].mechWarrior.consciente) &&
 					(!vectorEstados[Jugador].mechDesconectado))
 				{
 					// No hay ninguna acción posible la fase de final de
 					// turno si el piloto está inconsciente o el mech desconectado.
-					am(Jugador, ref vectorEstados[Jugador], ref configJuego);
+					EventoPonerControlFinalTurno(Jugador, ref vectorEstados[Jugador], ref configJuego);
 				}
 				else
 				{
