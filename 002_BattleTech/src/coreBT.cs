@@ -78,6 +78,22 @@ namespace BattleTech
     }
 
     /// <summary>
+    /// Direccion del viento en el mapa (mapaJuego.DirViento), para la propagacion de los fuegos.
+    /// </summary>
+    public enum Angulos
+    {
+        N, NO, SO, S, SE, NE
+    }
+
+    /// <summary>
+    /// Modificador del chequeo de pilotaje segun la situacion del Mech.
+    /// </summary>
+    public enum situacionMech
+    {
+        DisparosAbrasadores = 3
+    }
+
+    /// <summary>
     /// Puertos que usa el programa.
     /// </summary>
     public enum puertosConexion
