@@ -723,5 +723,218 @@ namespace BattleTech
 			for(int i=0;i<numImp && (i<numSlotsLibres || pm==partesMech.TC);i++)
 				impactoCritico(pm,jugadorObjetivo);
 		}
+		// Quita los puntos de daño del blindaje de la parte impactada y los que sobran de su estructura interna
+		// (directo: sin pasar por el blindaje, como en las explosiones de munición). Si la parte queda destruida,
+		// o ya lo estaba, los puntos que quedan pasan a la parte interior.
+		private void quitaPuntosLocalizacion(int jugadorObjetivo, anguloDisparo angulo, partesMech parte, int puntos, bool directo) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			while(puntos>0 && estado.mechOperativo) {
+				// Las partes traseras tienen su blindaje, pero la estructura interna es la de la parte delantera
+				partesMech loc=parte;
+				if(parte==partesMech.TIa) loc=partesMech.TI;
+				else if(parte==partesMech.TDa) loc=partesMech.TD;
+				else if(parte==partesMech.TCa) loc=partesMech.TC;
+				int numLoc=(int)loc;
+				if(estado.parteMechOperativa[numLoc]) {
+					if(!directo) {
+						int pupaBlindaje=Math.Min(puntos,estado.mech.Blindaje[(int)parte]);
+						estado.mech.Blindaje[(int)parte]-=pupaBlindaje;
+						puntos-=pupaBlindaje;
+					}
+					int pupaEstructura=Math.Min(puntos,estado.mech.EstructuraInterna[numLoc]);
+					estado.mech.EstructuraInterna[numLoc]-=pupaEstructura;
+					puntos-=pupaEstructura;
+					if(estado.mech.EstructuraInterna[numLoc]>0) {
+						if(pupaEstructura>0 && configJuego.ImpactosCriticos)
+							posibleImpactoCritico(loc,jugadorObjetivo);
+						return;
+					}
+					destruirParte(jugadorObjetivo,loc);
+				}
+				// Traspaso del daño a la parte interior
+				if(loc==partesMech.BI || loc==partesMech.PI)
+					loc=partesMech.TI;
+				else if(loc==partesMech.BD || loc==partesMech.PD)
+					loc=partesMech.TD;
+				else if(loc==partesMech.TI || loc==partesMech.TD)
+					loc=partesMech.TC;
+				else
+					return;	// Sin TC o sin CAB el mech ya está destruido
+				parte=loc;
+				if(angulo==anguloDisparo.Posterior)
+					parte=(loc==partesMech.TC) ? partesMech.TCa : ((loc==partesMech.TI) ? partesMech.TIa : partesMech.TDa);
+			}
+		}
+		// Destruye una parte del mech: un brazo o una pierna se amputan, un torso lateral se lleva su brazo,
+		// y sin TC o sin CAB el mech queda destruido
+		private void destruirParte(int jugadorObjetivo, partesMech pm) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			int numPM=(int)pm;
+			EventoTextoLog("\t\t  >>> " + pm + " destruida." + Environment.NewLine);
+			estado.parteMechOperativa[numPM]=false;
+			for(int k=0;k<estado.mech.Slots[numPM].Length;k++)
+				estado.mech.Slots[numPM][k].Impactado=true;
+			estado.mech.Blindaje[numPM]=0;
+			estado.mech.EstructuraInterna[numPM]=0;
+			int trasera=(pm==partesMech.TI) ? (int)partesMech.TIa : ((pm==partesMech.TD) ? (int)partesMech.TDa : (int)partesMech.TCa);
+			if(pm==partesMech.TI || pm==partesMech.TD || pm==partesMech.TC) {
+				estado.parteMechOperativa[trasera]=false;
+				estado.mech.Blindaje[trasera]=0;
+			}
+			// Anula, para todos los jugadores, las marcas de Narc e iNarc sobre la parte destruida
+			for(int k=0;k<numJugadores;k++) {
+				vectorEstados[k].parteConNarcTurnoJugador[jugadorObjetivo,numPM]=Int32.MaxValue;
+				vectorEstados[k].parteConiNarcTurnoJugador[jugadorObjetivo,numPM]=Int32.MaxValue;
+			}
+			if(pm==partesMech.BI || pm==partesMech.BD || pm==partesMech.PI || pm==partesMech.PD)
+				amputarMiembro(jugadorObjetivo,pm);
+			else if(pm==partesMech.TI && estado.parteMechOperativa[(int)partesMech.BI])
+				destruirParte(jugadorObjetivo,partesMech.BI);
+			else if(pm==partesMech.TD && estado.parteMechOperativa[(int)partesMech.BD])
+				destruirParte(jugadorObjetivo,partesMech.BD);
+			else if(pm==partesMech.TC || pm==partesMech.CAB)
+				mechDestruido(jugadorObjetivo);
+		}
+		private void mechDestruido(int jugadorObjetivo) {
+			if(!vectorEstados[jugadorObjetivo].mechOperativo)
+				return;
+			vectorEstados[jugadorObjetivo].mechOperativo=false;
+			jugadoresOperativos--;
+			EventoTextoLog("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo + " DESTRUIDO!!" + Environment.NewLine);
+		}
+		// Impacto crítico en un slot al azar de los que puede recibirlo (los que cuenta posibleImpactoCritico),
+		// con el efecto del componente impactado
+		private void impactoCritico(partesMech pm, int jugadorObjetivo) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			int numPM=(int)pm;
+			System.Collections.ArrayList libres=new System.Collections.ArrayList();
+			for(int i=0;i<estado.mech.Slots[numPM].Length;i++)
+				if(estado.mech.Slots[numPM][i].Impactado==false &&
+					((int)estado.mech.Slots[numPM][i].Clase)!=0 &&
+					estado.mech.Slots[numPM][i].Clase!=claseSlot.ARMADURA &&
+					estado.mech.Slots[numPM][i].Nombre != "DACM" &&
+					estado.mech.Slots[numPM][i].Nombre != "Miómetro Triple Fuerza")
+					libres.Add(i);
+			if(libres.Count==0)
+				return;
+			int slot=(int)libres[generador.Next(libres.Count)];
+			InfoSlot datosSlot=estado.mech.Slots[numPM][slot];
+			datosSlot.Impactado=true;
+			EventoTextoLog("\t\t  >>> IMPACTO CRÍTICO en el slot nº " + slot + " de " + pm + ": " + datosSlot.Nombre + "." +
+				Environment.NewLine);
+			EventoImpactoCritico(jugadorObjetivo,numPM,slot);
+			if(datosSlot.Clase==claseSlot.ACTUADOR) {
+				InfoActuador act=estado.mech.Actuadores[datosSlot.IndiceActuador];
+				act.Operativo=false;
+				act.Impactos++;
+				bool izquierdo=(pm==partesMech.BI || pm==partesMech.PI);
+				bool chequeo=false;
+				switch(act.Nombre) {
+					case "Cabina":
+						heridasMechWarrior(jugadorObjetivo,6);
+						break;
+					case "Motores":
+						if(act.Impactos>=3)
+							mechDestruido(jugadorObjetivo);
+						break;
+					case "Giroscopio":
+						estado.modChequeosGeneral+=3;
+						estado.vectorChequeosMovimientos[1]=estado.vectorChequeosMovimientos[2]=true;
+						chequeo=true;
+						break;
+					case "Sensores":
+						if(act.Impactos==1)
+							for(int i=0;i<estado.vectorModAtaqueArmas.Length;i++)
+								estado.vectorModAtaqueArmas[i]+=2;
+						else
+							estado.puedeAtacarArmas=false;
+						break;
+					case "Hombro":
+						estado.vectorModAtaqueArmas[numPM]+=4;
+						if(izquierdo)
+							estado.puedeAtacarPunetazosI=estado.puedeAtacarArmasFisicasI=false;
+						else
+							estado.puedeAtacarPunetazosD=estado.puedeAtacarArmasFisicasD=false;
+						break;
+					case "Brazo":
+					case "Antebrazo":
+						estado.vectorModAtaqueArmas[numPM]+=1;
+						estado.modChequeoLevantarse+=1;
+						if(izquierdo) {
+							estado.modAtacarPunetazosI+=2;
+							estado.modPupaPunetazosI/=2;
+							estado.modAtacarArmasFisicasI+=2;
+						}
+						else {
+							estado.modAtacarPunetazosD+=2;
+							estado.modPupaPunetazosD/=2;
+							estado.modAtacarArmasFisicasD+=2;
+						}
+						break;
+					case "Mano":
+						if(izquierdo) {
+							estado.modAtacarPunetazosI+=1;
+							estado.puedeAtacarArmasFisicasI=false;
+						}
+						else {
+							estado.modAtacarPunetazosD+=1;
+							estado.puedeAtacarArmasFisicasD=false;
+						}
+						break;
+					case "Cadera":
+						estado.modChequeosGeneral+=2;
+						estado.vectorChequeosMovimientos[1]=estado.vectorChequeosMovimientos[2]=true;
+						if(izquierdo)
+							estado.puedeAtacarPatadasI=false;
+						else
+							estado.puedeAtacarPatadasD=false;
+						chequeo=true;
+						break;
+					case "Muslo":
+					case "Pierna":
+					case "Pie":
+						estado.modChequeosGeneral+=1;
+						estado.vectorChequeosMovimientos[2]=true;
+						int modPatada=(act.Nombre=="Pie") ? 1 : 2;
+						if(izquierdo) {
+							estado.modAtacarPatadasI+=modPatada;
+							if(act.Nombre!="Pie")
+								estado.modPupaPatadasI/=2;
+						}
+						else {
+							estado.modAtacarPatadasD+=modPatada;
+							if(act.Nombre!="Pie")
+								estado.modPupaPatadasD/=2;
+						}
+						chequeo=true;
+						break;
+				}
+				// Chequeo de pilotaje al final de la fase de ataque en la que se produce el impacto
+				if(chequeo && configJuego.ChequeosPilotaje) {
+					if(faseActual==faseJuego.AtaqueFisico)
+						estado.numChequeosAtaqueFisico++;
+					else
+						estado.numChequeosAtaqueArmas++;
+				}
+			}
+			else if(datosSlot.IndiceEquipo!=-1) {
+				InfoEquipo equipo=estado.mech.Equipo[datosSlot.IndiceEquipo];
+				bool operativo=equipo.Operativo;
+				equipo.Operativo=false;
+				if(datosSlot.Clase==claseSlot.MUNICION) {
+					int numPuntos=datosSlot.pupaMunicion*equipo.Cantidad;
+					if(operativo && numPuntos>0 && datosSlot.Nombre!="M. Rifle Gauss" && datosSlot.Nombre!="M. Rifle Gauss Ligero") {
+						EventoTextoLog("\t\t  >>> Explosión de munición en " + pm + ": " + numPuntos + " Puntos de Daño." +
+							Environment.NewLine);
+						quitaPuntosLocalizacion(jugadorObjetivo,anguloDisparo.Frontal,pm,numPuntos,true);
+						heridasMechWarrior(jugadorObjetivo,2);
+					}
+				}
+				else if(operativo && (datosSlot.Nombre=="Radiador" || datosSlot.Nombre=="Radiador Doble"))
+					estado.mech.Radiadores--;
+				else if(operativo && datosSlot.Nombre=="Retroreactor")
+					estado.mech.Saltar--;
+			}
+		}
 	}
 }
