@@ -22,7 +22,7 @@ namespace BattleTech
 								jugadorObjetivo=j;
 						if(jugadorObjetivo!=-1 && vectorEstados[Jugador].AtaqueFisicoTurno.vectorTipoObjetivos[i]==tipoObjetivo.Mech)
 						{	// Ataque al mech adyacente
-							int tirada=generador.Next(1,6)+generador.Next(1,6);
+							int tirada=generador.Next(1,7)+generador.Next(1,7);
 							if(tirada >= vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i]) {	// Impacto
 								if(configJuego.ChequeosPilotaje && ie.Nombre=="Pierna")
 									vectorEstados[jugadorObjetivo].numChequeosAtaqueFisico++;
@@ -42,33 +42,33 @@ namespace BattleTech
 									altO--;
 								if((Math.Abs(alt-altO))==0) {
 									if(ie.Nombre=="Puño") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPunetazo(ad,tlp);
 									}
 									else if(ie.Nombre=="Pierna") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPatada(ad,tlp);
 									}
 									else if(ie.Nombre=="Garrote") {
-										int tlp=generador.Next(1,6)+generador.Next(1,6);
+										int tlp=generador.Next(1,7)+generador.Next(1,7);
 										pm=calculaParteImpactoArma(ad,tlp);
 									}
 								}
 								else if(alt>altO) {
-									int tlp=generador.Next(1,6);
+									int tlp=generador.Next(1,7);
 									pm=calculaParteImpactoPunetazo(ad,tlp);
 								}
 								else if(vectorEstados[jugadorObjetivo].enSuelo==false) {
-									int tlp=generador.Next(1,6);
+									int tlp=generador.Next(1,7);
 									pm=calculaParteImpactoPatada(ad,tlp);
 								}
 								else {
 									if(ie.Nombre=="Puño") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPunetazo(ad,tlp);
 									}
 									else if(ie.Nombre=="Garrote") {
-										int tlp=generador.Next(1,6)+generador.Next(1,6);
+										int tlp=generador.Next(1,7)+generador.Next(1,7);
 										pm=calculaParteImpactoArma(ad,tlp);
 									}
 								}
@@ -109,7 +109,7 @@ namespace BattleTech
 						{	// Ataque al hexágono adyacente
 							int fil=vectorEstados[Jugador].AtaqueFisicoTurno.vectorObjetivos[i].X;
 							int col=vectorEstados[Jugador].AtaqueFisicoTurno.vectorObjetivos[i].Y;
-							int tirada=generador.Next(1,6)+generador.Next(1,6);
+							int tirada=generador.Next(1,7)+generador.Next(1,7);
 							string strHex= "";
 							if(col<9) strHex+="0";
 							strHex+=System.Convert.ToString(col+1);
@@ -311,7 +311,7 @@ namespace BattleTech
 					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Bunker)
 					modificador+=3;
 			}
-			int tirada=generador.Next(1,6)+generador.Next(1,6);
+			int tirada=generador.Next(1,7)+generador.Next(1,7);
 			if(tirada >= modificador) {
 				string strHex= "";
 				if(columna<9)
@@ -344,7 +344,7 @@ namespace BattleTech
 				EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
 			}
 			else if(vectorEstados[jugadorObjetivo].mechWarrior.consciente){
-				int tirada=generador.Next(1,6)+generador.Next(1,6);
+				int tirada=generador.Next(1,7)+generador.Next(1,7);
 				int tiradaNec=0;
 				if(vectorEstados[jugadorObjetivo].mechWarrior.heridas==4)
 					tiradaNec=10;
@@ -375,7 +375,7 @@ namespace BattleTech
 				EventoTextoLog("\t\t>>> EL MECH " + jugadorObjetivo + " HA CAIDO AL SUELO." +
 				   Environment.NewLine);
 				vectorEstados[jugadorObjetivo].enSuelo=true;
-				int tlp=generador.Next(1,6);
+				int tlp=generador.Next(1,7);
 				anguloDisparo ad=anguloDisparo.Frontal;
 				switch(tlp) {
 					case 2:
@@ -405,7 +405,7 @@ namespace BattleTech
 					tons++;
 				int numImpactos=tons*(nivel+1);
 				for(int k=0;k<numImpactos && vectorEstados[jugadorObjetivo].mechOperativo;k+=5) {
-					int tlpm=generador.Next(1,6)+generador.Next(1,6);
+					int tlpm=generador.Next(1,7)+generador.Next(1,7);
 					partesMech pm=calculaParteImpactoArma(ad,tlpm);
 					int detdaño=0;
 					if((numImpactos-k)>=5)
@@ -416,7 +416,7 @@ namespace BattleTech
 					if(tlpm==2 && configJuego.ImpactosCriticos)
 						posibleImpactoCritico(pm,jugadorObjetivo);
 				}
-				int tirada=generador.Next(1,6)+generador.Next(1,6);
+				int tirada=generador.Next(1,7)+generador.Next(1,7);
 				if(tirada<(vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje+nivel))
 					heridasMechWarrior(jugadorObjetivo,1);
 			}
@@ -598,7 +598,7 @@ namespace BattleTech
 			if(!configJuego.ChequeosPilotaje)
 				return true;
 			int tiradaNec=vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje+modificador;
-			int tirada=generador.Next(1,6)+generador.Next(1,6);
+			int tirada=generador.Next(1,7)+generador.Next(1,7);
 			if(tirada<tiradaNec || vectorEstados[jugadorObjetivo].mechDesconectado) {
 				if(vectorEstados[jugadorObjetivo].enSuelo==false)
 					caidaMech(jugadorObjetivo,filCaida,colCaida);
@@ -640,7 +640,7 @@ namespace BattleTech
 					numPM=(int)pm;
 					}
 			// Selecciona el número de impactos que debe recibir la parte 
-			int tirada2=generador.Next(1,6)+generador.Next(1,6);
+			int tirada2=generador.Next(1,7)+generador.Next(1,7);
 			int numImp=0;
 			if(tirada2<8)
 				return;

@@ -80,8 +80,8 @@ namespace BattleTech
 				do
 				{
 					hayMech = false;
-					vectorEstados[ i ] = new EstadoMech( numJugadores, ref vectorMechs[ i ], generador.Next( 0, mapa.Alto - 1 ),
-						generador.Next( 0, mapa.Ancho - 1 ), generador.Next( 0, 5 ) );
+					vectorEstados[ i ] = new EstadoMech( numJugadores, ref vectorMechs[ i ], generador.Next( 0, mapa.Alto ),
+						generador.Next( 0, mapa.Ancho ), generador.Next( 0, 6 ) );
 					for ( int j = 0; j < i; j++ )	
 						if ( vectorEstados[ j ].filaMapa == vectorEstados[ i ].filaMapa &&						
 							vectorEstados[ j ].columnaMapa == vectorEstados[ i ].columnaMapa )
@@ -122,8 +122,8 @@ namespace BattleTech
 					{
 						hayMech = false;
 						vectorEstados[ i ] = new EstadoMech( numJugadores, ref vectorDatosClientes[ i ].mech,
-							generador.Next( 0, mapa.Alto - 1 ), generador.Next( 0, mapa.Ancho - 1 ),
-							generador.Next( 0, 5 ) );
+							generador.Next( 0, mapa.Alto ), generador.Next( 0, mapa.Ancho ),
+							generador.Next( 0, 6 ) );
 						for ( int j = 0; j < i; j++ )	
 							if ( vectorEstados[ j ].mechOperativo &&
 								vectorEstados[ j ].filaMapa == vectorEstados[ i ].filaMapa &&						
@@ -415,7 +415,7 @@ namespace BattleTech
 				if ( configJuego.TurnosCambioViento >= 1)
 					if ( ( Turno % configJuego.TurnosCambioViento ) == 0 )
 					{
-						mapaJuego.DirViento = generador.Next( 1, 6 ) - 1;
+						mapaJuego.DirViento = generador.Next( 1, 7 ) - 1;
 						EventoCambioViento( mapaJuego.DirViento ); // Muestro el nuevo viento por la pantalla
 					}
 			}
@@ -491,7 +491,7 @@ namespace BattleTech
 				{
 					int objetivo = vectorEstados[ Jugador ].mechWarrior.habilidadPilotaje;
 					objetivo += vectorEstados[ Jugador ].modChequeosGeneral;
-					int tiradaMov = generador.Next( 1, 6 ) + generador.Next( 1, 6 );
+					int tiradaMov = generador.Next( 1, 7 ) + generador.Next( 1, 7 );
 					if ( tiradaMov >= objetivo )
 					{
 						vectorEstados[ Jugador ].atascado = false;

@@ -36,7 +36,7 @@ namespace BattleTech
 			Alto = alto;
 			// Direccion aleatoria del viento
 			Random a = new Random((int)DateTime.Now.Ticks);
-			DirViento = a.Next(0, 5);
+			DirViento = a.Next(0, 6);
 
 			// El mapa es un array de 2 dimensiones alto x ancho
 			MapaHex = new Hexagono[alto, ancho];
