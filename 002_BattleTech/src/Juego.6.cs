@@ -374,7 +374,7 @@ namespace BattleTech
                                             {
                                                 for (int j = 0; j < impactosMis
                                                     && vectorEstados[jugObjDisparo]
-                                                    .mechOperativo; j++)
+                                                    .mechOperativo; j += 5)
                                                 {
                                                     int tiradaImpLoc =
                                                         generador.Next(1, 7)
