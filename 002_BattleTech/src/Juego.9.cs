@@ -25,6 +25,10 @@ namespace BattleTech
 			}
 			EventoTextoLog.Invoke("\t\t>>> EL MECH " + jugadorObjetivo.ToString() + 
 				" HA CAIDO AL SUELO." + Environment.NewLine);
+			// Hexágono desde el que cae el mech, antes de moverlo al de caída.
+			Hexagono hexDespeje = mapaJuego.MapaHex[
+				vectorEstados[jugadorObjetivo].filaMapa, 
+				vectorEstados[jugadorObjetivo].columnaMapa];
 			vectorEstados[jugadorObjetivo].filaMapa = filCaida;
 			vectorEstados[jugadorObjetivo].columnaMapa = colCaida;
 			// Acostamos al mech y cambiamos su orientación.
@@ -64,9 +68,6 @@ namespace BattleTech
 				vectorEstados[jugadorObjetivo].ladoHex;
 			// Es posible que el mech termine por encima o por debajo del terreno,
 			// dependiendo de la altura del terreno de caída y el de despegue.
-			Hexagono hexDespeje = mapaJuego.MapaHex[
-				vectorEstados[jugadorObjetivo].filaMapa, 
-				vectorEstados[jugadorObjetivo].columnaMapa];
 			Hexagono hexCaida = mapaJuego.MapaHex[filCaida, colCaida];
 			int alturaBase = hexCaida.Nivel;
 			if( (hexDespeje.TerrenoFinal != tipoTerreno.Agua) &&
@@ -77,9 +78,7 @@ namespace BattleTech
 				alturaBase = 0;
 			}
 			// Calculamos la altura.
-			int altura =  (mapaJuego.MapaHex[
-				vectorEstados[jugadorObjetivo].filaMapa,
-				vectorEstados[jugadorObjetivo].columnaMapa].Nivel - alturaBase);
+			int altura =  (hexDespeje.Nivel - alturaBase);
 				// Si es un negativo significa que el mech ha subido,
 				// lo cual debe dar puntos de impacto nulos.
 			if(altura < 0)
