@@ -563,6 +563,16 @@ namespace BattleTech
 						EventoTextoLog("\t- Hexágono " + numeroHex + ": fuego extinguido." +
 							Environment.NewLine);
 					}
+					else
+					{
+						// El fuego Incendiario sigue hasta cumplir sus 3 turnos.
+						nuevaListaFuegos.Add(elementoListaFuego);
+					}
+				}
+				else if(!configJuego.Viento)
+				{
+					// Sin viento el fuego sigue ardiendo, pero no se propaga.
+					nuevaListaFuegos.Add(elementoListaFuego);
 				}
 				else if(configJuego.Viento)
 				{
