@@ -340,6 +340,8 @@ namespace BattleTech
 			EventoTextoLog("		  >> " + numHeridas +" puntos de heridas al MechWarrior del Jugador " +
 				jugadorObjetivo + "." + Environment.NewLine);
 			if(vectorEstados[jugadorObjetivo].mechWarrior.heridas>=6) {
+				if(vectorEstados[jugadorObjetivo].mechOperativo)
+					jugadoresOperativos--;
 				vectorEstados[jugadorObjetivo].mechOperativo=false;
 				EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
 			}
