@@ -514,7 +514,6 @@ namespace BattleTech
 					vectorEstados[ Jugador ].tipoMovimiento = tipoMov.Inmovil;
 					if ( mapaJuego.MapaHex[ vectorEstados[ Jugador ].filaMapa, vectorEstados[ Jugador ].columnaMapa ].ConFuego )
 						vectorEstados[ Jugador ].calorMovimiento += 5;
-					vectorEstados[ Jugador ].calorActual += vectorEstados[ Jugador ].calorMovimiento;
 					EventoActualizarFormulario( Jugador, ref vectorEstados[ Jugador ] );
 
 					// Escribo el texto pertinente en el log del juego
