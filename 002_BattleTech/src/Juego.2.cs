@@ -520,7 +520,7 @@ namespace BattleTech
 										if(!hexagonoInicial.Carretera[ldvActual] || !hexagonoFinal.Carretera[(ldvActual+3)%6])
 										{
 											tipoObjeto objeto = hexagonoFinal.Objeto;
-											if(objeto == tipoObjeto.Nada || hexagonoFinal.edificioDerrumbado)
+											if(objeto == tipoObjeto.Escombros || hexagonoFinal.edificioDerrumbado)
 											{
 												acumuladorMov++;
 												penaMov++;
