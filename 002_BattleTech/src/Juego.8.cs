@@ -9,11 +9,11 @@ namespace BattleTech
 			Jugador=vectorNumerosJugador[indiceJugador];
 			//Resuelve el ataque físico (si es que ha hecho alguno)
 			if(vectorEstados[Jugador].AtaqueFisicoTurno!=null) {
-				ac("\t- Jugador " + Jugador + ":" + Environment.NewLine);
+				EventoTextoLog("\t- Jugador " + Jugador + ":" + Environment.NewLine);
 				for(int i=0;i<vectorEstados[Jugador].AtaqueFisicoTurno.vectorArmas.Length;i++) {
 					InfoEquipo ie=vectorEstados[Jugador].AtaqueFisicoTurno.vectorArmas[i];
 					if(vectorEstados[Jugador].AtaqueFisicoTurno.vectorDisparadas[i]) {	//	Arma disparada
-						ac("		· " + ie.ToString()+" :" + Environment.NewLine);
+						EventoTextoLog("		· " + ie.ToString()+" :" + Environment.NewLine);
 						int jugadorObjetivo=-1;
 						for(int j=0;j<vectorEstados.Length&&jugadorObjetivo==-1;j++)
 							if(vectorEstados[j].mechOperativo && vectorEstados[j].filaMapa==
@@ -22,11 +22,11 @@ namespace BattleTech
 								jugadorObjetivo=j;
 						if(jugadorObjetivo!=-1 && vectorEstados[Jugador].AtaqueFisicoTurno.vectorTipoObjetivos[i]==tipoObjetivo.Mech)
 						{	// Ataque al mech adyacente
-							int tirada=generador.Next(1,6)+generador.Next(1,6);
+							int tirada=generador.Next(1,7)+generador.Next(1,7);
 							if(tirada >= vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i]) {	// Impacto
 								if(configJuego.ChequeosPilotaje && ie.Nombre=="Pierna")
 									vectorEstados[jugadorObjetivo].numChequeosAtaqueFisico++;
-								ac("		  ¡¡El ataque impactó!! al Jugador " + jugadorObjetivo + " (Tirada: " + tirada +
+								EventoTextoLog("		  ¡¡El ataque impactó!! al Jugador " + jugadorObjetivo + " (Tirada: " + tirada +
 								   ", Tirada necesaria para impactar: "+
 								   vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i] + ")." +
 									Environment.NewLine);
@@ -42,33 +42,33 @@ namespace BattleTech
 									altO--;
 								if((Math.Abs(alt-altO))==0) {
 									if(ie.Nombre=="Puño") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPunetazo(ad,tlp);
 									}
 									else if(ie.Nombre=="Pierna") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPatada(ad,tlp);
 									}
 									else if(ie.Nombre=="Garrote") {
-										int tlp=generador.Next(1,6)+generador.Next(1,6);
+										int tlp=generador.Next(1,7)+generador.Next(1,7);
 										pm=calculaParteImpactoArma(ad,tlp);
 									}
 								}
 								else if(alt>altO) {
-									int tlp=generador.Next(1,6);
+									int tlp=generador.Next(1,7);
 									pm=calculaParteImpactoPunetazo(ad,tlp);
 								}
 								else if(vectorEstados[jugadorObjetivo].enSuelo==false) {
-									int tlp=generador.Next(1,6);
+									int tlp=generador.Next(1,7);
 									pm=calculaParteImpactoPatada(ad,tlp);
 								}
 								else {
 									if(ie.Nombre=="Puño") {
-										int tlp=generador.Next(1,6);
+										int tlp=generador.Next(1,7);
 										pm=calculaParteImpactoPunetazo(ad,tlp);
 									}
 									else if(ie.Nombre=="Garrote") {
-										int tlp=generador.Next(1,6)+generador.Next(1,6);
+										int tlp=generador.Next(1,7)+generador.Next(1,7);
 										pm=calculaParteImpactoArma(ad,tlp);
 									}
 								}
@@ -87,9 +87,9 @@ namespace BattleTech
 								}
 								if(vectorEstados[Jugador].mech.MiometroTripleFuerza == true && vectorEstados[Jugador].calorActual >= 9) {
 									pupa *= 2;
-									ac("		  Daño del arma duplicado por el Miometro de Triple Fuerza." + Environment.NewLine);
+									EventoTextoLog("		  Daño del arma duplicado por el Miometro de Triple Fuerza." + Environment.NewLine);
 								}
-								ac("		  > " + pupa + " Puntos de Daño en " + pm + " al Jugador " + jugadorObjetivo + "." +
+								EventoTextoLog("		  > " + pupa + " Puntos de Daño en " + pm + " al Jugador " + jugadorObjetivo + "." +
 									Environment.NewLine);
 								quitaPuntosLocalizacion(jugadorObjetivo,ad,pm,pupa,false);
 								vectorEstados[jugadorObjetivo].puntosPupaDirectosTurno+=pupa;
@@ -99,7 +99,7 @@ namespace BattleTech
 							else {			// No impactó
 								if(configJuego.ChequeosPilotaje && ie.Nombre=="Pierna")
 									vectorEstados[Jugador].numChequeosAtaqueFisico++;
-								ac("		  El ataque no impactó al Jugador " + jugadorObjetivo + 
+								EventoTextoLog("		  El ataque no impactó al Jugador " + jugadorObjetivo + 
 									" (Tirada: " + tirada + ", Tirada necesaria para impactar: "+
 									vectorEstados[Jugador].AtaqueFisicoTurno.vectorTiradasImpactarMech[i] + ")." +
 									 Environment.NewLine);
@@ -109,13 +109,13 @@ namespace BattleTech
 						{	// Ataque al hexágono adyacente
 							int fil=vectorEstados[Jugador].AtaqueFisicoTurno.vectorObjetivos[i].X;
 							int col=vectorEstados[Jugador].AtaqueFisicoTurno.vectorObjetivos[i].Y;
-							int tirada=generador.Next(1,6)+generador.Next(1,6);
+							int tirada=generador.Next(1,7)+generador.Next(1,7);
 							string strHex= "";
 							if(col<9) strHex+="0";
 							strHex+=System.Convert.ToString(col+1);
 							if(fil<9) strHex+="0";
 							strHex+=System.Convert.ToString(fil+1);
-							ac("		  ¡¡El ataque impactó!! al hexágono " + strHex + " (Hexágono adyacente)." + Environment.NewLine);
+							EventoTextoLog("		  ¡¡El ataque impactó!! al hexágono " + strHex + " (Hexágono adyacente)." + Environment.NewLine);
 							if(!mapaJuego.MapaHex[fil,col].edificioDerrumbado)
 							{
 								if(mapaJuego.MapaHex[fil,col].Objeto==tipoObjeto.EdificioLigero ||
@@ -137,7 +137,7 @@ namespace BattleTech
 										else if(ie.Loc==3)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasD);
 									}
-									ac("		  > " + pupa +
+									EventoTextoLog("		  > " + pupa +
 										" Puntos de Daño en el edificio del hexágono " +
 										strHex + "." + Environment.NewLine);
 									if(configJuego.DerrumbarEdificios) {
@@ -146,7 +146,7 @@ namespace BattleTech
 											mapaJuego.MapaHex[fil,col].FCEdificio=0;
 											derrumbarEdificio(fil,col);
 										}
-										ao(fil,col);	// Repinta el hexágono del edificio
+										EventoHexagonoModificado(fil,col);	// Repinta el hexágono del edificio
 									}
 								}
 							}
@@ -154,7 +154,7 @@ namespace BattleTech
 						// Garrote inservible
 						if(ie.Nombre=="Garrote" && vectorEstados[Jugador].tipoGarrote==1) {
 							vectorEstados[Jugador].conGarrote=false;
-							ac("		  >> Garrote inservible." + Environment.NewLine);
+							EventoTextoLog("		  >> Garrote inservible." + Environment.NewLine);
 						}
 					}
 				}
@@ -166,8 +166,8 @@ namespace BattleTech
 			else {	//Sistema de FAST o solicitarFinalTurno
 				for(int j=0;j<numJugadores;j++)
 					if(vectorEstados[j].ultimoTurno!=-1){
-						at(j,ref vectorEstados[j]);
-						au(j,ref vectorEstados[j]);
+						EventoEstadoMechModificado(j,ref vectorEstados[j]);
+						EventoVidaMechModificada(j,ref vectorEstados[j]);
 					}
 				if(jugadoresOperativos<=1)
 					terminarJuego();
@@ -184,7 +184,7 @@ namespace BattleTech
 							}
 					}
 					for(int j=0;j<numJugadores;j++)
-						ag(j, ref vectorEstados[j]);
+						EventoActualizarFormulario(j, ref vectorEstados[j]);
 					//Paso del sistema de FAST a las fases de calor y final de turno
 					indiceJugador=0;
 					pintarMechsMapa();
@@ -279,7 +279,7 @@ namespace BattleTech
 				return;
 			if(!(municion!=null && (municion.MunEspecial=="Incendiario" || municion.MunEspecial=="Inferno"))){
 				if(mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Nada ||
-					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Transparente ||
+					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Escombros ||
 					mapaJuego.MapaHex[fila,columna].edificioDerrumbado)
 					return;
 				}
@@ -311,7 +311,7 @@ namespace BattleTech
 					mapaJuego.MapaHex[fila,columna].Objeto==tipoObjeto.Bunker)
 					modificador+=3;
 			}
-			int tirada=generador.Next(1,6)+generador.Next(1,6);
+			int tirada=generador.Next(1,7)+generador.Next(1,7);
 			if(tirada >= modificador) {
 				string strHex= "";
 				if(columna<9)
@@ -329,22 +329,24 @@ namespace BattleTech
 							listaFuego.Add(new DatosFuego(fila,columna,Turno,"Normal"));
 					else
 						listaFuego.Add(new DatosFuego(fila,columna,Turno,"Normal"));
-					ao(fila,columna);	// Repinta el hexágono del edificio
-					ae(fila,columna);	// Repinta el hexágono del fuego
-					ac("\t\t  >>> Hexágono " + strHex + " incendiado." + Environment.NewLine);
+					EventoHexagonoModificado(fila,columna);	// Repinta el hexágono del edificio
+					EventoPintarHexagono(fila,columna);	// Repinta el hexágono del fuego
+					EventoTextoLog("\t\t  >>> Hexágono " + strHex + " incendiado." + Environment.NewLine);
 				}
 			}
 		}
 		private void heridasMechWarrior(int jugadorObjetivo,int numHeridas) {
 			vectorEstados[jugadorObjetivo].mechWarrior.heridas+=numHeridas;
-			ac("		  >> " + numHeridas +" puntos de heridas al MechWarrior del Jugador " +
+			EventoTextoLog("		  >> " + numHeridas +" puntos de heridas al MechWarrior del Jugador " +
 				jugadorObjetivo + "." + Environment.NewLine);
 			if(vectorEstados[jugadorObjetivo].mechWarrior.heridas>=6) {
+				if(vectorEstados[jugadorObjetivo].mechOperativo)
+					jugadoresOperativos--;
 				vectorEstados[jugadorObjetivo].mechOperativo=false;
-				ac("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
+				EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo + " MUERTO." + Environment.NewLine);
 			}
 			else if(vectorEstados[jugadorObjetivo].mechWarrior.consciente){
-				int tirada=generador.Next(1,6)+generador.Next(1,6);
+				int tirada=generador.Next(1,7)+generador.Next(1,7);
 				int tiradaNec=0;
 				if(vectorEstados[jugadorObjetivo].mechWarrior.heridas==4)
 					tiradaNec=10;
@@ -352,7 +354,7 @@ namespace BattleTech
 					tiradaNec=(vectorEstados[jugadorObjetivo].mechWarrior.heridas*2)+1;
 				if(tirada<tiradaNec) {
 					vectorEstados[jugadorObjetivo].mechWarrior.consciente=false;
-					ac("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo +
+					EventoTextoLog("\t\t  >>> MechWarrior del Jugador " + jugadorObjetivo +
 					   " inconsciente." + Environment.NewLine);
 				}
 			}
@@ -363,8 +365,8 @@ namespace BattleTech
 			mapaJuego.MapaHex[fila,columna].edificioDerrumbado=true;
 			int nivel=mapaJuego.MapaHex[fila,columna].Nivel;
 			mapaJuego.MapaHex[fila,columna].Nivel=0;
-			ao(fila,columna);	// Repinta el hexágono del edificio
-			ae(fila,columna);	// Repinta el hexágono del fuego (si lo hubiera)
+			EventoHexagonoModificado(fila,columna);	// Repinta el hexágono del edificio
+			EventoPintarHexagono(fila,columna);	// Repinta el hexágono del fuego (si lo hubiera)
 			// Si hubiera algún mech en él, lo derriba, produce impactos en él y puede herir al MechWarrior
 			int jugadorObjetivo=-1;
 			for(int j=0;j<vectorEstados.Length&&jugadorObjetivo==-1;j++)
@@ -372,10 +374,10 @@ namespace BattleTech
 				   fila && vectorEstados[j].columnaMapa==columna)
 					jugadorObjetivo=j;
 			if(jugadorObjetivo!=-1) {
-				ac("\t\t>>> EL MECH " + jugadorObjetivo + " HA CAIDO AL SUELO." +
+				EventoTextoLog("\t\t>>> EL MECH " + jugadorObjetivo + " HA CAIDO AL SUELO." +
 				   Environment.NewLine);
 				vectorEstados[jugadorObjetivo].enSuelo=true;
-				int tlp=generador.Next(1,6);
+				int tlp=generador.Next(1,7);
 				anguloDisparo ad=anguloDisparo.Frontal;
 				switch(tlp) {
 					case 2:
@@ -405,7 +407,7 @@ namespace BattleTech
 					tons++;
 				int numImpactos=tons*(nivel+1);
 				for(int k=0;k<numImpactos && vectorEstados[jugadorObjetivo].mechOperativo;k+=5) {
-					int tlpm=generador.Next(1,6)+generador.Next(1,6);
+					int tlpm=generador.Next(1,7)+generador.Next(1,7);
 					partesMech pm=calculaParteImpactoArma(ad,tlpm);
 					int detdaño=0;
 					if((numImpactos-k)>=5)
@@ -416,7 +418,7 @@ namespace BattleTech
 					if(tlpm==2 && configJuego.ImpactosCriticos)
 						posibleImpactoCritico(pm,jugadorObjetivo);
 				}
-				int tirada=generador.Next(1,6)+generador.Next(1,6);
+				int tirada=generador.Next(1,7)+generador.Next(1,7);
 				if(tirada<(vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje+nivel))
 					heridasMechWarrior(jugadorObjetivo,1);
 			}
@@ -598,7 +600,7 @@ namespace BattleTech
 			if(!configJuego.ChequeosPilotaje)
 				return true;
 			int tiradaNec=vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje+modificador;
-			int tirada=generador.Next(1,6)+generador.Next(1,6);
+			int tirada=generador.Next(1,7)+generador.Next(1,7);
 			if(tirada<tiradaNec || vectorEstados[jugadorObjetivo].mechDesconectado) {
 				if(vectorEstados[jugadorObjetivo].enSuelo==false)
 					caidaMech(jugadorObjetivo,filCaida,colCaida);
@@ -640,7 +642,7 @@ namespace BattleTech
 					numPM=(int)pm;
 					}
 			// Selecciona el número de impactos que debe recibir la parte 
-			int tirada2=generador.Next(1,6)+generador.Next(1,6);
+			int tirada2=generador.Next(1,7)+generador.Next(1,7);
 			int numImp=0;
 			if(tirada2<8)
 				return;
@@ -658,7 +660,7 @@ namespace BattleTech
 						numImp=3;
 						break;
 					default:
-						ac("\t\t  >>> IMPACTO CRÍTICO en " + pm + ". " +
+						EventoTextoLog("\t\t  >>> IMPACTO CRÍTICO en " + pm + ". " +
 						   pm + " destruida." + Environment.NewLine);
 						vectorEstados[jugadorObjetivo].parteMechOperativa[numPM]=false;
 						// Anula, para todos los jugadores, las marcas de Narc e iNarc sobre la parte destruida
@@ -674,7 +676,7 @@ namespace BattleTech
 							vectorEstados[jugadorObjetivo].mech.EstructuraInterna[numPM]=0;
 							vectorEstados[jugadorObjetivo].mechOperativo=false;
 							jugadoresOperativos--;
-							ac("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo +
+							EventoTextoLog("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo +
 							   " DESTRUIDO!!" + Environment.NewLine);
 						}
 						else{	// Tapado de slots de la parte impactada
@@ -722,6 +724,219 @@ namespace BattleTech
 			// críticos concedidos a la parte, el número es igual al número de slots
 			for(int i=0;i<numImp && (i<numSlotsLibres || pm==partesMech.TC);i++)
 				impactoCritico(pm,jugadorObjetivo);
+		}
+		// Quita los puntos de daño del blindaje de la parte impactada y los que sobran de su estructura interna
+		// (directo: sin pasar por el blindaje, como en las explosiones de munición). Si la parte queda destruida,
+		// o ya lo estaba, los puntos que quedan pasan a la parte interior.
+		private void quitaPuntosLocalizacion(int jugadorObjetivo, anguloDisparo angulo, partesMech parte, int puntos, bool directo) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			while(puntos>0 && estado.mechOperativo) {
+				// Las partes traseras tienen su blindaje, pero la estructura interna es la de la parte delantera
+				partesMech loc=parte;
+				if(parte==partesMech.TIa) loc=partesMech.TI;
+				else if(parte==partesMech.TDa) loc=partesMech.TD;
+				else if(parte==partesMech.TCa) loc=partesMech.TC;
+				int numLoc=(int)loc;
+				if(estado.parteMechOperativa[numLoc]) {
+					if(!directo) {
+						int pupaBlindaje=Math.Min(puntos,estado.mech.Blindaje[(int)parte]);
+						estado.mech.Blindaje[(int)parte]-=pupaBlindaje;
+						puntos-=pupaBlindaje;
+					}
+					int pupaEstructura=Math.Min(puntos,estado.mech.EstructuraInterna[numLoc]);
+					estado.mech.EstructuraInterna[numLoc]-=pupaEstructura;
+					puntos-=pupaEstructura;
+					if(estado.mech.EstructuraInterna[numLoc]>0) {
+						if(pupaEstructura>0 && configJuego.ImpactosCriticos)
+							posibleImpactoCritico(loc,jugadorObjetivo);
+						return;
+					}
+					destruirParte(jugadorObjetivo,loc);
+				}
+				// Traspaso del daño a la parte interior
+				if(loc==partesMech.BI || loc==partesMech.PI)
+					loc=partesMech.TI;
+				else if(loc==partesMech.BD || loc==partesMech.PD)
+					loc=partesMech.TD;
+				else if(loc==partesMech.TI || loc==partesMech.TD)
+					loc=partesMech.TC;
+				else
+					return;	// Sin TC o sin CAB el mech ya está destruido
+				parte=loc;
+				if(angulo==anguloDisparo.Posterior)
+					parte=(loc==partesMech.TC) ? partesMech.TCa : ((loc==partesMech.TI) ? partesMech.TIa : partesMech.TDa);
+			}
+		}
+		// Destruye una parte del mech: un brazo o una pierna se amputan, un torso lateral se lleva su brazo,
+		// y sin TC o sin CAB el mech queda destruido
+		private void destruirParte(int jugadorObjetivo, partesMech pm) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			int numPM=(int)pm;
+			EventoTextoLog("\t\t  >>> " + pm + " destruida." + Environment.NewLine);
+			estado.parteMechOperativa[numPM]=false;
+			for(int k=0;k<estado.mech.Slots[numPM].Length;k++)
+				estado.mech.Slots[numPM][k].Impactado=true;
+			estado.mech.Blindaje[numPM]=0;
+			estado.mech.EstructuraInterna[numPM]=0;
+			int trasera=(pm==partesMech.TI) ? (int)partesMech.TIa : ((pm==partesMech.TD) ? (int)partesMech.TDa : (int)partesMech.TCa);
+			if(pm==partesMech.TI || pm==partesMech.TD || pm==partesMech.TC) {
+				estado.parteMechOperativa[trasera]=false;
+				estado.mech.Blindaje[trasera]=0;
+			}
+			// Anula, para todos los jugadores, las marcas de Narc e iNarc sobre la parte destruida
+			for(int k=0;k<numJugadores;k++) {
+				vectorEstados[k].parteConNarcTurnoJugador[jugadorObjetivo,numPM]=Int32.MaxValue;
+				vectorEstados[k].parteConiNarcTurnoJugador[jugadorObjetivo,numPM]=Int32.MaxValue;
+			}
+			if(pm==partesMech.BI || pm==partesMech.BD || pm==partesMech.PI || pm==partesMech.PD)
+				amputarMiembro(jugadorObjetivo,pm);
+			else if(pm==partesMech.TI && estado.parteMechOperativa[(int)partesMech.BI])
+				destruirParte(jugadorObjetivo,partesMech.BI);
+			else if(pm==partesMech.TD && estado.parteMechOperativa[(int)partesMech.BD])
+				destruirParte(jugadorObjetivo,partesMech.BD);
+			else if(pm==partesMech.TC || pm==partesMech.CAB)
+				mechDestruido(jugadorObjetivo);
+		}
+		private void mechDestruido(int jugadorObjetivo) {
+			if(!vectorEstados[jugadorObjetivo].mechOperativo)
+				return;
+			vectorEstados[jugadorObjetivo].mechOperativo=false;
+			jugadoresOperativos--;
+			EventoTextoLog("\t\t  >>> ¡¡ MECH DEL JUGADOR " + jugadorObjetivo + " DESTRUIDO!!" + Environment.NewLine);
+		}
+		// Impacto crítico en un slot al azar de los que puede recibirlo (los que cuenta posibleImpactoCritico),
+		// con el efecto del componente impactado
+		private void impactoCritico(partesMech pm, int jugadorObjetivo) {
+			EstadoMech estado=vectorEstados[jugadorObjetivo];
+			int numPM=(int)pm;
+			System.Collections.ArrayList libres=new System.Collections.ArrayList();
+			for(int i=0;i<estado.mech.Slots[numPM].Length;i++)
+				if(estado.mech.Slots[numPM][i].Impactado==false &&
+					((int)estado.mech.Slots[numPM][i].Clase)!=0 &&
+					estado.mech.Slots[numPM][i].Clase!=claseSlot.ARMADURA &&
+					estado.mech.Slots[numPM][i].Nombre != "DACM" &&
+					estado.mech.Slots[numPM][i].Nombre != "Miómetro Triple Fuerza")
+					libres.Add(i);
+			if(libres.Count==0)
+				return;
+			int slot=(int)libres[generador.Next(libres.Count)];
+			InfoSlot datosSlot=estado.mech.Slots[numPM][slot];
+			datosSlot.Impactado=true;
+			EventoTextoLog("\t\t  >>> IMPACTO CRÍTICO en el slot nº " + slot + " de " + pm + ": " + datosSlot.Nombre + "." +
+				Environment.NewLine);
+			EventoImpactoCritico(jugadorObjetivo,numPM,slot);
+			if(datosSlot.Clase==claseSlot.ACTUADOR) {
+				InfoActuador act=estado.mech.Actuadores[datosSlot.IndiceActuador];
+				act.Operativo=false;
+				act.Impactos++;
+				bool izquierdo=(pm==partesMech.BI || pm==partesMech.PI);
+				bool chequeo=false;
+				switch(act.Nombre) {
+					case "Cabina":
+						heridasMechWarrior(jugadorObjetivo,6);
+						break;
+					case "Motores":
+						if(act.Impactos>=3)
+							mechDestruido(jugadorObjetivo);
+						break;
+					case "Giroscopio":
+						estado.modChequeosGeneral+=3;
+						estado.vectorChequeosMovimientos[1]=estado.vectorChequeosMovimientos[2]=true;
+						chequeo=true;
+						break;
+					case "Sensores":
+						if(act.Impactos==1)
+							for(int i=0;i<estado.vectorModAtaqueArmas.Length;i++)
+								estado.vectorModAtaqueArmas[i]+=2;
+						else
+							estado.puedeAtacarArmas=false;
+						break;
+					case "Hombro":
+						estado.vectorModAtaqueArmas[numPM]+=4;
+						if(izquierdo)
+							estado.puedeAtacarPunetazosI=estado.puedeAtacarArmasFisicasI=false;
+						else
+							estado.puedeAtacarPunetazosD=estado.puedeAtacarArmasFisicasD=false;
+						break;
+					case "Brazo":
+					case "Antebrazo":
+						estado.vectorModAtaqueArmas[numPM]+=1;
+						estado.modChequeoLevantarse+=1;
+						if(izquierdo) {
+							estado.modAtacarPunetazosI+=2;
+							estado.modPupaPunetazosI/=2;
+							estado.modAtacarArmasFisicasI+=2;
+						}
+						else {
+							estado.modAtacarPunetazosD+=2;
+							estado.modPupaPunetazosD/=2;
+							estado.modAtacarArmasFisicasD+=2;
+						}
+						break;
+					case "Mano":
+						if(izquierdo) {
+							estado.modAtacarPunetazosI+=1;
+							estado.puedeAtacarArmasFisicasI=false;
+						}
+						else {
+							estado.modAtacarPunetazosD+=1;
+							estado.puedeAtacarArmasFisicasD=false;
+						}
+						break;
+					case "Cadera":
+						estado.modChequeosGeneral+=2;
+						estado.vectorChequeosMovimientos[1]=estado.vectorChequeosMovimientos[2]=true;
+						if(izquierdo)
+							estado.puedeAtacarPatadasI=false;
+						else
+							estado.puedeAtacarPatadasD=false;
+						chequeo=true;
+						break;
+					case "Muslo":
+					case "Pierna":
+					case "Pie":
+						estado.modChequeosGeneral+=1;
+						estado.vectorChequeosMovimientos[2]=true;
+						int modPatada=(act.Nombre=="Pie") ? 1 : 2;
+						if(izquierdo) {
+							estado.modAtacarPatadasI+=modPatada;
+							if(act.Nombre!="Pie")
+								estado.modPupaPatadasI/=2;
+						}
+						else {
+							estado.modAtacarPatadasD+=modPatada;
+							if(act.Nombre!="Pie")
+								estado.modPupaPatadasD/=2;
+						}
+						chequeo=true;
+						break;
+				}
+				// Chequeo de pilotaje al final de la fase de ataque en la que se produce el impacto
+				if(chequeo && configJuego.ChequeosPilotaje) {
+					if(faseActual==faseJuego.AtaqueFisico)
+						estado.numChequeosAtaqueFisico++;
+					else
+						estado.numChequeosAtaqueArmas++;
+				}
+			}
+			else if(datosSlot.IndiceEquipo!=-1) {
+				InfoEquipo equipo=estado.mech.Equipo[datosSlot.IndiceEquipo];
+				bool operativo=equipo.Operativo;
+				equipo.Operativo=false;
+				if(datosSlot.Clase==claseSlot.MUNICION) {
+					int numPuntos=datosSlot.pupaMunicion*equipo.Cantidad;
+					if(operativo && numPuntos>0 && datosSlot.Nombre!="M. Rifle Gauss" && datosSlot.Nombre!="M. Rifle Gauss Ligero") {
+						EventoTextoLog("\t\t  >>> Explosión de munición en " + pm + ": " + numPuntos + " Puntos de Daño." +
+							Environment.NewLine);
+						quitaPuntosLocalizacion(jugadorObjetivo,anguloDisparo.Frontal,pm,numPuntos,true);
+						heridasMechWarrior(jugadorObjetivo,2);
+					}
+				}
+				else if(operativo && (datosSlot.Nombre=="Radiador" || datosSlot.Nombre=="Radiador Doble"))
+					estado.mech.Radiadores--;
+				else if(operativo && datosSlot.Nombre=="Retroreactor")
+					estado.mech.Saltar--;
+			}
 		}
 	}
 }
