@@ -30,6 +30,30 @@ namespace BattleTech
             usarMASC = false;
         }
 
+        public DatosAccionMovimiento(ControlMovimiento control)
+        {
+            tipoMovimiento = (tipoMov)Enum.Parse(typeof(tipoMov), (string)control.comboBoxMov.SelectedItem);
+            columnaDestino = Convert.ToInt32(control.textBoxDestino.Text.Substring(0, 2)) - 1;
+            filaDestino = Convert.ToInt32(control.textBoxDestino.Text.Substring(2, 2)) - 1;
+            ladoDestino = control.comboBoxLadoDestino.SelectedIndex;
+            usarMASC = control.checkBoxMasc.Enabled && control.checkBoxMasc.Checked;
+
+            int numPasos = 0;
+            while (numPasos < control.vectorPasos.Length && control.vectorPasos[numPasos].Enabled &&
+                (string)control.vectorPasos[numPasos].comboBoxPaso.SelectedItem != null && (string)control.vectorPasos[numPasos].comboBoxPaso.SelectedItem != "")
+                numPasos++;
+            vectorMovimiento = new string[numPasos];
+            vectorCantidadMovimiento = new int[numPasos];
+            for (int i = 0; i < numPasos; i++)
+            {
+                vectorMovimiento[i] = (string)control.vectorPasos[i].comboBoxPaso.SelectedItem;
+                if (vectorMovimiento[i] == "Levantarse") // El lado se muestra de 1 a 6
+                    vectorCantidadMovimiento[i] = Convert.ToInt32(control.vectorPasos[i].textBoxPaso.Text) - 1;
+                else if (vectorMovimiento[i] != "Cuerpo a Tierra")
+                    vectorCantidadMovimiento[i] = Convert.ToInt32(control.vectorPasos[i].textBoxPaso.Text);
+            }
+        }
+
         //-------------------------------------------------
 
         public byte[] toDatosAccionMovimientoReducidos()

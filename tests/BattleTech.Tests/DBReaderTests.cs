@@ -8,7 +8,7 @@ namespace BattleTech.Tests
 {
 	public class DBReaderTests
 	{
-		static string Datos(string fichero)
+		internal static string Datos(string fichero)
 		{
 			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", fichero);
 		}

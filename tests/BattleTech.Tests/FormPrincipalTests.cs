@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Forms;
+using BattleTech;
+using Xunit;
+
+namespace BattleTech.Tests
+{
+	public class FormPrincipalTests
+	{
+		[Fact]
+		public void PartidaLocalSeJuegaConElBotonAceptarDeLaVentana()
+		{
+			FormPrincipal ventana = new FormPrincipal();
+			ventana.Show();
+			Mech[] mechs = { new DBReader().read(DBReaderTests.Datos("Lancero.dbm")), new DBReader().read(DBReaderTests.Datos("Centinela.dbm")) };
+			Mapa mapa = new MAPReader().read(DBReaderTests.Datos("Mapa8x8.bme"));
+			ventana.empezarJuego(mechs, mapa, new bool[2], new string[] { "", "" });
+
+			// Un destino al que no lleva ningún paso: Juego lo rechaza y el mismo jugador lo intenta de nuevo
+			ControlMovimiento control = (ControlMovimiento)ventana.panelControl.Controls[0];
+			control.comboBoxMov.SelectedItem = "Andar";
+			control.textBoxDestino.Text = (control.textBoxOrigen.Text == "0101") ? "0808" : "0101";
+			ventana.buttonAceptar.PerformClick();
+			Assert.Contains("Inténtelo de nuevo", ventana.labelMensaje.Text);
+			Assert.Same(control, ventana.panelControl.Controls[0]);
+			control.comboBoxMov.SelectedItem = "Inmovil";
+			control.textBoxDestino.Text = control.textBoxOrigen.Text;
+
+			// Cada fase con su control y su Aceptar, hasta el segundo turno
+			for (int i = 0; i < 20 && !ventana.pestLog.textBoxLog.Text.Contains("Orden Turno 2"); i++)
+				ventana.buttonAceptar.PerformClick();
+			ventana.Close();
+
+			foreach (string fase in new[] { "Fase Movimiento", "Fase Reacción", "Fase Ataque con Armas", "Fase Final de Turno", "Orden Turno 2" })
+				Assert.Contains(fase, ventana.pestLog.textBoxLog.Text);
+		}
+	}
+}
