@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 
 namespace BattleTech
 {
@@ -28,5 +31,88 @@ namespace BattleTech
 		{
 			return (array[0] << 24) | (array[1] << 16) | (array[2] << 8) | array[3];
 		}
+
+		/// <summary>
+		/// Método para recibir un código (un entero) a través de un networkstream.
+		/// A diferencia de recibirEntero, lanza una excepción si el otro extremo ha cerrado la conexión
+		/// </summary>
+		/// <param name="ns"></param>
+		/// <returns></returns>
+		public static int recibirCodigo(NetworkStream ns)
+		{
+			return toInt(leerBytes(ns, 4));
+		}
+
+		/// <summary>
+		/// Lee exactamente longitud bytes; Read devuelve 0 cuando el otro extremo ha cerrado la conexión
+		/// </summary>
+		private static byte[] leerBytes(NetworkStream ns, int longitud)
+		{
+			byte[] datos = new byte[longitud];
+			int count = 0;
+			while (count < longitud)
+			{
+				int leidos = ns.Read(datos, count, longitud - count);
+				if (leidos == 0)
+					throw new MiException("La conexión se ha cerrado.");
+				count += leidos;
+			}
+			return datos;
+		}
+
+		/// <summary>
+		/// Método para enviar un objeto serializable (BinaryFormatter) a través de un networkstream
+		/// </summary>
+		/// <param name="ns"></param>
+		/// <param name="objeto"></param>
+		public static void enviarObjeto(NetworkStream ns, object objeto)
+		{
+			MemoryStream ms = new MemoryStream();
+			new BinaryFormatter().Serialize(ms, objeto);
+			enviarDatos(ns, ms.ToArray());
+		}
+
+		/// <summary>
+		/// Método para recibir un objeto enviado con enviarObjeto. Lanza una excepción si se cierra la conexión
+		/// </summary>
+		/// <param name="ns"></param>
+		/// <returns></returns>
+		public static object recibirObjeto(NetworkStream ns)
+		{
+			byte[] datos = leerBytes(ns, recibirCodigo(ns));
+			return new BinaryFormatter().Deserialize(new MemoryStream(datos));
+		}
+
+		/// <summary>
+		/// Envía un mensaje: su código y, en orden, sus datos (int, bool, string con acentos,
+		/// array de bytes u objeto serializable)
+		/// </summary>
+		/// <param name="ns"></param>
+		/// <param name="codigo"></param>
+		/// <param name="datos"></param>
+		public static void enviarMensaje(NetworkStream ns, int codigo, params object[] datos)
+		{
+			enviarEntero(ns, codigo);
+			foreach (object dato in datos)
+				if (dato is int)
+					enviarEntero(ns, (int)dato);
+				else if (dato is bool)
+					enviarBool(ns, (bool)dato);
+				else if (dato is string)
+					enviarStringAcentos(ns, (string)dato);
+				else if (dato is byte[])
+					enviarDatos(ns, (byte[])dato);
+				else
+					enviarObjeto(ns, dato);
+		}
+	}
+
+	/// <summary>
+	/// Mensajes del servidor a los clientes durante una partida en red
+	/// </summary>
+	public enum mensajeRed
+	{
+		InicioJuego, NuevoTurno, TextoLog, CambioViento, Hexagono, EstadoMech, AmputarMiembro, ImpactoCritico,
+		Mensaje, PonerControl, QuitarControl, JuegoTerminado
 	}
 }
