@@ -8,7 +8,7 @@ namespace BattleTech
 	/// <summary>
 	/// Ventana principal del cliente de BattleTech: mapa, control de la fase, log y estado de los mechs
 	/// </summary>
-	public class FormPrincipal : System.Windows.Forms.Form
+	public partial class FormPrincipal : System.Windows.Forms.Form
 	{
 		public event delegadoBotonAceptar EventoPulsacionBotonAceptar;
 		public event delegadoLimpiarJuego EventoLimpiarJuego;
@@ -306,11 +306,14 @@ namespace BattleTech
 		}
 
 		/// <summary>
-		/// Entrega la acción del jugador al juego
+		/// Entrega la acción del jugador al juego, o al servidor en un juego en red
 		/// </summary>
 		private void aceptarAccion(object datos, bool automatico)
 		{
-			EventoPulsacionBotonAceptar(datos, automatico);
+			if (nsServidor != null)
+				enviarAccion(datos);
+			else
+				EventoPulsacionBotonAceptar(datos, automatico);
 		}
 		#endregion
 
@@ -445,6 +448,7 @@ namespace BattleTech
 			this.mainMenu = new System.Windows.Forms.MainMenu();
 			this.menuJuego = new System.Windows.Forms.MenuItem();
 			this.menuJuegoNuevo = new System.Windows.Forms.MenuItem();
+			this.menuConectar = new System.Windows.Forms.MenuItem();
 			this.menuOpciones = new System.Windows.Forms.MenuItem();
 			this.menuSalir = new System.Windows.Forms.MenuItem();
 			this.tabControl = new System.Windows.Forms.TabControl();
@@ -468,9 +472,11 @@ namespace BattleTech
 			// 
 			this.mainMenu.MenuItems.Add(this.menuJuego);
 			this.menuJuego.Text = "&Juego";
-			this.menuJuego.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.menuJuegoNuevo, this.menuOpciones, this.menuSalir});
+			this.menuJuego.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.menuJuegoNuevo, this.menuConectar, this.menuOpciones, this.menuSalir});
 			this.menuJuegoNuevo.Text = "&Nuevo juego...";
 			this.menuJuegoNuevo.Click += new System.EventHandler(this.menuJuegoNuevo_Click);
+			this.menuConectar.Text = "&Conectar a un servidor...";
+			this.menuConectar.Click += new System.EventHandler(this.menuConectar_Click);
 			this.menuOpciones.Text = "&Opciones...";
 			this.menuOpciones.Click += new System.EventHandler(this.menuOpciones_Click);
 			this.menuSalir.Text = "&Salir";

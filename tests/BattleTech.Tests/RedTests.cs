@@ -1,0 +1,89 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using BattleTech;
+using Xunit;
+
+namespace BattleTech.Tests
+{
+	public class RedTests
+	{
+		// Deja correr los BeginInvoke de los hilos de red hasta que se cumple la condición (como mucho 5 s)
+		static bool Esperar(Func<bool> condicion)
+		{
+			Stopwatch reloj = Stopwatch.StartNew();
+			while (!condicion() && reloj.ElapsedMilliseconds < 5000)
+			{
+				Application.DoEvents();
+				Thread.Sleep(5);
+			}
+			return condicion();
+		}
+
+		[Fact]
+		public void PartidaEnRedEntreDosClientesHastaQueUnoSeVa()
+		{
+			FormServidorBT servidor = new FormServidorBT();
+			FormPrincipal[] clientes = { new FormPrincipal(), new FormPrincipal() };
+			try
+			{
+				servidor.Show();
+				string[] mechs = { "Lancero.dbm", "Centinela.dbm" };
+				for (int i = 0; i < 2; i++)
+				{
+					// Los cuatro eventos de FormClienteNuevo, en su orden
+					clientes[i].Show();
+					Assert.True(clientes[i].conectarServidor("127.0.0.1"));
+					Assert.True(clientes[i].enviarDatosCliente("Piloto" + i, Color.Red, false, ""));
+					Assert.Equal(2, clientes[i].recibirConfiguracionServidor().MaxJugadores);
+					clientes[i].clienteNuevoAceptado(true, new Servidor("127.0.0.1", 12340), new DBReader().read(DBReaderTests.Datos(mechs[i])));
+				}
+				Assert.True(Esperar(() => servidor.tablaClientes.Rows.Count == 2));
+				servidor.textBoxMapa.Text = DBReaderTests.Datos("Mapa8x8.bme");
+				servidor.buttonEmpezar.PerformClick();
+
+				// Un tercer cliente queda rechazado (índice -1)
+				using (TcpClient tercero = new TcpClient("127.0.0.1", (int)puertosConexion.General))
+				{
+					Comunicacion.enviarObjeto(tercero.GetStream(), new Cliente(-1, "Tercero", "", 12340, Color.Blue, false, ""));
+					Assert.Equal(-1, Comunicacion.recibirCodigo(tercero.GetStream()));
+				}
+
+				// Cada fase la juega el cliente que recibe el control, con su Aceptar, hasta el segundo turno
+				for (int fase = 0; fase < 20 && !clientes[0].pestLog.textBoxLog.Text.Contains("Orden Turno 2"); fase++)
+				{
+					FormPrincipal turno = null;
+					Assert.True(Esperar(() => (turno = Array.Find(clientes, c => c.buttonAceptar.Enabled)) != null));
+					Control control = turno.panelControl.Controls[0];
+					if (control is ControlMovimiento)
+					{
+						((ControlMovimiento)control).comboBoxMov.SelectedItem = "Inmovil";
+						((ControlMovimiento)control).textBoxDestino.Text = ((ControlMovimiento)control).textBoxOrigen.Text;
+					}
+					turno.buttonAceptar.PerformClick();
+					Assert.True(Esperar(() => turno.panelControl.Controls.Count == 0 || turno.panelControl.Controls[0] != control));
+				}
+				Assert.True(Esperar(() => clientes[1].pestLog.textBoxLog.Text.Contains("Orden Turno 2")));
+				foreach (FormPrincipal cliente in clientes)
+					foreach (string texto in new[] { "Hexágonos iniciales", "Fase Movimiento", "Fase Final de Turno", "Orden Turno 2" })
+						Assert.Contains(texto, cliente.pestLog.textBoxLog.Text);
+
+				// El cliente 0 se va a mitad del juego: su mech muere y gana el otro
+				clientes[0].Close();
+				Assert.True(Esperar(() => clientes[1].pestLog.textBoxLog.Text.Contains("JUEGO TERMINADO")));
+				Assert.Contains("Jugador 1 (Piloto1): GANADOR", clientes[1].pestLog.textBoxLog.Text);
+				Assert.Contains("EL JUGADOR 0 SE HA DESCONECTADO", servidor.pestLog.textBoxLog.Text);
+				Assert.True(Esperar(() => servidor.buttonEmpezar.Enabled && servidor.tablaClientes.Rows.Count == 0));
+			}
+			finally
+			{
+				foreach (FormPrincipal cliente in clientes)
+					cliente.Close();
+				servidor.Close();
+			}
+		}
+	}
+}
