@@ -7,6 +7,9 @@ using System.Windows.Forms;
 using BattleTech;
 using Xunit;
 
+// Las ventanas de pruebas en paralelo tumban libgdiplus (SIGSEGV en GdipMeasureString al crear un Form)
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BattleTech.Tests
 {
 	public class RedTests
@@ -31,6 +34,7 @@ namespace BattleTech.Tests
 			try
 			{
 				servidor.Show();
+				servidor.textBoxJugadores.Text = "3";	// un hueco queda libre
 				string[] mechs = { "Lancero.dbm", "Centinela.dbm" };
 				for (int i = 0; i < 2; i++)
 				{
@@ -38,14 +42,14 @@ namespace BattleTech.Tests
 					clientes[i].Show();
 					Assert.True(clientes[i].conectarServidor("127.0.0.1"));
 					Assert.True(clientes[i].enviarDatosCliente("Piloto" + i, Color.Red, false, ""));
-					Assert.Equal(2, clientes[i].recibirConfiguracionServidor().MaxJugadores);
+					Assert.Equal(3, clientes[i].recibirConfiguracionServidor().MaxJugadores);
 					clientes[i].clienteNuevoAceptado(true, new Servidor("127.0.0.1", 12340), new DBReader().read(DBReaderTests.Datos(mechs[i])));
 				}
 				Assert.True(Esperar(() => servidor.tablaClientes.Rows.Count == 2));
 				servidor.textBoxMapa.Text = DBReaderTests.Datos("Mapa8x8.bme");
 				servidor.buttonEmpezar.PerformClick();
 
-				// Un tercer cliente queda rechazado (índice -1)
+				// Con el juego en marcha otro cliente queda rechazado (índice -1)
 				using (TcpClient tercero = new TcpClient("127.0.0.1", (int)puertosConexion.General))
 				{
 					Comunicacion.enviarObjeto(tercero.GetStream(), new Cliente(-1, "Tercero", "", 12340, Color.Blue, false, ""));
