@@ -111,8 +111,8 @@ namespace BattleTech
 			hilo.IsBackground = true;
 			hilo.Start(nsServidor);
 			labelJugador.ForeColor = mech.ColorMech;
-			labelJugador.Text = "Conectado al servidor " + servidor.ip + " como jugador " + clienteRed.indiceCliente +
-				". Esperando el comienzo del juego.";
+			labelJugador.Text = "Conectado a " + servidor.ip + " como jugador " + clienteRed.indiceCliente + "." +
+				Environment.NewLine + "Esperando el comienzo del juego.";
 		}
 
 		private void cerrarConexion()
@@ -274,6 +274,7 @@ namespace BattleTech
 					vectorEstados[j].mech = mechs[j];
 			}
 			mostrarMapa(mapa);
+			labelJugador.Text = "Juego empezado: es el jugador " + clienteRed.indiceCliente + ".";
 		}
 
 		/// <summary>
