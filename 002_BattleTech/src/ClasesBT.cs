@@ -102,6 +102,77 @@ namespace BattleTech
                 vectorCantidadMovimiento = new int[0];
             }
         }
+
+        //************
+
+        public void fromFile(string fichero)
+        {
+            StreamReader flujoLectura = null;
+            try
+            {
+                if (!File.Exists(fichero))
+                {
+                    MiException ex = new MiException("ERROR en formato del fichero de accion del Jugador Automatico. El fichero " + fichero + " no existe.");
+                    throw ex;
+                }
+
+                flujoLectura = new StreamReader(fichero, Encoding.ASCII);//Encoding por si tiene caracteres especiales
+
+                //leer el fichero: tipo de movimiento, destino, lado, MASC y pasos
+                string frase = flujoLectura.ReadLine();
+                if (frase != "Inmovil" && frase != "Andar" && frase != "Correr" && frase != "Saltar")
+                {
+                    MiException ex = new MiException("ERROR en formato del fichero de accion del Jugador Automatico. Se esperaba Inmovil, Andar, Correr o Saltar como tipo de movimiento.");
+                    throw ex;
+                }
+                tipoMovimiento = (tipoMov)Enum.Parse(typeof(tipoMov), frase);
+                if (tipoMovimiento != tipoMov.Inmovil)
+                {
+                    frase = flujoLectura.ReadLine();
+                    columnaDestino = Convert.ToInt32(frase.Substring(0, 2)) - 1;
+                    filaDestino = Convert.ToInt32(frase.Substring(2, 2)) - 1;
+                    ladoDestino = Convert.ToInt32(flujoLectura.ReadLine()) - 1;
+                    if (ladoDestino < 0 || ladoDestino > 5)
+                    {
+                        MiException ex = new MiException("ERROR en formato del fichero de accion del Jugador Automatico. El lado de destino debe estar entre 1 y 6.");
+                        throw ex;
+                    }
+                }
+                if (tipoMovimiento == tipoMov.Andar || tipoMovimiento == tipoMov.Correr)
+                {
+                    frase = flujoLectura.ReadLine();
+                    if (frase != "True" && frase != "False")
+                    {
+                        MiException ex = new MiException("ERROR en formato del fichero de accion del Jugador Automatico. Se esperaba True o False para usarMASC.");
+                        throw ex;
+                    }
+                    usarMASC = (frase == "True");
+                    int numPasos = Convert.ToInt32(flujoLectura.ReadLine());
+                    vectorMovimiento = new string[numPasos];
+                    vectorCantidadMovimiento = new int[numPasos];
+                    for (int i = 0; i < numPasos; i++)
+                    {
+                        vectorMovimiento[i] = flujoLectura.ReadLine();
+                        if (Array.IndexOf(new string[] { "Adelante", "Atras", "Izquierda", "Derecha", "Cuerpo a Tierra", "Levantarse" }, vectorMovimiento[i]) < 0)
+                        {
+                            MiException ex = new MiException("ERROR en formato del fichero de accion del Jugador Automatico. Paso de movimiento no válido.");
+                            throw ex;
+                        }
+                        vectorCantidadMovimiento[i] = Convert.ToInt32(flujoLectura.ReadLine());
+                        if (vectorMovimiento[i] == "Levantarse") // El lado se escribe de 1 a 6
+                            vectorCantidadMovimiento[i]--;
+                    }
+                }
+
+                flujoLectura.Close();
+            }
+            catch (Exception ex)
+            {
+                if (flujoLectura != null)
+                    flujoLectura.Close();
+                throw ex;
+            }
+        }
     }//fin clase DatosAccionMovimiento
 
 

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
@@ -260,6 +262,13 @@ namespace BattleTech
 			faseControl = fase;
 			labelJugador.Text = "Jugador " + Jugador + " (" + vectorEstados[Jugador].mech.Nombre + ") - " + fase;
 			labelJugador.ForeColor = vectorEstados[Jugador].mech.ColorMech;
+			if (jugadorAutomatico[Jugador])
+			{
+				// El programa juega cuando Juego ha terminado de poner la fase
+				control.Dispose();
+				BeginInvoke(new delegadoJugarAutomatico(jugarAutomatico), new object[] {Jugador, fase});
+				return;
+			}
 			panelControl.Controls.Add(control);
 			buttonAceptar.Enabled = true;
 		}
@@ -311,6 +320,100 @@ namespace BattleTech
 		private void aceptarAccion(object datos, bool automatico)
 		{
 			EventoPulsacionBotonAceptar(datos, automatico);
+		}
+		#endregion
+
+		#region Jugadores automáticos
+		private delegate void delegadoJugarAutomatico(int Jugador, faseJuego fase);
+
+		/// <summary>
+		/// Escribe la partida para el programa del jugador automático, lo ejecuta y entrega su acción al juego
+		/// </summary>
+		private void jugarAutomatico(int Jugador, faseJuego fase)
+		{
+			string carpeta = Path.Combine(Path.GetTempPath(), "BattleTech");
+			Directory.CreateDirectory(carpeta);
+			mapaJuego.toFile(Path.Combine(carpeta, "mapaJ" + Jugador + ".sbt"));
+			configJuego.toFile(Path.Combine(carpeta, "configJ" + Jugador + ".sbt"), mapaJuego.DirViento);
+			for (int i = 0; i < vectorEstados.Length; i++)
+				vectorEstados[i].mech.toFile(Path.Combine(carpeta, "defmechJ" + Jugador + "-" + i + ".sbt"));
+			string ficheroMechs = Path.Combine(carpeta, "mechsJ" + Jugador + ".sbt");
+			File.Delete(ficheroMechs);
+			StreamWriter sw = new StreamWriter(ficheroMechs, false, Encoding.ASCII);
+			sw.WriteLine("mechsSBT");
+			sw.WriteLine(vectorEstados.Length);
+			for (int i = 0; i < vectorEstados.Length; i++)
+				if (i == Jugador)
+					vectorEstados[i].toFile(sw, i);
+				else
+					vectorEstados[i].toFileReducido(sw, i);
+			sw.Close();
+			string ficheroAccion = Path.Combine(carpeta, "accionJ" + Jugador + ".sbt");
+			File.Delete(ficheroAccion);
+
+			object datos = accionPorDefecto(fase);
+			try
+			{
+				Process programa = new Process();
+				programa.StartInfo.UseShellExecute = false;
+				programa.StartInfo.WorkingDirectory = carpeta;
+				programa.StartInfo.FileName = programaJugador[Jugador];
+				programa.StartInfo.Arguments = Jugador + " " + fase;
+				if (Environment.OSVersion.Platform == PlatformID.Unix && programaJugador[Jugador].EndsWith(".exe"))
+				{
+					programa.StartInfo.FileName = "mono";
+					programa.StartInfo.Arguments = "\"" + programaJugador[Jugador] + "\" " + programa.StartInfo.Arguments;
+				}
+				programa.Start();
+				if (!programa.WaitForExit(configJuego.limitarTiempoJugadoresAutomaticos ? configJuego.tiempoJugadoresAutomaticos * 1000 : -1))
+				{
+					programa.Kill();
+					throw new MiException("El programa ha superado el tiempo límite.");
+				}
+
+				switch (fase)
+				{
+					case faseJuego.Movimiento:
+						((DatosAccionMovimiento)datos).fromFile(ficheroAccion);
+						break;
+					case faseJuego.Reaccion:
+						((DatosAccionReaccion)datos).fromFile(ficheroAccion);
+						break;
+					case faseJuego.AtaqueArmas:
+						((DatosAccionAtaqueArmas)datos).fromFile(ficheroAccion, mapaJuego, vectorEstados, Jugador);
+						break;
+					case faseJuego.AtaqueFisico:
+						((DatosAccionAtaqueFisico)datos).fromFile(ficheroAccion, mapaJuego, vectorEstados, Jugador);
+						break;
+					case faseJuego.FinalTurno:
+						((DatosAccionFinalTurno)datos).fromFile(ficheroAccion, vectorEstados, Jugador, configJuego.ApagarRadiadores);
+						break;
+				}
+			}
+			catch (Exception e)
+			{
+				textoLog("\t  Jugador automático " + Jugador + ": " + e.Message + Environment.NewLine +
+					"\t  Se usa la acción por defecto." + Environment.NewLine);
+				datos = accionPorDefecto(fase);
+			}
+			aceptarAccion(datos, true);
+		}
+
+		private object accionPorDefecto(faseJuego fase)
+		{
+			switch (fase)
+			{
+				case faseJuego.Movimiento:
+					return new DatosAccionMovimiento();
+				case faseJuego.Reaccion:
+					return new DatosAccionReaccion();
+				case faseJuego.AtaqueArmas:
+					return new DatosAccionAtaqueArmas();
+				case faseJuego.AtaqueFisico:
+					return new DatosAccionAtaqueFisico();
+				default:
+					return new DatosAccionFinalTurno();
+			}
 		}
 		#endregion
 

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using BattleTech;
+using Xunit;
+
+namespace BattleTech.Tests
+{
+	public class JugadorAutomaticoTests
+	{
+		static string programa = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+			"..", "..", "..", "..", "..", "stubs", "JugadorAutomatico", "bin", "Debug", "net48", "JugadorAutomatico.exe"));
+
+		static string jugar(string programaJugador1, string hasta)
+		{
+			FormPrincipal ventana = new FormPrincipal();
+			ventana.Show();
+			Mech[] mechs = { new DBReader().read(DBReaderTests.Datos("Lancero.dbm")), new DBReader().read(DBReaderTests.Datos("Centinela.dbm")) };
+			Mapa mapa = new MAPReader().read(DBReaderTests.Datos("Mapa8x8.bme"));
+			ventana.empezarJuego(mechs, mapa, new bool[] { true, true }, new string[] { programa, programaJugador1 });
+			// El primer programa aún no ha jugado: los mechs empiezan en esquinas opuestas
+			EstadoMech[] estados = ventana.juego.vectorEstados;
+			estados[0].filaMapa = estados[0].columnaMapa = 0;
+			estados[1].filaMapa = estados[1].columnaMapa = 7;
+			DateTime limite = DateTime.Now.AddSeconds(60);
+			while (!ventana.pestLog.textBoxLog.Text.Contains(hasta) && DateTime.Now < limite)
+				Application.DoEvents();
+			ventana.Close();
+			return ventana.pestLog.textBoxLog.Text;
+		}
+
+		[Fact]
+		public void DosJugadoresAutomaticosJueganSusFasesConElProgramaDelJugador()
+		{
+			string log = jugar(programa, "Orden Turno 3");
+
+			Assert.Contains("Orden Turno 3", log);
+			Assert.Contains("Jugador 0:" + Environment.NewLine + "\t\t  Andar hasta", log);
+		}
+
+		[Fact]
+		public void UnProgramaQueNoDaAccionRecibeLaAccionPorDefectoYElJuegoSigue()
+		{
+			string log = jugar(Path.Combine(Path.GetTempPath(), "no-existe.exe"), "Orden Turno 2");
+
+			Assert.Contains("Jugador automático 1", log);
+			Assert.Contains("Se usa la acción por defecto", log);
+			Assert.Contains("Orden Turno 2", log);
+		}
+	}
+}
