@@ -919,22 +919,24 @@ namespace BattleTech
 						estado.numChequeosAtaqueArmas++;
 				}
 			}
-			else if(datosSlot.IndiceEquipo!=-1) {
-				InfoEquipo equipo=estado.mech.Equipo[datosSlot.IndiceEquipo];
-				bool operativo=equipo.Operativo;
-				equipo.Operativo=false;
-				if(datosSlot.Clase==claseSlot.MUNICION) {
+			else {
+				if(datosSlot.IndiceEquipo!=-1) {
+					InfoEquipo equipo=estado.mech.Equipo[datosSlot.IndiceEquipo];
+					bool operativo=equipo.Operativo;
+					equipo.Operativo=false;
 					int numPuntos=datosSlot.pupaMunicion*equipo.Cantidad;
-					if(operativo && numPuntos>0 && datosSlot.Nombre!="M. Rifle Gauss" && datosSlot.Nombre!="M. Rifle Gauss Ligero") {
+					if(datosSlot.Clase==claseSlot.MUNICION && operativo && numPuntos>0 &&
+						datosSlot.Nombre!="M. Rifle Gauss" && datosSlot.Nombre!="M. Rifle Gauss Ligero") {
 						EventoTextoLog("\t\t  >>> Explosión de munición en " + pm + ": " + numPuntos + " Puntos de Daño." +
 							Environment.NewLine);
 						quitaPuntosLocalizacion(jugadorObjetivo,anguloDisparo.Frontal,pm,numPuntos,true);
 						heridasMechWarrior(jugadorObjetivo,2);
 					}
 				}
-				else if(operativo && (datosSlot.Nombre=="Radiador" || datosSlot.Nombre=="Radiador Doble"))
+				// Un radiador o un retroreactor menos (ocupan slots, pero no siempre tienen entrada en el equipo)
+				if(datosSlot.Nombre=="Radiador" || datosSlot.Nombre=="Radiador Doble")
 					estado.mech.Radiadores--;
-				else if(operativo && datosSlot.Nombre=="Retroreactor")
+				else if(datosSlot.Nombre=="Retroreactor")
 					estado.mech.Saltar--;
 			}
 		}
