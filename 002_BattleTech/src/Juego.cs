@@ -155,6 +155,7 @@ namespace BattleTech
 						if ( jugadorAutomatico )
 						{							
 							datosAccionMov = new DatosAccionMovimiento();
+							vectorEstados[ Jugador ].MovimientoTurno = new DatosMovimiento( datosAccionMov );
 							aceptarMovimientoJugador();
 						}
 					}
@@ -191,6 +192,8 @@ namespace BattleTech
 						if ( jugadorAutomatico )
 						{							
 							datosAccionAtaArmas = new DatosAccionAtaqueArmas();
+							vectorEstados[ Jugador ].AtaqueArmasTurno = new DatosAtaqueArmas( datosAccionAtaArmas,
+								vectorEstados[ Jugador ].mech );
 							aceptarAtaqueArmasJugador();
 						}
 					}
@@ -209,6 +212,8 @@ namespace BattleTech
 						if ( jugadorAutomatico ) 
 						{							
 							datosAccionAtaFisico = new DatosAccionAtaqueFisico();
+							vectorEstados[ Jugador ].AtaqueFisicoTurno = new DatosAtaqueFisico( datosAccionAtaFisico,
+								vectorEstados[ Jugador ].mech );
 							aceptarAtaqueFisicoJugador();
 						}
 					}
@@ -227,6 +232,8 @@ namespace BattleTech
 						if ( jugadorAutomatico ) 
 						{							
 							datosAccionFinTurno = new DatosAccionFinalTurno();
+							vectorEstados[ Jugador ].FinTurno = new DatosFinTurno( datosAccionFinTurno,
+								vectorEstados[ Jugador ].mech );
 							aceptarFinalTurnoJugador();
 						}
 					}

@@ -7,14 +7,21 @@ namespace BattleTech.Tests
 {
 	public class FormPrincipalTests
 	{
-		[Fact]
-		public void PartidaLocalSeJuegaConElBotonAceptarDeLaVentana()
+		// La ventana con una partida empezada entre los mechs de ejemplo, como tras el diálogo de juego nuevo
+		internal static FormPrincipal nuevaPartida(bool[] automaticos, string[] programas)
 		{
 			FormPrincipal ventana = new FormPrincipal();
 			ventana.Show();
 			Mech[] mechs = { new DBReader().read(DBReaderTests.Datos("Lancero.dbm")), new DBReader().read(DBReaderTests.Datos("Centinela.dbm")) };
 			Mapa mapa = new MAPReader().read(DBReaderTests.Datos("Mapa8x8.bme"));
-			ventana.empezarJuego(mechs, mapa, new bool[2], new string[] { "", "" });
+			ventana.empezarJuego(mechs, mapa, automaticos, programas);
+			return ventana;
+		}
+
+		[Fact]
+		public void PartidaLocalSeJuegaConElBotonAceptarDeLaVentana()
+		{
+			FormPrincipal ventana = nuevaPartida(new bool[2], new string[] { "", "" });
 
 			// Un destino al que no lleva ningún paso: Juego lo rechaza y el mismo jugador lo intenta de nuevo
 			ControlMovimiento control = (ControlMovimiento)ventana.panelControl.Controls[0];

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using BattleTech;
 using Xunit;
@@ -13,11 +14,7 @@ namespace BattleTech.Tests
 
 		static string jugar(string programaJugador1, string hasta)
 		{
-			FormPrincipal ventana = new FormPrincipal();
-			ventana.Show();
-			Mech[] mechs = { new DBReader().read(DBReaderTests.Datos("Lancero.dbm")), new DBReader().read(DBReaderTests.Datos("Centinela.dbm")) };
-			Mapa mapa = new MAPReader().read(DBReaderTests.Datos("Mapa8x8.bme"));
-			ventana.empezarJuego(mechs, mapa, new bool[] { true, true }, new string[] { programa, programaJugador1 });
+			FormPrincipal ventana = FormPrincipalTests.nuevaPartida(new bool[] { true, true }, new string[] { programa, programaJugador1 });
 			// El primer programa aún no ha jugado: los mechs empiezan en esquinas opuestas
 			EstadoMech[] estados = ventana.juego.vectorEstados;
 			estados[0].filaMapa = estados[0].columnaMapa = 0;
@@ -46,6 +43,24 @@ namespace BattleTech.Tests
 			Assert.Contains("Jugador automático 1", log);
 			Assert.Contains("Se usa la acción por defecto", log);
 			Assert.Contains("Orden Turno 2", log);
+		}
+
+		[Fact]
+		public void UnSaltoRechazadoDeUnJugadorAutomaticoNoMueveElMech()
+		{
+			FormPrincipal ventana = FormPrincipalTests.nuevaPartida(new bool[2], new string[] { "", "" });
+			EstadoMech estado = ventana.juego.vectorEstados[ventana.juego.Jugador];
+			int fila = estado.filaMapa, columna = estado.columnaMapa;
+			DatosAccionMovimiento salto = new DatosAccionMovimiento();
+			salto.tipoMovimiento = tipoMov.Saltar;  // sin retroreactores
+			salto.filaDestino = (fila + 4) % 8;
+			salto.columnaDestino = columna;
+
+			typeof(FormPrincipal).GetMethod("aceptarAccion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ventana, new object[] { salto, true });
+			ventana.Close();
+
+			Assert.Equal(fila, estado.filaMapa);
+			Assert.Equal(columna, estado.columnaMapa);
 		}
 	}
 }
