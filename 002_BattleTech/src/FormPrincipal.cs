@@ -271,6 +271,15 @@ namespace BattleTech
 			}
 			panelControl.Controls.Add(control);
 			buttonAceptar.Enabled = true;
+			maquetar(control);
+		}
+
+		// Mono calcula las barras de desplazamiento de los paneles del control sólo al maquetarlos de nuevo
+		private void maquetar(Control control)
+		{
+			foreach (Control hijo in control.Controls)
+				maquetar(hijo);
+			control.PerformLayout();
 		}
 
 		private void quitarControl()
@@ -439,15 +448,14 @@ namespace BattleTech
 				{
 					texto.Append("  " + (partesMech)p + ": blindaje " + mech.Blindaje[p]);
 					if (p < mech.EstructuraInterna.Length)
-					{
 						texto.Append(", estructura " + mech.EstructuraInterna[p]);
-						if (miembroAmputado[j, p])
-							texto.Append(" - AMPUTADO");
-						for (int k = 0; k < mech.Slots[p].Length; k++)
-							if (mech.Slots[p][k].Impactado)
-								texto.Append(" - Impacto: " + mech.Slots[p][k].Nombre);
-					}
-					if (!estado.parteMechOperativa[p]) texto.Append(" - DESTRUIDA");
+					if (p < mech.EstructuraInterna.Length && miembroAmputado[j, p])
+						texto.Append(" - AMPUTADO");
+					else if (!estado.parteMechOperativa[p])
+						texto.Append(" - DESTRUIDA");
+					for (int k = 0; p < mech.Slots.Length && k < mech.Slots[p].Length; k++)
+						if (mech.Slots[p][k].Impactado)
+							texto.Append(" - Impacto: " + mech.Slots[p][k].Nombre);
 					texto.Append(Environment.NewLine);
 				}
 				texto.Append(Environment.NewLine);
