@@ -38,25 +38,6 @@ namespace BattleTech
 			this.openFileDialog2.RestoreDirectory=false;
 		}
 
-		private Color leerColor()
-		{
-			Color color = this.labelColor.BackColor;
-			bool repite = true;
-			while (repite)
-			{
-				repite = false;
-				if (this.colorDialog1.ShowDialog()==DialogResult.OK)
-					if ((colorDialog1.Color.R==Color.White.R && colorDialog1.Color.G==Color.White.G && colorDialog1.Color.B==Color.White.B) ||
-						(colorDialog1.Color.R==Color.Black.R && colorDialog1.Color.G==Color.Black.G && colorDialog1.Color.B==Color.Black.B))
-					{
-						MessageBox.Show("Color no permitido.\nEscoja un color que no sea el blanco ni el negro.");
-						repite=true;
-					}
-					else color = colorDialog1.Color;
-			}
-			return color;
-		}
-
 		#region Código generado por el Diseñador de Windows Forms
 		private void InitializeComponent()
 		{
@@ -156,7 +137,7 @@ namespace BattleTech
 
 		private void labelColor_DoubleClick(object sender, System.EventArgs e)
 		{
-			this.labelColor.BackColor=leerColor();
+			this.labelColor.BackColor=FormClienteNuevo.leerColor(this.colorDialog1, this.labelColor.BackColor);
 		}
 
 		private void checkBoxAutomatico_CheckedChanged(object sender, System.EventArgs e)

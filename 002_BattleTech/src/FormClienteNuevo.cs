@@ -141,14 +141,13 @@ namespace BattleTech
 			return aux;
 		}
 
-		private Color leerColor()
+		internal static Color leerColor(ColorDialog colorDialog1, Color color)
 		{
-			Color color = this.labelColor.BackColor;
 			bool repite = true;
 			while (repite)
 			{				
 				repite = false;
-				if (this.colorDialog1.ShowDialog()==DialogResult.OK)
+				if (colorDialog1.ShowDialog()==DialogResult.OK)
 					if ((colorDialog1.Color.R==Color.White.R && colorDialog1.Color.G==Color.White.G && colorDialog1.Color.B==Color.White.B) || 
 						(colorDialog1.Color.R==Color.Black.R && colorDialog1.Color.G==Color.Black.G && colorDialog1.Color.B==Color.Black.B))
 				{
@@ -539,13 +538,13 @@ namespace BattleTech
 			if (this.openFileDialog1.ShowDialog()==DialogResult.OK) /*Si el usuario selecciono el fichero*/
 			{
 				this.textBoxMech.Text=this.openFileDialog1.FileName;	   //Rellena el campo del texBox con el path del Mech
-				this.labelColor.BackColor=leerColor();//Leo el color del mech
+				this.labelColor.BackColor=leerColor(this.colorDialog1, this.labelColor.BackColor);//Leo el color del mech
 			} 
 		}
 
 		private void labelColor_DoubleClick(object sender, System.EventArgs e)
 		{
-			this.labelColor.BackColor=leerColor();
+			this.labelColor.BackColor=leerColor(this.colorDialog1, this.labelColor.BackColor);
 		}
 
 		private void FormClienteNuevo_Closing(object sender, System.ComponentModel.CancelEventArgs e)
