@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using BattleTech;
 using Xunit;
 
-// Las ventanas de pruebas en paralelo tumban libgdiplus (SIGSEGV en GdipMeasureString al crear un Form)
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BattleTech.Tests
 {
 	public class RedTests
