@@ -9,7 +9,7 @@ namespace BattleTech.Tests
 {
 	public class JugadorAutomaticoTests
 	{
-		static string programa = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+		internal static string programa = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
 			"..", "..", "..", "..", "..", "stubs", "JugadorAutomatico", "bin", "Debug", "net48", "JugadorAutomatico.exe"));
 
 		static string jugar(string programaJugador1, string hasta)

@@ -35,10 +35,10 @@ namespace BattleTech.Tests
 				string[] mechs = { "Lancero.dbm", "Centinela.dbm" };
 				for (int i = 0; i < 2; i++)
 				{
-					// Los cuatro eventos de FormClienteNuevo, en su orden
+					// Los cuatro eventos de FormClienteNuevo, en su orden; el cliente 1 es automático
 					clientes[i].Show();
 					Assert.True(clientes[i].conectarServidor("127.0.0.1"));
-					Assert.True(clientes[i].enviarDatosCliente("Piloto" + i, Color.Red, false, ""));
+					Assert.True(clientes[i].enviarDatosCliente("Piloto" + i, Color.Red, i == 1, JugadorAutomaticoTests.programa));
 					Assert.Equal(3, clientes[i].recibirConfiguracionServidor().MaxJugadores);
 					clientes[i].clienteNuevoAceptado(true, new Servidor("127.0.0.1", 12340), new DBReader().read(DBReaderTests.Datos(mechs[i])));
 				}
@@ -53,7 +53,7 @@ namespace BattleTech.Tests
 					Assert.Equal(-1, Comunicacion.recibirCodigo(tercero.GetStream()));
 				}
 
-				// Cada fase la juega el cliente que recibe el control, con su Aceptar, hasta el segundo turno
+				// El cliente humano juega cada fase con su Aceptar y el automático con su programa, hasta el segundo turno
 				for (int fase = 0; fase < 20 && !clientes[0].pestLog.textBoxLog.Text.Contains("Orden Turno 2"); fase++)
 				{
 					FormPrincipal turno = null;
@@ -71,6 +71,8 @@ namespace BattleTech.Tests
 				foreach (FormPrincipal cliente in clientes)
 					foreach (string texto in new[] { "Hexágonos iniciales", "Fase Movimiento", "Fase Final de Turno", "Orden Turno 2" })
 						Assert.Contains(texto, cliente.pestLog.textBoxLog.Text);
+				Assert.Contains("Jugador 1:" + Environment.NewLine + "\t\t  Andar hasta", clientes[1].pestLog.textBoxLog.Text);
+				Assert.DoesNotContain("Se usa la acción por defecto", clientes[1].pestLog.textBoxLog.Text);
 
 				// El cliente 0 se va a mitad del juego: su mech muere y gana el otro
 				clientes[0].Close();
