@@ -20,6 +20,7 @@ namespace BattleTech
 
 		private void menuConectar_Click(object sender, System.EventArgs e)
 		{
+			limpiarJuego();
 			FormClienteNuevo formClienteNuevo = new FormClienteNuevo();
 			formClienteNuevo.EventoConectarServidor += new delegadoConectarServidor(conectarServidor);
 			formClienteNuevo.EventoEnviarDatosCliente += new delegadoEnviarDatosCliente(enviarDatosCliente);

@@ -71,14 +71,23 @@ namespace BattleTech
 		#region Menú
 		private void menuJuegoNuevo_Click(object sender, System.EventArgs e)
 		{
+			limpiarJuego();
+			FormJuegoNuevo formJuegoNuevo = new FormJuegoNuevo(numJugadores, ref configJuego);
+			formJuegoNuevo.EventoJuegoNuevoAceptado += new delegadoJuegoNuevoAceptado(empezarJuego);
+			formJuegoNuevo.ShowDialog(this);
+		}
+
+		/// <summary>
+		/// Deja la ventana sin juego: termina el juego local y cierra la conexión con el servidor
+		/// </summary>
+		private void limpiarJuego()
+		{
+			cerrarConexion();
 			if (juego != null)
 			{
 				EventoLimpiarJuego();
 				juego = null;
 			}
-			FormJuegoNuevo formJuegoNuevo = new FormJuegoNuevo(numJugadores, ref configJuego);
-			formJuegoNuevo.EventoJuegoNuevoAceptado += new delegadoJuegoNuevoAceptado(empezarJuego);
-			formJuegoNuevo.ShowDialog(this);
 		}
 
 		private void menuOpciones_Click(object sender, System.EventArgs e)
