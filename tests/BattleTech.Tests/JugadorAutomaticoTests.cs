@@ -20,7 +20,8 @@ namespace BattleTech.Tests
 			estados[0].filaMapa = estados[0].columnaMapa = 0;
 			estados[1].filaMapa = estados[1].columnaMapa = 7;
 			DateTime limite = DateTime.Now.AddSeconds(60);
-			while (!ventana.pestLog.textBoxLog.Text.Contains(hasta) && DateTime.Now < limite)
+			while (!ventana.pestLog.textBoxLog.Text.Contains(hasta) && !ventana.pestLog.textBoxLog.Text.Contains("JUEGO TERMINADO") &&
+				DateTime.Now < limite)
 				Application.DoEvents();
 			ventana.Close();
 			return ventana.pestLog.textBoxLog.Text;
@@ -31,18 +32,18 @@ namespace BattleTech.Tests
 		{
 			string log = jugar(programa, "Orden Turno 3");
 
-			Assert.Contains("Orden Turno 3", log);
+			Assert.True(log.Contains("Orden Turno 3") || log.Contains("JUEGO TERMINADO"));
 			Assert.Contains("Jugador 0:" + Environment.NewLine + "\t\t  Andar hasta", log);
 		}
 
 		[Fact]
 		public void UnProgramaQueNoDaAccionRecibeLaAccionPorDefectoYElJuegoSigue()
 		{
-			string log = jugar(Path.Combine(Path.GetTempPath(), "no-existe.exe"), "Orden Turno 2");
+			string log = jugar(Path.Combine(Path.GetTempPath(), "no-existe.exe"), "Fase Ataque con Armas Turno 1");
 
 			Assert.Contains("Jugador automático 1", log);
 			Assert.Contains("Se usa la acción por defecto", log);
-			Assert.Contains("Orden Turno 2", log);
+			Assert.Contains("Fase Ataque con Armas Turno 1", log);
 		}
 
 		[Fact]

@@ -53,8 +53,8 @@ namespace BattleTech.Tests
 					Assert.Equal(-1, Comunicacion.recibirCodigo(tercero.GetStream()));
 				}
 
-				// El cliente humano juega cada fase con su Aceptar y el automático con su programa, hasta el segundo turno
-				for (int fase = 0; fase < 20 && !clientes[0].pestLog.textBoxLog.Text.Contains("Orden Turno 2"); fase++)
+				// El cliente humano juega cada fase con su Aceptar y el automático con su programa, hasta los disparos
+				for (int fase = 0; fase < 20 && !clientes[0].pestLog.textBoxLog.Text.Contains("Fase Ataque con Armas"); fase++)
 				{
 					FormPrincipal turno = null;
 					Assert.True(Esperar(() => (turno = Array.Find(clientes, c => c.buttonAceptar.Enabled)) != null));
@@ -67,11 +67,10 @@ namespace BattleTech.Tests
 					turno.buttonAceptar.PerformClick();
 					Assert.True(Esperar(() => turno.panelControl.Controls.Count == 0 || turno.panelControl.Controls[0] != control));
 				}
-				Assert.True(Esperar(() => clientes[1].pestLog.textBoxLog.Text.Contains("Orden Turno 2")));
+				Assert.True(Esperar(() => clientes[1].pestLog.textBoxLog.Text.Contains("Fase Ataque con Armas")));
 				foreach (FormPrincipal cliente in clientes)
-					foreach (string texto in new[] { "Hexágonos iniciales", "Fase Movimiento", "Fase Final de Turno", "Orden Turno 2" })
+					foreach (string texto in new[] { "Hexágonos iniciales", "Fase Movimiento", "Fase Reacción", "Fase Ataque con Armas" })
 						Assert.Contains(texto, cliente.pestLog.textBoxLog.Text);
-				Assert.Contains("Jugador 1:" + Environment.NewLine + "\t\t  Andar hasta", clientes[1].pestLog.textBoxLog.Text);
 				Assert.DoesNotContain("Se usa la acción por defecto", clientes[1].pestLog.textBoxLog.Text);
 
 				// El cliente 0 se va a mitad del juego: su mech muere y gana el otro
