@@ -20,7 +20,6 @@ namespace BattleTech
 
 		private void menuConectar_Click(object sender, System.EventArgs e)
 		{
-			limpiarJuego();
 			FormClienteNuevo formClienteNuevo = new FormClienteNuevo();
 			formClienteNuevo.EventoConectarServidor += new delegadoConectarServidor(conectarServidor);
 			formClienteNuevo.EventoEnviarDatosCliente += new delegadoEnviarDatosCliente(enviarDatosCliente);
@@ -40,7 +39,9 @@ namespace BattleTech
 		{
 			try
 			{
-				tcpServidor = new TcpClient(ipServidor, (int)puertosConexion.General);
+				TcpClient tcp = new TcpClient(ipServidor, (int)puertosConexion.General);
+				limpiarJuego();
+				tcpServidor = tcp;
 				nsServidor = tcpServidor.GetStream();
 				return true;
 			}
@@ -154,7 +155,8 @@ namespace BattleTech
 						{
 							Mapa mapa = (Mapa)Comunicacion.recibirObjeto(nsLectura);
 							Mech[] mechs = (Mech[])Comunicacion.recibirObjeto(nsLectura);
-							enVentana(delegate { empezarJuegoRed(mapa, mechs); });
+							DatosConfiguracion config = (DatosConfiguracion)Comunicacion.recibirObjeto(nsLectura);
+							enVentana(delegate { configJuego = config; empezarJuegoRed(mapa, mechs); });
 							break;
 						}
 						case mensajeRed.NuevoTurno:
@@ -242,7 +244,7 @@ namespace BattleTech
 			{
 				try
 				{
-					enVentana(delegate { conexionPerdida(); });
+					enVentana(delegate { if (nsLectura == nsServidor) conexionPerdida(); });
 				}
 				catch (Exception)
 				{

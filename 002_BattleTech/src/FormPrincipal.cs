@@ -55,6 +55,8 @@ namespace BattleTech
 		static private PointF[] lados = {new PointF(29.5f, 0), new PointF(51.6f, 12.75f), new PointF(51.6f, 38.25f),
 			new PointF(29.5f, 51), new PointF(7.4f, 38.25f), new PointF(7.4f, 12.75f)};
 		private Font fuente = new Font(FontFamily.GenericSansSerif, 7);
+		private Font fuenteHex = new Font(FontFamily.GenericSansSerif, 6.5f);
+		private StringFormat centrado = new StringFormat() { Alignment = StringAlignment.Center };
 		#endregion
 
 		public FormPrincipal()
@@ -71,7 +73,6 @@ namespace BattleTech
 		#region Menú
 		private void menuJuegoNuevo_Click(object sender, System.EventArgs e)
 		{
-			limpiarJuego();
 			FormJuegoNuevo formJuegoNuevo = new FormJuegoNuevo(numJugadores, ref configJuego);
 			formJuegoNuevo.EventoJuegoNuevoAceptado += new delegadoJuegoNuevoAceptado(empezarJuego);
 			formJuegoNuevo.ShowDialog(this);
@@ -117,6 +118,7 @@ namespace BattleTech
 		/// </summary>
 		public void empezarJuego(Mech[] vectorM, Mapa mapa, bool[] jugAutomatico, string[] programa)
 		{
+			limpiarJuego();
 			jugadorAutomatico = jugAutomatico;
 			programaJugador = programa;
 			numJugadores = vectorM.Length;
@@ -524,14 +526,14 @@ namespace BattleTech
 			else if (hex.Objeto == tipoObjeto.BosqueDenso) texto = "B. denso";
 			else if (hex.Objeto == tipoObjeto.Bunker) texto = "Bunker " + hex.FCEdificio;
 			else if (hex.Objeto != tipoObjeto.Nada) texto = "Edificio " + hex.FCEdificio;
-			if (hex.ConFuego) texto = "Fuego " + texto;
-			else if (hex.ConHumo) texto = "Humo " + texto;
+			if (hex.ConFuego) texto += " Fuego";
+			else if (hex.ConHumo) texto += " Humo";
 			if (hex.NumGarrotes > 0) texto += " G:" + hex.NumGarrotes;
 			g.DrawString(((columna < 9) ? "0" : "") + (columna + 1) + ((fila < 9) ? "0" : "") + (fila + 1),
 				fuente, Brushes.Black, esquina.X + 17, esquina.Y + 2);
 			if (hex.Nivel != 0)
 				g.DrawString("Nivel " + hex.Nivel, fuente, Brushes.Black, esquina.X + 14, esquina.Y + 12);
-			g.DrawString(texto, fuente, Brushes.Black, new RectangleF(esquina.X + 6, esquina.Y + 34, 48, 16));
+			g.DrawString(texto, fuenteHex, Brushes.Black, new RectangleF(esquina.X + 1, esquina.Y + 21, 57, 30), centrado);
 		}
 
 		private void dibujarMech(Graphics g, EstadoMech estado, int Jugador)

@@ -349,7 +349,7 @@ namespace BattleTech
 			for (int i = 0; i < mechs.Length; i++)
 				if (vectorDatosClientes[i] != null && vectorDatosClientes[i].clienteConectado)
 					mechs[i] = vectorDatosClientes[i].mech;
-			enviar(-1, mensajeRed.InicioJuego, mapa, mechs);
+			enviar(-1, mensajeRed.InicioJuego, mapa, mechs, configJuego);
 			buttonEmpezar.Enabled = false;
 			pestLog.textBoxLog.AppendText("Juego empezado." + Environment.NewLine);
 

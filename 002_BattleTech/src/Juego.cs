@@ -269,7 +269,7 @@ namespace BattleTech
 		// El servidor usa este manejador para matar el jugador cuando se ha desconectado
 		void manejadorMatarJugador( int indiceCliente )
 		{
-			if ( vectorEstados[ indiceCliente ].ultimoTurno != -1 ) // Si el jugador no ha muerto ya
+			if ( vectorEstados[ indiceCliente ].mechOperativo ) // Si el jugador no ha muerto ya
 			{
 				if ( Jugador == indiceCliente ) // Si es el turno del jugador muerto, los demás deben esperar
 					switch ( faseActual )

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using BattleTech;
 using Xunit;
@@ -22,9 +23,18 @@ namespace BattleTech.Tests
 		public void PartidaLocalSeJuegaConElBotonAceptarDeLaVentana()
 		{
 			FormPrincipal ventana = nuevaPartida(new bool[2], new string[] { "", "" });
+			ControlMovimiento control = (ControlMovimiento)ventana.panelControl.Controls[0];
+
+			// Los diálogos de juego nuevo y de conexión, cancelados, dejan el juego en marcha
+			foreach (string menu in new[] { "menuJuegoNuevo_Click", "menuConectar_Click" })
+			{
+				ventana.BeginInvoke((MethodInvoker)delegate { Application.OpenForms[Application.OpenForms.Count - 1].Close(); });
+				typeof(FormPrincipal).GetMethod(menu, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ventana, new object[] { null, EventArgs.Empty });
+				Assert.Same(control, ventana.panelControl.Controls[0]);
+				Assert.True(ventana.buttonAceptar.Enabled);
+			}
 
 			// Un destino al que no lleva ningún paso: Juego lo rechaza y el mismo jugador lo intenta de nuevo
-			ControlMovimiento control = (ControlMovimiento)ventana.panelControl.Controls[0];
 			control.comboBoxMov.SelectedItem = "Andar";
 			control.textBoxDestino.Text = (control.textBoxOrigen.Text == "0101") ? "0808" : "0101";
 			ventana.buttonAceptar.PerformClick();
