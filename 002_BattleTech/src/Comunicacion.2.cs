@@ -34,7 +34,7 @@ namespace BattleTech
 
 		/// <summary>
 		/// Método para recibir un código (un entero) a través de un networkstream.
-		/// A diferencia de recibirEntero, lanza una excepción si el otro extremo ha cerrado la conexión
+		/// Lanza una excepción si el otro extremo ha cerrado la conexión
 		/// </summary>
 		/// <param name="ns"></param>
 		/// <returns></returns>

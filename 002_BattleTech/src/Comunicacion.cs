@@ -57,7 +57,7 @@ namespace BattleTech
 				byte[] tamaño = new byte[4];
 				while(count < tamaño.Length)
 				{
-					count += ns.Read(tamaño, count, tamaño.Length - count);
+					count += comprobarLeidos(ns.Read(tamaño, count, tamaño.Length - count));
 				}
 
 				int longitud = toInt(tamaño);
@@ -65,7 +65,7 @@ namespace BattleTech
 				byte[] datos = new byte[longitud];
 				while(count < datos.Length)
 				{
-					count += ns.Read(datos, count, datos.Length - count);
+					count += comprobarLeidos(ns.Read(datos, count, datos.Length - count));
 				}
 
 				return datos;
@@ -119,7 +119,7 @@ namespace BattleTech
 				byte[] miEntero = new byte[4];
 				while(count < miEntero.Length)
 				{
-					count += ns.Read(miEntero, count, miEntero.Length - count);
+					count += comprobarLeidos(ns.Read(miEntero, count, miEntero.Length - count));
 				}
 				int entero = toInt(miEntero);
 				return entero;
@@ -176,7 +176,7 @@ namespace BattleTech
 				byte[] miEntero = new byte[1];
 				while(count < miEntero.Length)
 				{
-					count += ns.Read(miEntero, count, miEntero.Length - count);
+					count += comprobarLeidos(ns.Read(miEntero, count, miEntero.Length - count));
 				}
 				bool buleano=false;
 				if ((int)miEntero[0] == 1)
@@ -238,7 +238,7 @@ namespace BattleTech
 				byte[] tamaño = new byte[4];
 				while(count < tamaño.Length)
 				{
-					count += ns.Read(tamaño, count, tamaño.Length - count);
+					count += comprobarLeidos(ns.Read(tamaño, count, tamaño.Length - count));
 				}
 				int longitud = toInt(tamaño);
 				//recibimos ls bytes de tamaño de longitud y los convertimos a un string ASCII
@@ -246,7 +246,7 @@ namespace BattleTech
 				byte[] datos = new byte[longitud];
 				while(count < datos.Length)
 				{
-					count += ns.Read(datos, count, datos.Length - count);
+					count += comprobarLeidos(ns.Read(datos, count, datos.Length - count));
 				}
 				string miString = ASCII.GetString(datos);
 				return miString;
@@ -306,7 +306,7 @@ namespace BattleTech
 				byte[] tamaño = new byte[4];
 				while(count < tamaño.Length)
 				{
-					count += ns.Read(tamaño, count, tamaño.Length - count);
+					count += comprobarLeidos(ns.Read(tamaño, count, tamaño.Length - count));
 				}
 				int longitud = toInt(tamaño);
 				//recibimos ls bytes de tamaño de longitud y los convertimos a un string UTF8
@@ -314,7 +314,7 @@ namespace BattleTech
 				byte[] datos = new byte[longitud];
 				while(count < datos.Length)
 				{
-					count += ns.Read(datos, count, datos.Length - count);
+					count += comprobarLeidos(ns.Read(datos, count, datos.Length - count));
 				}
 				string miString = System.Text.Encoding.UTF8.GetString(datos);
 				return miString;
@@ -325,7 +325,20 @@ namespace BattleTech
 			}
 		}
 
-
+		/// <summary>
+		/// Método que comprueba lo leído de un networkstream: Read devuelve 0 cuando el otro extremo ha cerrado la conexión
+		/// </summary>
+		/// <param name="leidos"></param>
+		/// <returns></returns>
+		private static int comprobarLeidos(int leidos)
+		{
+			if (leidos == 0)
+			{
+				MiException mi = new MiException("La conexión se ha cerrado.");
+				throw mi;
+			}
+			return leidos;
+		}
 
 
 		/// <summary>

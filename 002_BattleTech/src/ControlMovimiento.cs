@@ -369,7 +369,8 @@ namespace BattleTech
 					else
 					{
 						vectorPasos[indice+1].Enabled=true;
-						// Añadimos la llamada al método en este control, sólo cuando esta activo
+						// Añadimos la llamada al método en este control, sólo cuando esta activo, y una sola vez
+						vectorPasos[indice+1].comboBoxPaso.SelectedIndexChanged-=new EventHandler(cambioCombo);
 						vectorPasos[indice+1].comboBoxPaso.SelectedIndexChanged+=new EventHandler(cambioCombo);
 					}
 			}
@@ -421,14 +422,15 @@ namespace BattleTech
 				// Rellenamos todos los combobox con las opciones de moverse
 				for(int i=0;i<tamVecPasos;i++)
 				{
+					string pasoAnterior=vectorPasos[i].comboBoxPaso.Text;
 					vectorPasos[i].comboBoxPaso.Items.Clear();
 					vectorPasos[i].comboBoxPaso.Items.AddRange(vector);
 					// Si no se puede levantar quitamos esa opción
 					if(!puedeLevantarse) vectorPasos[i].comboBoxPaso.Items.RemoveAt(vector.Length-1);
 
 					// Ponemos el valor que ya estaba antes, si ya tenia o asignamos uno nuevo
-					if(vectorPasos[i].comboBoxPaso.Items.IndexOf(vectorPasos[i].comboBoxPaso.Text)!=-1)
-						vectorPasos[i].comboBoxPaso.SelectedItem=vectorPasos[i].comboBoxPaso.Items[vectorPasos[i].comboBoxPaso.Items.IndexOf(vectorPasos[i].comboBoxPaso.Text)];
+					if(vectorPasos[i].comboBoxPaso.Items.IndexOf(pasoAnterior)!=-1)
+						vectorPasos[i].comboBoxPaso.SelectedItem=vectorPasos[i].comboBoxPaso.Items[vectorPasos[i].comboBoxPaso.Items.IndexOf(pasoAnterior)];
 					else
 						vectorPasos[i].comboBoxPaso.SelectedItem=vectorPasos[i].comboBoxPaso.Items[0];
 				}

@@ -1144,7 +1144,7 @@ namespace BattleTech
 		
 				// Vemos si los actuadores de los brazos están on/off
 				// True si el mech tiene brazos.
-				if (leerInt(file)==65535) mech.ConBrazos=false; // trigger
+				if (leerInt(file)==0) mech.ConBrazos=false; // trigger
 				leerInt(file);
 				if (leerInt(file)==0) mech.HombroIzdo=false;
 				if (leerInt(file)==0) mech.BrazoIzdo=false;

@@ -38,6 +38,7 @@ namespace BattleTech
 
 		public void toFile (string fichero, int dirViento)
 		{
+			StreamWriter sw = null;
 			try
 			{
 				if(File.Exists(fichero))
@@ -45,7 +46,7 @@ namespace BattleTech
 					File.SetAttributes(fichero,FileAttributes.Normal);
 					File.Delete(fichero);
 				}
-				StreamWriter sw = new StreamWriter(fichero,false,System.Text.Encoding.ASCII);
+				sw = new StreamWriter(fichero,false,System.Text.Encoding.ASCII);
 			
 				sw.WriteLine("configSBT");
 				sw.WriteLine(this.Incendios);
@@ -72,6 +73,9 @@ namespace BattleTech
 			}
 			catch(Exception)
 			{
+				// El fichero queda cerrado y el error pasa a quien guarda
+				if(sw != null) sw.Close();
+				throw;
 			}
 		}
 	}

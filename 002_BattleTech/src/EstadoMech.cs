@@ -334,8 +334,9 @@ namespace BattleTech
 					sw.WriteLine(this.vectorLocDisparadasTurno[i]);
 				}
 				
-				//Lista de munición a expulsar
-				sw.WriteLine(this.listaMunicionExpulsar.Count);
+				//Lista de munición a expulsar: el número de posiciones escritas y las posiciones
+				int numMunicionExpulsar = 0;
+				StringWriter posicionesExpulsar = new StringWriter();
 				System.Collections.IEnumerator enumerator = this.listaMunicionExpulsar.GetEnumerator();
 				while(enumerator.MoveNext())
 				{
@@ -354,15 +355,19 @@ namespace BattleTech
 							if(mech.Slots[ie.Loc][i].IndiceEquipo == indiceInfoEquipo)
 							{
 								encontrado = true;
-								sw.WriteLine(ie.Loc.ToString());
-								sw.WriteLine(i.ToString());
+								posicionesExpulsar.WriteLine(ie.Loc.ToString());
+								posicionesExpulsar.WriteLine(i.ToString());
+								numMunicionExpulsar++;
 							}
 						}
 					}
 				}
+				sw.WriteLine(numMunicionExpulsar);
+				sw.Write(posicionesExpulsar.ToString());
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 
@@ -399,6 +404,7 @@ namespace BattleTech
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 	}

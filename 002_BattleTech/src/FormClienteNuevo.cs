@@ -421,12 +421,14 @@ namespace BattleTech
 					/* DATOS DEL CLIENTE */
 					if (!delegadoEnviarDatos(this.textBoxNombre.Text, this.labelColor.BackColor, checkBoxAutomatico.Checked, textBoxAutomatico.Text))
 					{
+						conectado = false;
 						this.textBoxIP.Focus();
 						return;
 					}					
 					configJuego = delegadoConfiguracion();
 					if (configJuego == null)
 					{
+						conectado = false;
 						this.textBoxIP.Focus();
 						return;
 					}

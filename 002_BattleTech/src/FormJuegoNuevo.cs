@@ -447,7 +447,7 @@ namespace BattleTech
 			try
 				{nJugs=System.Convert.ToInt32(textBoxJugadores.Text);
 				}
-			catch (System.FormatException)//Error si no es un numero
+			catch (System.Exception)//Error si no es un numero (o no cabe en un int)
 				{MessageBox.Show("Introduzca un número entero mayor o igual a 2.");
 				textBoxJugadores.Clear();
 				return;
@@ -464,6 +464,8 @@ namespace BattleTech
 				Point punto=new Point(14,5);
 				int incY=120;
 
+				foreach (ControlJugadorNuevo control in vectorControlesJugadoresNuevos)
+					control.Dispose();
 				panelMechs.Controls.Clear();
 				vectorControlesJugadoresNuevos=new ControlJugadorNuevo[nJugadores];
 				for (int i=0; i<nJugadores;i++)

@@ -157,6 +157,7 @@ namespace BattleTech
 				Environment.Exit(-1);
 			}
 			if(lectorDatos!=null) lectorDatos.Close();
+			if(conexion.State==System.Data.ConnectionState.Open) conexion.Close();
 
 			#endregion
 			#endregion
@@ -637,7 +638,7 @@ namespace BattleTech
 				{
 					Opc.TurnosCambioViento=Convert.ToInt32(textBoxTurnosViento.Text);
 				}
-				catch(FormatException)
+				catch(Exception)
 				{
 					MessageBox.Show("Introduzca un número entero positivo para indicar\ncada cuántos turnos variará la dirección del viento.");
 					textBoxTurnosViento.Clear();
@@ -663,7 +664,7 @@ namespace BattleTech
 				{
 					Opc.MaxTonelaje=Convert.ToInt32(textBoxPeso.Text);
 				}
-				catch(FormatException)
+				catch(Exception)
 				{
 					MessageBox.Show("Introduzca un número entero entre 10 y 100 para indicar\nel peso máximo permitido para los Mechs.");
 					textBoxPeso.Clear();
@@ -689,7 +690,7 @@ namespace BattleTech
 				{
 					Opc.MaxCoste=Convert.ToInt64(textBoxCoste.Text);
 				}
-				catch(FormatException)
+				catch(Exception)
 				{
 					MessageBox.Show("Introduzca un número entero positivo para indicar\nel coste máximo permitido para los Mechs.");
 					textBoxCoste.Clear();
@@ -715,7 +716,7 @@ namespace BattleTech
 				{
 					Opc.MaxValorCombate=Convert.ToInt32(textBoxValorCombate.Text);
 				}
-				catch(FormatException)
+				catch(Exception)
 				{
 					MessageBox.Show("Introduzca un número entero positivo para indicar\nel valor de combate máximo permitido para los Mechs.");
 					textBoxValorCombate.Clear();

@@ -63,8 +63,11 @@ namespace BattleTech
 				Comunicacion.enviarObjeto(nsServidor, clienteRed);
 				clienteRed.indiceCliente = Comunicacion.recibirCodigo(nsServidor);
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				cerrarConexion();
+				MessageBox.Show("No se han podido enviar los datos al servidor:\n" + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
 			if (clienteRed.indiceCliente >= 0)
 				return true;

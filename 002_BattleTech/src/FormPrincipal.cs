@@ -354,29 +354,31 @@ namespace BattleTech
 		/// </summary>
 		private void jugarAutomatico(int Jugador, faseJuego fase)
 		{
-			string carpeta = Path.Combine(Path.GetTempPath(), "BattleTech");
-			Directory.CreateDirectory(carpeta);
-			mapaJuego.toFile(Path.Combine(carpeta, "mapaJ" + Jugador + ".sbt"));
-			configJuego.toFile(Path.Combine(carpeta, "configJ" + Jugador + ".sbt"), mapaJuego.DirViento);
-			for (int i = 0; i < vectorEstados.Length; i++)
-				vectorEstados[i].mech.toFile(Path.Combine(carpeta, "defmechJ" + Jugador + "-" + i + ".sbt"));
-			string ficheroMechs = Path.Combine(carpeta, "mechsJ" + Jugador + ".sbt");
-			File.Delete(ficheroMechs);
-			StreamWriter sw = new StreamWriter(ficheroMechs, false, Encoding.ASCII);
-			sw.WriteLine("mechsSBT");
-			sw.WriteLine(vectorEstados.Length);
-			for (int i = 0; i < vectorEstados.Length; i++)
-				if (i == Jugador)
-					vectorEstados[i].toFile(sw, i);
-				else
-					vectorEstados[i].toFileReducido(sw, i);
-			sw.Close();
-			string ficheroAccion = Path.Combine(carpeta, "accionJ" + Jugador + ".sbt");
-			File.Delete(ficheroAccion);
-
 			object datos = accionPorDefecto(fase);
 			try
 			{
+				// Un fichero que no se puede escribir deja al jugador con la acción por defecto
+				string carpeta = Path.Combine(Path.GetTempPath(), "BattleTech");
+				Directory.CreateDirectory(carpeta);
+				mapaJuego.toFile(Path.Combine(carpeta, "mapaJ" + Jugador + ".sbt"));
+				configJuego.toFile(Path.Combine(carpeta, "configJ" + Jugador + ".sbt"), mapaJuego.DirViento);
+				for (int i = 0; i < vectorEstados.Length; i++)
+					vectorEstados[i].mech.toFile(Path.Combine(carpeta, "defmechJ" + Jugador + "-" + i + ".sbt"));
+				string ficheroMechs = Path.Combine(carpeta, "mechsJ" + Jugador + ".sbt");
+				File.Delete(ficheroMechs);
+				using (StreamWriter sw = new StreamWriter(ficheroMechs, false, Encoding.ASCII))
+				{
+					sw.WriteLine("mechsSBT");
+					sw.WriteLine(vectorEstados.Length);
+					for (int i = 0; i < vectorEstados.Length; i++)
+						if (i == Jugador)
+							vectorEstados[i].toFile(sw, i);
+						else
+							vectorEstados[i].toFileReducido(sw, i);
+				}
+				string ficheroAccion = Path.Combine(carpeta, "accionJ" + Jugador + ".sbt");
+				File.Delete(ficheroAccion);
+
 				Process programa = new Process();
 				programa.StartInfo.UseShellExecute = false;
 				programa.StartInfo.WorkingDirectory = carpeta;

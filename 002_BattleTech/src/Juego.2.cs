@@ -442,7 +442,7 @@ namespace BattleTech
 										Hexagono hexagonoInicial = mapaJuego.MapaHex[filAnterior,colAnterior];
 										Hexagono hexagonoFinal = mapaJuego.MapaHex[filActual,colActual];
 										tipoTerreno terrenoHexagonoFinal = hexagonoFinal.TerrenoFinal;
-										if(terrenoHexagonoFinal == tipoTerreno.Pavimento || (hexagonoInicial.Carretera[ldvActual] && hexagonoFinal.Carretera[(ldvActual+3)%6]))
+										if(terrenoHexagonoFinal == tipoTerreno.Pavimento || (hexagonoInicial.Carretera[ldvAnterior] && hexagonoFinal.Carretera[(ldvAnterior+3)%6]))
 										{
 											acumuladorMov++;
 											penaMov++;
@@ -495,7 +495,7 @@ namespace BattleTech
 										}
 
 										if(hexagonoFinal.Nivel != hexagonoInicial.Nivel)
-											if(!hexagonoInicial.Carretera[ldvActual] || !hexagonoFinal.Carretera[(ldvActual+3)%6])
+											if(!hexagonoInicial.Carretera[ldvAnterior] || !hexagonoFinal.Carretera[(ldvAnterior+3)%6])
 											{
 												if(movActual == "Atras")
 												{
@@ -517,7 +517,7 @@ namespace BattleTech
 													return false;
 												}
 											}
-										if(!hexagonoInicial.Carretera[ldvActual] || !hexagonoFinal.Carretera[(ldvActual+3)%6])
+										if(!hexagonoInicial.Carretera[ldvAnterior] || !hexagonoFinal.Carretera[(ldvAnterior+3)%6])
 										{
 											tipoObjeto objeto = hexagonoFinal.Objeto;
 											if(objeto == tipoObjeto.Escombros || hexagonoFinal.edificioDerrumbado)
@@ -581,7 +581,10 @@ namespace BattleTech
 						}
 						else if(vectorEstados[Jugador].MovimientoTurno.listaHexagonosMovimiento.Count == 2 && puntosMov>0 
 								&& !vectorEstados[Jugador].caidaTurno)
+						{
+							vectorEstados[Jugador].MovimientoTurno.enSuelo = finMov;
 							return true;
+						}
 						else
 						{
 							msgFallo = "La ruta especificada consume más puntos" + System.Environment.NewLine +

@@ -127,14 +127,16 @@ namespace BattleTech
                             if (configJuego.ChequeosPilotaje)
                             {
                                 bool ChequeoRealizado = false;
+                                // Lado por el que sale el mech (hacia atrás, el opuesto al que mira)
+                                int ladoMovimiento = (hex2.accion == "Atras") ? (hex2.lado + 3) % 6 : hex2.lado;
 
                                 if (!(hex2.accion != "Adelante")
                                  || !(hex2.accion != "Atras")
                                  || !destino.ConCarretera)
                                     if (!(hex2.accion == "Adelante")
                                      && !(hex2.accion == "Atras")
-                                     || (!origen.Carretera[hex2.lado]
-                                     || !destino.Carretera[(hex2.lado + 3) % 6]))
+                                     || (!origen.Carretera[ladoMovimiento]
+                                     || !destino.Carretera[(ladoMovimiento + 3) % 6]))
                                         if (hex2.accion == "Adelante" || hex2.accion == "Atras") if (destino.Objeto == tipoObjeto.Escombros
                                          || destino.edificioDerrumbado
                                          || (destino.TerrenoFinal == tipoTerreno.Agua && destino.Nivel <= -1)
@@ -181,6 +183,11 @@ namespace BattleTech
                                         {
                                             fila = hex2.fila;
                                             columna = hex2.columna;
+                                        }
+                                        else
+                                        {
+                                            fila = hex1.fila;
+                                            columna = hex1.columna;
                                         }
                                     }
 

@@ -240,7 +240,7 @@ namespace BattleTech
                 {
                     int acum = 0;
                     for (int j = i; j < vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion.Length; j++)
-                        if (vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion[i] == vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion[j])
+                        if (vectorEstados[Jugador].AtaqueArmasTurno.vectorDisparadas[j] && vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion[i] == vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion[j])
                             if (vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas[j].Especial == "Ultra" && vectorEstados[Jugador].AtaqueArmasTurno.vectorDobleCadencia[j]) acum += 2;
                             else acum++;
                     if (acum > vectorEstados[Jugador].AtaqueArmasTurno.vectorMunicion[i].Cantidad)

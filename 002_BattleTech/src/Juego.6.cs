@@ -308,7 +308,7 @@ namespace BattleTech
                                                        + Environment.NewLine);
 
                                                         tiradaImpactosMis
-                                                            = (tiradaImpactosMis + 2) % 13;
+                                                            = Math.Min(tiradaImpactosMis + 2, 12);
                                                     }
                                                     else
                                                         ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
@@ -335,7 +335,7 @@ namespace BattleTech
                                                         + Environment.NewLine);
 
                                                         tiradaImpactosMis
-                                                            = (tiradaImpactosMis + 2) % 13;
+                                                            = Math.Min(tiradaImpactosMis + 2, 12);
                                                     }
                                                     else
                                                         ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
@@ -849,7 +849,7 @@ namespace BattleTech
                                                             filaObj, columnaObj,
                                                             listaHexLDVArtemis))
                                                             tiradaImpactosMis
-                                                                = (tiradaImpactosMis + 2) % 13;
+                                                                = Math.Min(tiradaImpactosMis + 2, 12);
                                                     }
 
                                                     if (arma.Especial == "Focal"

@@ -47,6 +47,7 @@ namespace BattleTech
 		// Guarda el mapa a fichero
 		public void toFile(string fichero)
 		{
+			StreamWriter sw = null;
 			try
 			{
 				// Se elimina si ya existe y se quitan todos los atributos
@@ -57,7 +58,7 @@ namespace BattleTech
 				}
 
 				// El stream para escribir
-				StreamWriter sw = new StreamWriter(fichero, false, System.Text.Encoding.ASCII);
+				sw = new StreamWriter(fichero, false, System.Text.Encoding.ASCII);
 
 				// Primero se guardan las cosas genericas del mapa
 				sw.WriteLine("mapaSBT");
@@ -94,6 +95,9 @@ namespace BattleTech
 			// Fallo guardando el mapa
 			catch(Exception)
 			{
+				// El fichero queda cerrado y el error pasa a quien guarda
+				if(sw != null) sw.Close();
+				throw;
 			}
 		}
 		
@@ -1112,7 +1116,9 @@ namespace BattleTech
 					// En caso de que haya 1 elemento, ser el primero o el segundo, no importa
 					// La LdV la he cogido entre los niveles y arboles
 					//  del objetivo y los niveles del atacante, pero no incorpora niveles o arboles intermedios
-					ebAux.MoveNext();
+					// Sin hexagonos en la linea no hay cobertura, como entre hexagonos contiguos
+					if(!ebAux.MoveNext())
+						return retorno;
 					// Primer hexagono de la linea
 					System.Drawing.Point pOrig = (Point)ebAux.Current;
 					Hexagono hOrigAux = MapaHex[pOrig.X, pOrig.Y];

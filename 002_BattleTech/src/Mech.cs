@@ -94,6 +94,7 @@ namespace BattleTech
 
 	public void toFile(String fichero)
 	{
+	  System.IO.StreamWriter escrito = null;
 	  try
 	  {
 	    //Antes de abrirlo y crearlo de nuevo, le quitamos los atributos de solo lectura.
@@ -103,7 +104,6 @@ namespace BattleTech
           System.IO.File.Delete(fichero);
 		}
 
-		System.IO.StreamWriter escrito;
      	escrito = new System.IO.StreamWriter(fichero, false, System.Text.Encoding.Default);
 
      	int x,y;
@@ -195,6 +195,9 @@ namespace BattleTech
 	  }
 	  catch (Exception)
 	  {
+	    //El fichero queda cerrado y el error pasa a quien guarda
+	    if (escrito != null) escrito.Close();
+	    throw;
 	  }
 	}//ToFile
   }

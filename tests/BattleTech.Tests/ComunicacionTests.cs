@@ -1,3 +1,7 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using BattleTech;
 using Xunit;
 
@@ -26,6 +30,36 @@ namespace BattleTech.Tests
 			Assert.True(copia.mechArdiendo);
 			Assert.False(copia.atascado);
 			Assert.Equal(-300, copia.totalBlindajeInicial);
+		}
+
+		// El otro extremo envía parte de un entero o de unos datos y cierra: la lectura acaba con una excepción
+		[Fact]
+		public void UnaConexionCerradaAMitadDeUnMensajeNoDejaLaLecturaEsperando()
+		{
+			Assert.IsType<MiException>(LeerTrasCierre(new byte[] { 0, 0 }, ns => Comunicacion.recibirEntero(ns)));
+			Assert.IsType<MiException>(LeerTrasCierre(new byte[] { 0, 0, 0, 10, 1, 2, 3 }, ns => Comunicacion.recibirDatos(ns)));
+		}
+
+		static Exception LeerTrasCierre(byte[] enviados, Func<NetworkStream, object> leer)
+		{
+			TcpListener escucha = new TcpListener(IPAddress.Loopback, 0);
+			escucha.Start();
+			try
+			{
+				using (TcpClient cliente = new TcpClient("127.0.0.1", ((IPEndPoint)escucha.LocalEndpoint).Port))
+				using (TcpClient otro = escucha.AcceptTcpClient())
+				{
+					otro.GetStream().Write(enviados, 0, enviados.Length);
+					otro.Close();
+					Task<Exception> lectura = Task.Run(() => Record.Exception(() => leer(cliente.GetStream())));
+					Assert.True(lectura.Wait(5000), "La lectura sigue esperando con la conexión cerrada");
+					return lectura.Result;
+				}
+			}
+			finally
+			{
+				escucha.Stop();
+			}
 		}
 	}
 }

@@ -76,6 +76,27 @@ namespace BattleTech.Tests
 			Assert.Equal("Actuador no válido para el mech.", Rechazo(hombro));
 		}
 
+		[Fact]
+		public void UnMechConElIndicadorDeBrazosAVerdaderoSeLee()
+		{
+			byte[] contenido = File.ReadAllBytes(Datos("Lancero.dbm"));
+			// Tras el nombre, el modelo y otra cadena (cada uno con su longitud) vienen 258 bytes hasta el indicador
+			int i = 27;
+			for (int k = 0; k < 3; k++)
+				i += 2 + BitConverter.ToUInt16(contenido, i);
+			contenido[i + 258] = contenido[i + 259] = 0xFF;	// 65535, el verdadero del formato
+			string fichero = Path.GetTempFileName();
+			File.WriteAllBytes(fichero, contenido);
+			try
+			{
+				Assert.True(new DBReader().read(fichero).ConBrazos);
+			}
+			finally
+			{
+				File.Delete(fichero);
+			}
+		}
+
 		static string Rechazo(byte[] contenido)
 		{
 			string fichero = Path.GetTempFileName();

@@ -51,5 +51,38 @@ namespace BattleTech.Tests
 			foreach (string fase in new[] { "Fase Movimiento", "Fase Reacción", "Fase Ataque con Armas", "Fase Final de Turno", "Orden Turno 2" })
 				Assert.Contains(fase, ventana.pestLog.textBoxLog.Text);
 		}
+
+		// Lo que hace el control al elegir el usuario un tipo de movimiento en su lista
+		static void elegirTipo(ControlMovimiento control, string tipo)
+		{
+			control.comboBoxMov.SelectedItem = tipo;
+			typeof(ControlMovimiento).GetMethod("comboBoxMov_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(control, new object[] { control.comboBoxMov, EventArgs.Empty });
+		}
+
+		[Fact]
+		public void ElControlDeMovimientoConservaLosPasosAlCambiarElTipoDeMovimiento()
+		{
+			FormPrincipal ventana = nuevaPartida(new bool[2], new string[] { "", "" });
+			ControlMovimiento control = (ControlMovimiento)ventana.panelControl.Controls[0];
+			ControlPaso[] pasos = control.vectorPasos;
+			// El primer paso se cambia varias veces antes de elegir el segundo
+			elegirTipo(control, "Andar");
+			foreach (string paso in new[] { "Adelante", "Izquierda", "Adelante" })
+				pasos[0].comboBoxPaso.SelectedItem = paso;
+			pasos[1].comboBoxPaso.SelectedItem = "Derecha";
+
+			elegirTipo(control, "Correr");
+			Assert.Equal(new[] { "Adelante", "Derecha", "" }, new[] { pasos[0].comboBoxPaso.Text, pasos[1].comboBoxPaso.Text, pasos[2].comboBoxPaso.Text });
+			Assert.True(pasos[2].Enabled);
+			Assert.False(pasos[3].Enabled);
+
+			// Sin primer paso los siguientes quedan desactivados, también al volver a andar
+			pasos[0].comboBoxPaso.SelectedItem = "";
+			elegirTipo(control, "Andar");
+			ventana.Close();
+			Assert.False(pasos[1].Enabled);
+			Assert.False(pasos[2].Enabled);
+		}
 	}
 }

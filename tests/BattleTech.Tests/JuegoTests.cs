@@ -234,21 +234,29 @@ namespace BattleTech.Tests
 			Assert.Contains("Calor al final del turno: 6 Puntos de Calor.", p.log.ToString());
 		}
 
+		// El jugador 0, en la columna 5 (la fila 4 es de nivel 1 y la 3 de nivel 0), va a andar un hexágono hasta uno
+		// de escombros y fallará el chequeo de pilotaje
+		static Partida AntesDeAndarAEscombros(int fila, int lado, int filaEscombros)
+		{
+			Partida p = NuevaPartida(false);
+			p.Colocar(0, fila, 5, lado);
+			p.Colocar(1, 0, 0, 3);
+			p.juego.mapaJuego.MapaHex[filaEscombros, 5].Objeto = tipoObjeto.Escombros;
+			p.estados[0].mechWarrior.habilidadPilotaje = 12;
+			p.juego.Empezar();
+			p.Hasta(faseJuego.Movimiento, 0);
+			return p;
+		}
+
 		[Fact]
 		public void LaCaidaDesdeUnNivelHaceDanoSegunTonelajeYAltura()
 		{
-			// Baja del hexágono de nivel 1 a uno de escombros de nivel 0 y falla el chequeo de pilotaje
-			Partida p = NuevaPartida(false);
-			p.Colocar(0, 4, 5, 0);
-			p.Colocar(1, 0, 0, 3);
-			p.juego.mapaJuego.MapaHex[3, 5].Objeto = tipoObjeto.Escombros;
-			p.estados[0].mechWarrior.habilidadPilotaje = 12;
+			// Baja del hexágono de nivel 1 al de nivel 0
+			Partida p = AntesDeAndarAEscombros(4, 0, 3);
 			Mech m = p.estados[0].mech;
 			for (int i = 0; i < 11; i++)
 				m.Blindaje[i] = 10;
 			int estructura = Partida.Suma(m.EstructuraInterna);
-			p.juego.Empezar();
-			p.Hasta(faseJuego.Movimiento, 0);
 			p.Aceptar(Partida.Andar(3, 5, 0, 1));
 
 			Assert.Empty(p.fallos);
@@ -258,6 +266,19 @@ namespace BattleTech.Tests
 			// 50 toneladas desde altura 1: 5 x (1 + 1) puntos de daño, todos en el blindaje
 			Assert.Equal(110 - 10, Partida.Suma(m.Blindaje));
 			Assert.Equal(estructura, Partida.Suma(m.EstructuraInterna));
+		}
+
+		[Fact]
+		public void LaCaidaAlSubirAUnHexagonoMasAltoEsEnElHexagonoQueSeDeja()
+		{
+			// Sube del hexágono de nivel 0 al de nivel 1
+			Partida p = AntesDeAndarAEscombros(3, 3, 4);
+			p.Aceptar(Partida.Andar(4, 5, 3, 1));
+
+			Assert.Empty(p.fallos);
+			Assert.Contains(">>> EL MECH 0 HA CAIDO AL SUELO.", p.log.ToString());
+			Assert.True(p.estados[0].enSuelo);
+			Assert.Equal(3, p.estados[0].filaMapa);
 		}
 
 		// Cada dado saca 4 (2d6 = 8) y, entre varios slots, sale el primero

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BattleTech;
@@ -44,6 +45,31 @@ namespace BattleTech.Tests
 			Assert.Contains("Jugador automático 1", log);
 			Assert.Contains("Se usa la acción por defecto", log);
 			Assert.Contains("Fase Ataque con Armas Turno 1", log);
+		}
+
+		[Fact]
+		public void ElFicheroDelJugadorCuentaSoloLaMunicionAExpulsarQueEscribe()
+		{
+			Mech lancero = new DBReader().read(DBReaderTests.Datos("Lancero.dbm"));
+			EstadoMech estado = new EstadoMech(2, ref lancero, 0, 0, 0);
+			// La munición del CA/5 (TD, slot 4) se expulsa; la del AMLA también, pero un crítico la ha destruido
+			estado.listaMunicionExpulsar.Add(lancero.Equipo[5]);
+			estado.listaMunicionExpulsar.Add(lancero.Equipo[3]);
+			lancero.Equipo[3].Operativo = false;
+			string fichero = Path.GetTempFileName();
+			using (StreamWriter sw = new StreamWriter(fichero))
+				estado.toFile(sw, 0);
+			string[] lineas = File.ReadAllLines(fichero);
+			File.Delete(fichero);
+
+			Assert.Equal(new[] { "1", ((int)partesMech.TD).ToString(), "4" }, lineas.Skip(lineas.Length - 3));
+		}
+
+		[Fact]
+		public void UnMechQueNoSePuedeEscribirDaErrorAQuienLoEscribe()
+		{
+			Mech lancero = new DBReader().read(DBReaderTests.Datos("Lancero.dbm"));
+			Assert.ThrowsAny<IOException>(() => lancero.toFile(Path.Combine(Path.GetTempPath(), "no-existe", "defmechJ0-0.sbt")));
 		}
 
 		[Fact]

@@ -29,6 +29,30 @@ namespace BattleTech.Tests
 			return objeto.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objeto);
 		}
 
+		// Tras un envío de datos o una configuración que fallan, Aceptar vuelve a conectar, enviar y pedir la configuración
+		[Fact]
+		public void ElClienteNuevoRepiteLaUnionSiFallanLosDatosOLaConfiguracion()
+		{
+			FormClienteNuevo dialogo = new FormClienteNuevo();
+			int conexiones = 0, envios = 0;
+			DatosConfiguracion[] configuraciones = { null, new DatosConfiguracion() };
+			bool aceptado = false;
+			dialogo.EventoConectarServidor += ip => { conexiones++; return true; };
+			dialogo.EventoEnviarDatosCliente += (nombre, color, automatico, programa) => ++envios > 1;
+			dialogo.EventoRecibirConfiguracionServidor += () => configuraciones[envios - 2];
+			dialogo.EventoClienteNuevoAceptado += (exito, servidor, mech) => aceptado = exito;
+			((TextBox)Privado(dialogo, "textBoxNombre")).Text = "Piloto";
+			((TextBox)Privado(dialogo, "textBoxIP")).Text = "127.0.0.1";
+			((TextBox)Privado(dialogo, "textBoxMech")).Text = DBReaderTests.Datos("Lancero.dbm");
+			MethodInfo aceptar = typeof(FormClienteNuevo).GetMethod("buttonAceptar_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+			for (int i = 0; i < 3 && !aceptado; i++)
+				aceptar.Invoke(dialogo, new object[] { null, EventArgs.Empty });
+
+			Assert.True(aceptado);
+			Assert.Equal(3, conexiones);
+			Assert.Equal(3, envios);
+		}
+
 		[Fact]
 		public void PartidaEnRedEntreTresClientesHastaQueSeVan()
 		{
