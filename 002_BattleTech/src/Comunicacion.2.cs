@@ -44,19 +44,14 @@ namespace BattleTech
 		}
 
 		/// <summary>
-		/// Lee exactamente longitud bytes; Read devuelve 0 cuando el otro extremo ha cerrado la conexión
+		/// Lee exactamente longitud bytes; lanza una excepción si el otro extremo ha cerrado la conexión
 		/// </summary>
 		private static byte[] leerBytes(NetworkStream ns, int longitud)
 		{
 			byte[] datos = new byte[longitud];
 			int count = 0;
 			while (count < longitud)
-			{
-				int leidos = ns.Read(datos, count, longitud - count);
-				if (leidos == 0)
-					throw new MiException("La conexión se ha cerrado.");
-				count += leidos;
-			}
+				count += comprobarLeidos(ns.Read(datos, count, longitud - count));
 			return datos;
 		}
 
