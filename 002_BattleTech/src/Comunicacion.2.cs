@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace BattleTech
@@ -69,13 +72,34 @@ namespace BattleTech
 
 		/// <summary>
 		/// Método para recibir un objeto enviado con enviarObjeto. Lanza una excepción si se cierra la conexión
+		/// o si los datos piden un tipo que no es del juego
 		/// </summary>
 		/// <param name="ns"></param>
 		/// <returns></returns>
 		public static object recibirObjeto(NetworkStream ns)
 		{
 			byte[] datos = leerBytes(ns, recibirCodigo(ns));
-			return new BinaryFormatter().Deserialize(new MemoryStream(datos));
+			BinaryFormatter formateador = new BinaryFormatter();
+			formateador.Binder = new TiposDelJuego();
+			return formateador.Deserialize(new MemoryStream(datos));
+		}
+
+		/// <summary>
+		/// Los únicos tipos que recibirObjeto crea: los del juego y los de .NET que llevan sus objetos
+		/// </summary>
+		private class TiposDelJuego : SerializationBinder
+		{
+			private static Type[] tiposNet = {typeof(ArrayList), typeof(Color), typeof(Point)};
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type tipo = Array.Find(tiposNet, t => t.FullName == typeName);
+				if (tipo == null && assemblyName == typeof(Comunicacion).Assembly.FullName)
+					tipo = typeof(Comunicacion).Assembly.GetType(typeName);
+				if (tipo == null)
+					throw new MiException("Error en recibirObjeto. El tipo " + typeName + " no es del juego.");
+				return tipo;
+			}
 		}
 
 		/// <summary>

@@ -441,11 +441,11 @@ namespace BattleTech
 						}
 						else
 						{
-							int filH2 = primeraFil + auxCol;
+							int filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
 							int colH2 = primeraCol + auxFil + 1;
 							if(primeraCol > segundaCol)
 							{
-								filH2 = primeraFil + auxCol;
+								filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
 								colH2 = primeraCol + auxFil - 1;
 							}
 							Point p = eligePeorHexagono(primeraFil + auxCol + 1,
@@ -479,11 +479,11 @@ namespace BattleTech
 						}
 						else
 						{
-							int filH2 = primeraFil + auxCol + 1;
+							int filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
 							int colH2 = primeraCol + auxFil + 1;
 							if(primeraCol > segundaCol)
 							{
-								filH2 = primeraFil + auxCol + 1;
+								filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
 								colH2 = primeraCol + auxFil - 1;
 							}
 							Point p = eligePeorHexagono(primeraFil + auxCol + 1,
@@ -491,7 +491,6 @@ namespace BattleTech
 								primeraH, segundaH, i == 1, i == dist - 1);
 							hexagonos.Add(p);
 
-							hexagonos.Add(new Point(primeraFil + auxCol + 1, primeraCol + auxFil));
 							if(primeraCol < segundaCol)
 								auxFil++;
 							else

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading.Tasks;
 using BattleTech;
 using Xunit;
@@ -38,6 +41,18 @@ namespace BattleTech.Tests
 		{
 			Assert.IsType<MiException>(LeerTrasCierre(new byte[] { 0, 0 }, ns => Comunicacion.recibirEntero(ns)));
 			Assert.IsType<MiException>(LeerTrasCierre(new byte[] { 0, 0, 0, 10, 1, 2, 3 }, ns => Comunicacion.recibirDatos(ns)));
+		}
+
+		// Del otro extremo sólo se reciben objetos del juego: otro objeto serializado no se crea
+		[Fact]
+		public void UnObjetoQueNoEsDelJuegoNoSeRecibe()
+		{
+			MemoryStream ms = new MemoryStream();
+			new BinaryFormatter().Serialize(ms, new Hashtable());
+			byte[] enviados = new byte[4 + ms.Length];
+			Comunicacion.toByteArray((int)ms.Length).CopyTo(enviados, 0);
+			ms.ToArray().CopyTo(enviados, 4);
+			Assert.IsType<MiException>(LeerTrasCierre(enviados, ns => Comunicacion.recibirObjeto(ns)));
 		}
 
 		static Exception LeerTrasCierre(byte[] enviados, Func<NetworkStream, object> leer)

@@ -42,6 +42,22 @@ namespace BattleTech.Tests
 			Assert.True(mapa.LdVyCobertura(0, 1, 0, 4, 6, 0)[0]);
 		}
 
+		// Por una diagonal exacta cada paso da un hexágono, el peor de los dos que toca la recta
+		[Fact]
+		public void LaLineaDeVisionPorUnaDiagonalCuentaCadaHexagonoUnaVez()
+		{
+			Mapa mapa = new MAPReader().read(Mapa8x8);
+
+			// Desde una columna impar: el bosque denso de (2,1) cuenta una vez y no corta la línea
+			Assert.Equal(new[] { new Point(2, 1), new Point(3, 2), new Point(4, 2) },
+				mapa.HexagonosLdV(1, 1, 1, 4, 3, 1).ToArray(typeof(Point)));
+			Assert.True(mapa.LdVyCobertura(1, 1, 1, 4, 3, 1)[0]);
+			// Desde una columna par: la colina de nivel 2 de (4,4), junto a la recta, la corta
+			Assert.Equal(new[] { new Point(3, 2), new Point(3, 3), new Point(4, 4) },
+				mapa.HexagonosLdV(2, 2, 1, 5, 4, 1).ToArray(typeof(Point)));
+			Assert.False(mapa.LdVyCobertura(2, 2, 1, 5, 4, 1)[0]);
+		}
+
 		[Fact]
 		public void RechazaCabeceraAjenaYMapaIncompleto()
 		{
