@@ -121,8 +121,7 @@ namespace BattleTech
 				{
 					count += comprobarLeidos(ns.Read(miEntero, count, miEntero.Length - count));
 				}
-				int entero = toInt(miEntero);
-				return entero;
+				return toInt(miEntero);
 			}
 			catch (Exception exception)
 			{
@@ -179,7 +178,7 @@ namespace BattleTech
 					count += comprobarLeidos(ns.Read(miEntero, count, miEntero.Length - count));
 				}
 				bool buleano=false;
-				if ((int)miEntero[0] == 1)
+				if (miEntero[0] == 1)
 					buleano = true;
 				return buleano;
 			}
@@ -248,8 +247,7 @@ namespace BattleTech
 				{
 					count += comprobarLeidos(ns.Read(datos, count, datos.Length - count));
 				}
-				string miString = ASCII.GetString(datos);
-				return miString;
+				return ASCII.GetString(datos);
 			}
 			catch (Exception exception)
 			{
@@ -316,8 +314,7 @@ namespace BattleTech
 				{
 					count += comprobarLeidos(ns.Read(datos, count, datos.Length - count));
 				}
-				string miString = System.Text.Encoding.UTF8.GetString(datos);
-				return miString;
+				return System.Text.Encoding.UTF8.GetString(datos);
 			}
 			catch (Exception exception)
 			{
@@ -406,8 +403,7 @@ namespace BattleTech
 			Array.Copy(array, index, datoArray, 0, 4);
 			index +=4;
 			//convertimos el byteArray al int correspondiente y lo retornamos
-			int dato = toInt(datoArray);
-			return dato;
+			return toInt(datoArray);
 		}
 
 		/// <summary>
@@ -448,8 +444,7 @@ namespace BattleTech
 			Array.Copy(array, index, datoArray, 0, tam);
 			index += tam;
 			//convertimos el byteArray al string correspondiente y lo retornamos
-			string dato = ASCII.GetString(datoArray);
-			return dato;
+			return ASCII.GetString(datoArray);
 		}
 	}
 }

@@ -442,7 +442,7 @@ namespace BattleTech
 				/* RECUPERO EL SERVIDOR AL QUE ME TENGO QUE CONECTAR, PASO DE NUEVO EL CONTROL AL MENU DEL CLIENTE  */
 				string temp;
 				temp = Dns.Resolve(this.textBoxIP.Text).AddressList[0].ToString();
-				Servidor s = new Servidor(temp,12340);
+				Servidor s = new Servidor(temp,(int)puertosConexion.General);
 
 				mechEnviado=true;
 				this.Close();
@@ -486,9 +486,9 @@ namespace BattleTech
 							else if (mech.Slots[i][j].Nombre=="MASC")
 								mech.MASC=false;
 							else if (mech.Slots[i][j].Nombre=="DACM")
-								if (i==6) mech.DACMTC=false;
-								else if (i==1) mech.DACMTI=false;
-								else if (i==4) mech.DACMTD=false;
+								if (i==(int)partesMech.TC) mech.DACMTC=false;
+								else if (i==(int)partesMech.TI) mech.DACMTI=false;
+								else if (i==(int)partesMech.TD) mech.DACMTD=false;
 						}//fin del if de equipo no encontrado
 					}//fin de if si es equipo y no es retroreactor o radiador				
 			return true;
