@@ -36,9 +36,9 @@ namespace BattleTech
 				if(vectorEstados[Jugador].mech.Equipo[i].Clase==claseSlot.ARMAFISICA && vectorEstados[Jugador].mech.Equipo[i].Operativo
 					&& vectorEstados[Jugador].parteMechOperativa[vectorEstados[Jugador].mech.Equipo[i].Loc]
 					&& !vectorEstados[Jugador].vectorLocDisparadasTurno[vectorEstados[Jugador].mech.Equipo[i].Loc])
-					if((vectorEstados[Jugador].mech.Equipo[i].Loc==0 && vectorEstados[Jugador].mech.ManoIzda && vectorEstados[Jugador].mech.HombroIzdo
+					if((vectorEstados[Jugador].mech.Equipo[i].Loc==(int)partesMech.BI && vectorEstados[Jugador].mech.ManoIzda && vectorEstados[Jugador].mech.HombroIzdo
 						&& vectorEstados[Jugador].puedeAtacarArmasFisicasI)
-						||(vectorEstados[Jugador].mech.Equipo[i].Loc==5 && vectorEstados[Jugador].mech.ManoDcha && vectorEstados[Jugador].mech.HombroDcho
+						||(vectorEstados[Jugador].mech.Equipo[i].Loc==(int)partesMech.BD && vectorEstados[Jugador].mech.ManoDcha && vectorEstados[Jugador].mech.HombroDcho
 						&& vectorEstados[Jugador].puedeAtacarArmasFisicasD))
 						armas++;
 			if(punoIzdo)
@@ -61,9 +61,9 @@ namespace BattleTech
 				if(vectorEstados[Jugador].mech.Equipo[i].Clase==claseSlot.ARMAFISICA && vectorEstados[Jugador].mech.Equipo[i].Operativo
 					&& vectorEstados[Jugador].parteMechOperativa[vectorEstados[Jugador].mech.Equipo[i].Loc]
 					&& !vectorEstados[Jugador].vectorLocDisparadasTurno[vectorEstados[Jugador].mech.Equipo[i].Loc])
-					if((vectorEstados[Jugador].mech.Equipo[i].Loc==0 && vectorEstados[Jugador].mech.ManoIzda && vectorEstados[Jugador].mech.HombroIzdo
+					if((vectorEstados[Jugador].mech.Equipo[i].Loc==(int)partesMech.BI && vectorEstados[Jugador].mech.ManoIzda && vectorEstados[Jugador].mech.HombroIzdo
 						&& vectorEstados[Jugador].puedeAtacarArmasFisicasI)
-						||(vectorEstados[Jugador].mech.Equipo[i].Loc==5 && vectorEstados[Jugador].mech.ManoDcha && vectorEstados[Jugador].mech.HombroDcho
+						||(vectorEstados[Jugador].mech.Equipo[i].Loc==(int)partesMech.BD && vectorEstados[Jugador].mech.ManoDcha && vectorEstados[Jugador].mech.HombroDcho
 						&& vectorEstados[Jugador].puedeAtacarArmasFisicasD))
 					{
 						vectorIndicesArmas[act]=i;
@@ -97,7 +97,7 @@ namespace BattleTech
 				InfoEquipo tmp=new InfoEquipo();
 				tmp.Clase=claseSlot.ARMAFISICA;
 				tmp.Nombre="Puño";
-				tmp.Loc=0;
+				tmp.Loc=(int)partesMech.BI;
 				tmp.Pupa=(int)Math.Ceiling(vectorEstados[Jugador].mech.Tons/10d);
 				tmp.Operativo=true;
 				tmp.Minimo=0;
@@ -135,7 +135,7 @@ namespace BattleTech
 				InfoEquipo tmp=new InfoEquipo();
 				tmp.Clase=claseSlot.ARMAFISICA;
 				tmp.Nombre="Puño";
-				tmp.Loc=5;
+				tmp.Loc=(int)partesMech.BD;
 				tmp.Pupa=(int)Math.Ceiling(vectorEstados[Jugador].mech.Tons/10d);
 				tmp.Operativo=true;
 				tmp.Minimo=0;
@@ -173,7 +173,7 @@ namespace BattleTech
 				InfoEquipo tmp=new InfoEquipo();
 				tmp.Clase=claseSlot.ARMAFISICA;
 				tmp.Nombre="Pierna";
-				tmp.Loc=2;
+				tmp.Loc=(int)partesMech.PI;
 				tmp.Pupa=(int)Math.Ceiling(vectorEstados[Jugador].mech.Tons/5d);
 				tmp.Operativo=true;
 				tmp.Minimo=0;
@@ -211,7 +211,7 @@ namespace BattleTech
 				InfoEquipo tmp=new InfoEquipo();
 				tmp.Clase=claseSlot.ARMAFISICA;
 				tmp.Nombre="Pierna";
-				tmp.Loc=3;
+				tmp.Loc=(int)partesMech.PD;
 				tmp.Pupa=(int)Math.Ceiling(vectorEstados[Jugador].mech.Tons/5d);
 				tmp.Operativo=true;
 				tmp.Minimo=0;
@@ -249,8 +249,8 @@ namespace BattleTech
 				InfoEquipo tmp=new InfoEquipo();
 				tmp.Clase=claseSlot.ARMAFISICA;
 				tmp.Nombre="Garrote";
-				tmp.Loc=0;
-				tmp.LocSecundaria=5;
+				tmp.Loc=(int)partesMech.BI;
+				tmp.LocSecundaria=(int)partesMech.BD;
 				tmp.Pupa=(int)Math.Ceiling(vectorEstados[Jugador].mech.Tons/5d);
 				tmp.Operativo=true;
 				tmp.Minimo=0;

@@ -402,20 +402,20 @@ namespace BattleTech
 			}
 			else
 			{
-				string[] vectorCorrer=new string[7]{"","Adelante","Atras","Izquierda","Derecha","Cuerpo a Tierra","Levantarse"};
-				string[] vectorAndarLibre=new string[6]{"","Adelante","Izquierda","Derecha","Cuerpo a Tierra","Levantarse"};
+				string[] vectorAndar=new string[7]{"","Adelante","Atras","Izquierda","Derecha","Cuerpo a Tierra","Levantarse"};
+				string[] vectorCorrer=new string[6]{"","Adelante","Izquierda","Derecha","Cuerpo a Tierra","Levantarse"};
 
 				panelPasos.Enabled=true;
 				labelPasos.Enabled=true;
 				string[] vector;
 				if(itemSeleccionado=="Andar")
 				{
-					vector=vectorCorrer;
+					vector=vectorAndar;
 					checkBoxMasc.Enabled=false;
 				}
 				else // Correr
 				{
-					vector=vectorAndarLibre;
+					vector=vectorCorrer;
 					if(mechConMasc) checkBoxMasc.Enabled=true;
 				}
 

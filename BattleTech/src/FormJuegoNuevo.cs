@@ -278,13 +278,13 @@ namespace BattleTech
 		#endregion
 
 		private void buttonAceptar_Click(object sender, System.EventArgs e)
-			{bool flag=false;
-			for (int i=0;i<nJugadores && !flag;i++)
+			{bool faltaDato=false;
+			for (int i=0;i<nJugadores && !faltaDato;i++)
 				if (vectorControlesJugadoresNuevos[i].textBoxNombre.Text=="")
 					{MessageBox.Show("Indique el fichero del Mech del Jugador " +	
 										i.ToString() + ".");
 					vectorControlesJugadoresNuevos[i].textBoxNombre.Focus();
-					flag=true;
+					faltaDato=true;
 					}
 				else if (vectorControlesJugadoresNuevos[i].checkBoxAutomatico.Checked)
 					{if ((vectorControlesJugadoresNuevos[i].textBoxAutomatico.Text=="")
@@ -292,21 +292,21 @@ namespace BattleTech
 						{MessageBox.Show("Indique un fichero ejecutable para controlar" +
 									" el Mech del Jugador " + i.ToString() + ".");
 					vectorControlesJugadoresNuevos[i].textBoxAutomatico.Focus();
-					flag=true;
+					faltaDato=true;
 						}
 					}
-			if (!flag)
+			if (!faltaDato)
 				if (textBoxMapa.Text=="")
 					{MessageBox.Show("Indique el fichero del mapa.");
 					textBoxMapa.Focus();
-					flag=true;
+					faltaDato=true;
 					}
-			if (!flag)
+			if (!faltaDato)
 				{vectorMechs=new Mech[nJugadores];
 				jugadorAutomatico=new bool[nJugadores];
 				programaJugador=new string[nJugadores];
-				bool flag2=false;
-				for (int i=0; (i<nJugadores)&(!flag2);i++)
+				bool errorLectura=false;
+				for (int i=0; (i<nJugadores)&(!errorLectura);i++)
 					{vectorMechs[i]=leerMech(vectorControlesJugadoresNuevos[i].textBoxNombre.Text);
 					if (vectorMechs[i]!=null)
 						{vectorMechs[i].ColorMech=vectorControlesJugadoresNuevos[i].labelColor.BackColor;
@@ -316,10 +316,10 @@ namespace BattleTech
 					else
 						{vectorControlesJugadoresNuevos[i].textBoxNombre.Text="";
 						vectorControlesJugadoresNuevos[i].textBoxNombre.Focus();
-						flag2=true;
+						errorLectura=true;
 						}
 					}
-				if (!flag2)
+				if (!errorLectura)
 					{//Comprobar Configuracion
 					bool flagConfig=false;
 					if (!comprobarRestriccionesMechs())
@@ -354,19 +354,19 @@ namespace BattleTech
 							if ((vectorMechs[i].Slots[j][k].Nombre!="Retroreactor")
 							&(vectorMechs[i].Slots[j][k].Nombre!="Radiador")
 							&(vectorMechs[i].Slots[j][k].Nombre!="Radiador Doble"))
-								{bool flag=false;
+								{bool permitido=false;
 								IEnumerator ie=configJuego.ListaCodEquiposPermitidos.
 																		GetEnumerator();
 								//Se busca en la lista de permitidos
-								while (ie.MoveNext() && !flag)
+								while (ie.MoveNext() && !permitido)
 									{ElementoListaEquipo elemento = 
 										(ElementoListaEquipo)(ie.Current);
 									if (vectorMechs[i].Slots[j][k].Codigo==
 										elemento.codigo)
-										flag=true;
+										permitido=true;
 									}
 								//Si no lo encuentra
-								if (!flag)
+								if (!permitido)
 									{if (flagWP)
 										{DialogResult resultado=MessageBox.Show
 												("El mech nº " + (i+1).ToString() +
@@ -391,11 +391,11 @@ namespace BattleTech
 									else if (vectorMechs[i].Slots[j][k].Nombre=="MASC")
 										vectorMechs[i].MASC=false;
 									else if (vectorMechs[i].Slots[j][k].Nombre=="DACM")
-										if (j==6)
+										if (j==(int)partesMech.TC)
 											vectorMechs[i].DACMTC=false;
-										else if (j==1)
+										else if (j==(int)partesMech.TI)
 											vectorMechs[i].DACMTI=false;
-										else if (j==4)
+										else if (j==(int)partesMech.TD)
 											vectorMechs[i].DACMTD=false;
 									}
 								}

@@ -122,8 +122,8 @@ namespace BattleTech
 				lectorDatos=comando.ExecuteReader();
 				while(lectorDatos.Read())
 				{
-					ElementoListaEquipo Elemento1=new ElementoListaEquipo(lectorDatos.GetInt32(0),lectorDatos.GetString(1));
-					listBoxDisponibles.Items.Add(Elemento1);
+					ElementoListaEquipo ElementoMunicion=new ElementoListaEquipo(lectorDatos.GetInt32(0),lectorDatos.GetString(1));
+					listBoxDisponibles.Items.Add(ElementoMunicion);
 				}
 			}
 			catch(Exception ex1)
@@ -144,8 +144,8 @@ namespace BattleTech
 				lectorDatos=comando.ExecuteReader();
 				while(lectorDatos.Read())
 				{
-					ElementoListaEquipo Elemento1=new ElementoListaEquipo(lectorDatos.GetInt32(0),lectorDatos.GetString(1));
-					listBoxDisponibles.Items.Add(Elemento1);
+					ElementoListaEquipo ElementoEquipo=new ElementoListaEquipo(lectorDatos.GetInt32(0),lectorDatos.GetString(1));
+					listBoxDisponibles.Items.Add(ElementoEquipo);
 				}
 			}
 			catch(Exception ex1)
