@@ -82,9 +82,9 @@ namespace BattleTech
 
 				if (slot.Nombre=="DACM")
 				{
-					if (loc==1) mech.DACMTI=true;
-					else if (loc==4) mech.DACMTD=true;
-					else if (loc==6) mech.DACMTC=true;
+					if (loc==(int)partesMech.TI) mech.DACMTI=true;
+					else if (loc==(int)partesMech.TD) mech.DACMTD=true;
+					else if (loc==(int)partesMech.TC) mech.DACMTC=true;
 				}
 
 				// Cada Artemis acompaña al último lanzador de su tipo leído en la localización.

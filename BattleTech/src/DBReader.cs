@@ -36,9 +36,8 @@ namespace BattleTech
 			for(i=0;i<Len;i++)
 				a[i]=(char)file.BaseStream.ReadByte();
     
-			String output=new string(a);
+			return new string(a);
     		
-			return output;
 				
 		}
 	
@@ -660,7 +659,7 @@ namespace BattleTech
 					{
 						// Redondeamos al entero más cercano.
 						float valor = mech.Tons/20f; 
-						int parte_entera = (int) mech.Tons/20;
+						int parte_entera = mech.Tons/20;
 
 						float decimales = valor - parte_entera;
 						if (decimales>=0.5)
@@ -1282,14 +1281,14 @@ namespace BattleTech
 
 
 						// Los puntos de cada parte depende del tonelaje.
-						mech.EstructuraInterna[7]=myDataReader.GetInt32(4);		// Cabeza.
-						mech.EstructuraInterna[6]=myDataReader.GetInt32(5);		// Cuerpo.
-						mech.EstructuraInterna[1]=myDataReader.GetInt32(6);		// TI,TD.
-						mech.EstructuraInterna[4]=myDataReader.GetInt32(6);
-						mech.EstructuraInterna[0]=myDataReader.GetInt32(7);		// Brazo
-						mech.EstructuraInterna[5]=myDataReader.GetInt32(7);
-						mech.EstructuraInterna[2]=myDataReader.GetInt32(8);		// Pie.
-						mech.EstructuraInterna[3]=myDataReader.GetInt32(8);
+						mech.EstructuraInterna[(int)partesMech.CAB]=myDataReader.GetInt32(4);		// Cabeza.
+						mech.EstructuraInterna[(int)partesMech.TC]=myDataReader.GetInt32(5);		// Cuerpo.
+						mech.EstructuraInterna[(int)partesMech.TI]=myDataReader.GetInt32(6);		// TI,TD.
+						mech.EstructuraInterna[(int)partesMech.TD]=myDataReader.GetInt32(6);
+						mech.EstructuraInterna[(int)partesMech.BI]=myDataReader.GetInt32(7);		// Brazo
+						mech.EstructuraInterna[(int)partesMech.BD]=myDataReader.GetInt32(7);
+						mech.EstructuraInterna[(int)partesMech.PI]=myDataReader.GetInt32(8);		// Pie.
+						mech.EstructuraInterna[(int)partesMech.PD]=myDataReader.GetInt32(8);
 					} 
 				
 				}		
@@ -1493,7 +1492,7 @@ namespace BattleTech
 			for (int i=0;i<mech.EstructuraInterna.Length;i++)
 				if ((partesMech)i == partesMech.CAB)
 				{
-					if (mech.Blindaje[7]>9)
+					if (mech.Blindaje[(int)partesMech.CAB]>9)
 					{
 						MiException m = new MiException("Blindaje de CAB no válido.");
 						throw m;
@@ -1502,7 +1501,7 @@ namespace BattleTech
 				else if ((partesMech)i == partesMech.TC)
 				{
 					// Torso Central y Posterior
-					if (mech.Blindaje[6]+mech.Blindaje[10] >  2* mech.EstructuraInterna[i])
+					if (mech.Blindaje[(int)partesMech.TC]+mech.Blindaje[(int)partesMech.TCa] >  2* mech.EstructuraInterna[i])
 					{
 						MiException m = new MiException("Blindaje de TC y TCa no válido.");
 						throw m;
@@ -1511,7 +1510,7 @@ namespace BattleTech
 				else if ((partesMech)i == partesMech.TI)
 				{
 					// Torso Izquierdo y Posterior
-					if (mech.Blindaje[1]+mech.Blindaje[8] > 2* mech.EstructuraInterna[i])
+					if (mech.Blindaje[(int)partesMech.TI]+mech.Blindaje[(int)partesMech.TIa] > 2* mech.EstructuraInterna[i])
 					{
 						MiException m = new MiException("Blindaje de TI y TIa no válido.");
 						throw m;
@@ -1520,7 +1519,7 @@ namespace BattleTech
 				else if ((partesMech)i == partesMech.TD)
 				{
 					// Torso Derecho y Posterior
-					if (mech.Blindaje[4]+mech.Blindaje[9] > 2* mech.EstructuraInterna[i])
+					if (mech.Blindaje[(int)partesMech.TD]+mech.Blindaje[(int)partesMech.TDa] > 2* mech.EstructuraInterna[i])
 					{
 						MiException m = new MiException("Blindaje de TD y TDa no válido.");
 						throw m;
@@ -1549,7 +1548,7 @@ namespace BattleTech
 						coste+=50000;
 						break;
 					case "Sensores":
-						coste+=(int) mech.Tons*2000;
+						coste+=mech.Tons*2000;
 						break;
 					case "Motores":
 						if (mech.TipoMotor==0) 
@@ -1561,22 +1560,22 @@ namespace BattleTech
 						coste+=(int) (mech.Actuadores[i].Tons*300000);
 						break;
 					case "Brazo":
-						coste+=(int) mech.Tons*100;
+						coste+=mech.Tons*100;
 						break;
 					case "Antebrazo":
-						coste+=(int) mech.Tons*50;
+						coste+=mech.Tons*50;
 						break;
 					case "Mano":
-						coste+=(int) mech.Tons*80;
+						coste+=mech.Tons*80;
 						break;
 					case "Muslo":
-						coste+=(int) mech.Tons*150;
+						coste+=mech.Tons*150;
 						break;
 					case "Pierna":
-						coste+=(int) mech.Tons*80;
+						coste+=mech.Tons*80;
 						break;
 					case "Pie":
-						coste+=(int) mech.Tons*120;
+						coste+=mech.Tons*120;
 						break;
 				}
 
@@ -1636,7 +1635,7 @@ namespace BattleTech
 			}
 
 			// El coste de los saltos.
-			coste += ((int)mech.Tons*mech.Saltar*mech.Saltar)*200;
+			coste += (mech.Tons*mech.Saltar*mech.Saltar)*200;
 
 
 			for(int i=0;i<mech.NumEquipo;i++) coste+=mech.Equipo[i].Coste;
@@ -1700,12 +1699,12 @@ namespace BattleTech
 						(mech.Equipo[i].Nombre!="M. Rifle Gauss" && mech.Equipo[i].Nombre!="M. Rifle Gauss Ligero")
 						|| (mech.Equipo[i].Nombre == "Rifle Gauss" || mech.Equipo[i].Nombre == "Rifle Gauss Ligero"))
 
-						if (mech.Equipo[i].Loc==7 || mech.Equipo[i].Loc==6 ||
-							mech.Equipo[i].Loc==2 || mech.Equipo[i].Loc==3 ||
-							(mech.Equipo[i].Loc==1 && !mech.DACMTI) || 
-							(mech.Equipo[i].Loc==4 && !mech.DACMTD) ||
-							(mech.Equipo[i].Loc==0 && !mech.DACMTI) || 
-							(mech.Equipo[i].Loc==5 && !mech.DACMTD) )
+						if (mech.Equipo[i].Loc==(int)partesMech.CAB || mech.Equipo[i].Loc==(int)partesMech.TC ||
+							mech.Equipo[i].Loc==(int)partesMech.PI || mech.Equipo[i].Loc==(int)partesMech.PD ||
+							(mech.Equipo[i].Loc==(int)partesMech.TI && !mech.DACMTI) || 
+							(mech.Equipo[i].Loc==(int)partesMech.TD && !mech.DACMTD) ||
+							(mech.Equipo[i].Loc==(int)partesMech.BI && !mech.DACMTI) || 
+							(mech.Equipo[i].Loc==(int)partesMech.BD && !mech.DACMTD) )
 						{	
 							valorCombate-=20;
 						}
@@ -1724,24 +1723,24 @@ namespace BattleTech
 
 
 			// Sumamos por separado el BV de las armas frontales y de las traseras.
-			int sumaBVIzda=0,sumaBVDcha=0;
+			int sumaBVFrontal=0,sumaBVTrasera=0;
 			for(int i=0;i<mech.NumEquipo;i++) 
 				if (mech.Equipo[i].Clase==claseSlot.ARMA) 
-				if (!mech.Equipo[i].MontajeTrasero) sumaBVIzda+=mech.Equipo[i].BV;
-					else sumaBVDcha+=mech.Equipo[i].BV;
+				if (!mech.Equipo[i].MontajeTrasero) sumaBVFrontal+=mech.Equipo[i].BV;
+					else sumaBVTrasera+=mech.Equipo[i].BV;
 		
 		
 
 			
 			// Necesitamos el calor generado por las armas del lado de más BV.
 			int calorGenerado = 0;
-			float motores=0;
-			float side;
+			float valorDisipado=0;
+			float valorExceso;
 
 			for(int i=0;i<mech.NumEquipo;i++) 
 				if (mech.Equipo[i].Clase==claseSlot.ARMA) 
-				if ( (sumaBVIzda>=sumaBVDcha && !mech.Equipo[i].MontajeTrasero)
-					|| (sumaBVIzda<sumaBVDcha && mech.Equipo[i].MontajeTrasero))
+				if ( (sumaBVFrontal>=sumaBVTrasera && !mech.Equipo[i].MontajeTrasero)
+					|| (sumaBVFrontal<sumaBVTrasera && mech.Equipo[i].MontajeTrasero))
 						{
 						if (mech.Equipo[i].Especial=="Ultra") calorGenerado+=mech.Equipo[i].Calor*2;
 						else if (mech.Equipo[i].Nombre=="AMCA 2 Focal" || mech.Equipo[i].Nombre=="AMCA 4 Focal" || 
@@ -1839,8 +1838,8 @@ namespace BattleTech
 				}
 				else if (mech.Equipo[i].Clase==claseSlot.ARMA)
 				{
-					if ( (sumaBVIzda>=sumaBVDcha && !mech.Equipo[i].MontajeTrasero)
-						|| (sumaBVIzda<sumaBVDcha && mech.Equipo[i].MontajeTrasero)) 
+					if ( (sumaBVFrontal>=sumaBVTrasera && !mech.Equipo[i].MontajeTrasero)
+						|| (sumaBVFrontal<sumaBVTrasera && mech.Equipo[i].MontajeTrasero)) 
 						valorArmas+=mech.Equipo[i].BV;
 					else 
 						valorArmas+=(mech.Equipo[i].BV/2f);
@@ -1853,9 +1852,9 @@ namespace BattleTech
 			float valorArmasReal = valorArmas;
 			if (calorGenerado>disipacion)
 			{
-				motores=(disipacion*valorArmas)/calorGenerado;
-				side = (valorArmas-motores)/2;
-				valorArmasReal = motores+side;
+				valorDisipado=(disipacion*valorArmas)/calorGenerado;
+				valorExceso = (valorArmas-valorDisipado)/2;
+				valorArmasReal = valorDisipado+valorExceso;
 			}
 
 

@@ -436,27 +436,27 @@ namespace BattleTech
 					{
 						if(i % 2 == 0)
 						{
-							auxCol = i / 2 + (i / 2) / 2;
-							hexagonos.Add(new Point(primeraFil + auxCol, primeraCol + auxFil));
+							auxFil = i / 2 + (i / 2) / 2;
+							hexagonos.Add(new Point(primeraFil + auxFil, primeraCol + auxCol));
 						}
 						else
 						{
-							int filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
-							int colH2 = primeraCol + auxFil + 1;
+							int filH2 = primeraFil + auxFil + (primeraCol + auxCol) % 2;
+							int colH2 = primeraCol + auxCol + 1;
 							if(primeraCol > segundaCol)
 							{
-								filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
-								colH2 = primeraCol + auxFil - 1;
+								filH2 = primeraFil + auxFil + (primeraCol + auxCol) % 2;
+								colH2 = primeraCol + auxCol - 1;
 							}
-							Point p = eligePeorHexagono(primeraFil + auxCol + 1,
-								primeraCol + auxFil, filH2, colH2,
+							Point p = eligePeorHexagono(primeraFil + auxFil + 1,
+								primeraCol + auxCol, filH2, colH2,
 								primeraH, segundaH, i == 1, i == dist - 1);
 							hexagonos.Add(p);
 
 							if(primeraCol < segundaCol)
-								auxFil++;
+								auxCol++;
 							else
-								auxFil--;
+								auxCol--;
 						}
 					}
 
@@ -474,27 +474,27 @@ namespace BattleTech
 					{
 						if(i % 2 == 0)
 						{
-							auxCol = i / 2 + (i / 2 + 1) / 2;
-							hexagonos.Add(new Point(primeraFil + auxCol, primeraCol + auxFil));
+							auxFil = i / 2 + (i / 2 + 1) / 2;
+							hexagonos.Add(new Point(primeraFil + auxFil, primeraCol + auxCol));
 						}
 						else
 						{
-							int filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
-							int colH2 = primeraCol + auxFil + 1;
+							int filH2 = primeraFil + auxFil + (primeraCol + auxCol) % 2;
+							int colH2 = primeraCol + auxCol + 1;
 							if(primeraCol > segundaCol)
 							{
-								filH2 = primeraFil + auxCol + (primeraCol + auxFil) % 2;
-								colH2 = primeraCol + auxFil - 1;
+								filH2 = primeraFil + auxFil + (primeraCol + auxCol) % 2;
+								colH2 = primeraCol + auxCol - 1;
 							}
-							Point p = eligePeorHexagono(primeraFil + auxCol + 1,
-								primeraCol + auxFil, filH2, colH2,
+							Point p = eligePeorHexagono(primeraFil + auxFil + 1,
+								primeraCol + auxCol, filH2, colH2,
 								primeraH, segundaH, i == 1, i == dist - 1);
 							hexagonos.Add(p);
 
 							if(primeraCol < segundaCol)
-								auxFil++;
+								auxCol++;
 							else
-								auxFil--;
+								auxCol--;
 						}
 					}
 
