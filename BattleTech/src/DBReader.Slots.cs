@@ -1,4 +1,4 @@
-// Fichero: DBReader.2.cs
+// Fichero: DBReader.Slots.cs
 // Lectura de los slots de cada localización de un mech del DrawingBoard.
 
 using System;
