@@ -130,11 +130,11 @@ namespace BattleTech
                                 // Lado por el que sale el mech (hacia atrás, el opuesto al que mira)
                                 int ladoMovimiento = (hex2.accion == "Atras") ? (hex2.lado + 3) % 6 : hex2.lado;
 
-                                if (!(hex2.accion != "Adelante")
-                                 || !(hex2.accion != "Atras")
+                                if (hex2.accion == "Adelante"
+                                 || hex2.accion == "Atras"
                                  || !destino.ConCarretera)
-                                    if (!(hex2.accion == "Adelante")
-                                     && !(hex2.accion == "Atras")
+                                    if (hex2.accion != "Adelante"
+                                     && hex2.accion != "Atras"
                                      || (!origen.Carretera[ladoMovimiento]
                                      || !destino.Carretera[(ladoMovimiento + 3) % 6]))
                                         if (hex2.accion == "Adelante" || hex2.accion == "Atras") if (destino.Objeto == tipoObjeto.Escombros
@@ -173,13 +173,13 @@ namespace BattleTech
                                                     mod -= 1;
                                         }
 
-                                        int nivelHexDestino = mapaJuego.MapaHex[hex1.fila, hex1.columna].Nivel;
-                                        if (!mapaJuego.MapaHex[hex1.fila, hex1.columna].ConCarretera) if (mapaJuego.MapaHex[hex1.fila, hex1.columna].ConRio) nivelHexDestino -= 1;
+                                        int nivelHexOrigen = mapaJuego.MapaHex[hex1.fila, hex1.columna].Nivel;
+                                        if (!mapaJuego.MapaHex[hex1.fila, hex1.columna].ConCarretera) if (mapaJuego.MapaHex[hex1.fila, hex1.columna].ConRio) nivelHexOrigen -= 1;
 
-                                        int nivelHexOrigen = destino.Nivel;
-                                        if (!destino.ConCarretera) if (destino.ConRio) nivelHexOrigen -= 1;
+                                        int nivelHexDestino = destino.Nivel;
+                                        if (!destino.ConCarretera) if (destino.ConRio) nivelHexDestino -= 1;
 
-                                        if (nivelHexOrigen <= nivelHexDestino)
+                                        if (nivelHexDestino <= nivelHexOrigen)
                                         {
                                             fila = hex2.fila;
                                             columna = hex2.columna;
@@ -479,9 +479,8 @@ namespace BattleTech
 
                 if (puedeDisparar > 0 && vectorEstados[Jugador].mechWarrior.consciente && !vectorEstados[Jugador].mechDesconectado && vectorEstados[Jugador].puedeAtacarArmas)
                 {
-                    for (int i = 0; i < numJugadores; i++)
+                    for (int j = 0; j < numJugadores; j++)
                     {
-                        int j = i;
                         if (j == Jugador || !vectorEstados[j].mechOperativo)
                         {
                             vectorEstados[Jugador].vectorListasHexLDV[j] = new ArrayList();

@@ -46,9 +46,9 @@ namespace BattleTech
             vectorEstados[Jugador].AtaqueArmasTurno = new DatosAtaqueArmas(datosAccionAtaArmas, vectorEstados[Jugador].mech);
 
             //comprueba las armas disparadas y que tengan objetivo y munición
-            int num;
-            for (num = 0; num < vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas.Length; num++)
-                if (vectorEstados[Jugador].AtaqueArmasTurno.vectorDisparadas[num]) vectorEstados[Jugador].vectorLocDisparadasTurno[vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas[num].Loc] = true;
+            int indiceArma;
+            for (indiceArma = 0; indiceArma < vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas.Length; indiceArma++)
+                if (vectorEstados[Jugador].AtaqueArmasTurno.vectorDisparadas[indiceArma]) vectorEstados[Jugador].vectorLocDisparadasTurno[vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas[indiceArma].Loc] = true;
 
             for (int j = 0; j < vectorEstados[Jugador].AtaqueArmasTurno.vectorArmas.Length; j++)
             {
@@ -84,15 +84,15 @@ namespace BattleTech
                         }
 
 
-                        bool invocar = false;
-                        System.Collections.IEnumerator eee2 = vectorEstados[Jugador].listaMunicionExpulsar.GetEnumerator();
-                        while (eee2.MoveNext() && !invocar)
+                        bool paraExpulsar = false;
+                        System.Collections.IEnumerator enumerador = vectorEstados[Jugador].listaMunicionExpulsar.GetEnumerator();
+                        while (enumerador.MoveNext() && !paraExpulsar)
                         {
-                            InfoEquipo ime2 = (InfoEquipo)eee2.Current;
-                            if (ime2 == ie) invocar = true;
+                            InfoEquipo municionExpulsar = (InfoEquipo)enumerador.Current;
+                            if (municionExpulsar == ie) paraExpulsar = true;
                         }
 
-                        if (invocar)
+                        if (paraExpulsar)
                         {
                             msgFallo = "La munición seleccionada ha sido preparada para expulsar." + System.Environment.NewLine +
                                 "Desabilite el arma o elija otra munición.";
@@ -423,11 +423,11 @@ namespace BattleTech
 
 
             System.Collections.ArrayList ldv = mapaJuego.HexagonosLdV(filM1, colM1, nivelM1, filM2, colM2, nivelM2);
-            System.Collections.IEnumerator eeec = ldv.GetEnumerator();
-            while (eeec.MoveNext())
+            System.Collections.IEnumerator enumerador = ldv.GetEnumerator();
+            while (enumerador.MoveNext())
             {
-                System.Drawing.Point p3 = (System.Drawing.Point)eeec.Current;
-                Hexagono h = mapaJuego.MapaHex[p3.X, p3.Y];
+                System.Drawing.Point p = (System.Drawing.Point)enumerador.Current;
+                Hexagono h = mapaJuego.MapaHex[p.X, p.Y];
                 if (h.Objeto == tipoObjeto.BosqueLigero) mod++;
                 else if (h.Objeto == tipoObjeto.BosqueDenso || h.ConHumo) mod += 2;
             }
@@ -521,9 +521,9 @@ namespace BattleTech
             if (Mapa.distanciaHexagonos(fila1, columna1, fila2, columna2) > 1)
             {
                 System.Collections.ArrayList ldv = vectorEstados[jugador1].vectorListasHexLDV[jugador2];
-                System.Collections.IEnumerator eeec = ldv.GetEnumerator(ldv.Count - 1, 1);
-                eeec.MoveNext();
-                System.Drawing.Point p = (System.Drawing.Point)eeec.Current;
+                System.Collections.IEnumerator enumerador = ldv.GetEnumerator(ldv.Count - 1, 1);
+                enumerador.MoveNext();
+                System.Drawing.Point p = (System.Drawing.Point)enumerador.Current;
                 fila1 = p.X;
                 columna1 = p.Y;
             }

@@ -22,7 +22,7 @@ namespace BattleTech
 
             // Modificador por localización del objetivo
             if (jugadorObjetivo != jugadorObjetivoPrimario)     // Si el objetivo no es el primario, calculamos el modificador por localización al que esta apuntando el jugador
-                if ((int)vectorEstados[jugadorActual].vectorAngulosTorso[jugadorObjetivo] == (int)anguloDisparo.Frontal)
+                if (vectorEstados[jugadorActual].vectorAngulosTorso[jugadorObjetivo] == anguloDisparo.Frontal)
                     Result++;
                 else
                     Result += 2;
@@ -92,9 +92,9 @@ namespace BattleTech
                 Result += municion.ModDisparo;
 
             // El lado del mech es diferente porque son las armas del torso las que pueden girar. Por tanto, si se dispara con armas de estas localizaciones, no hay que mirar el lado del hexagono, si no directamente el ladoTorso
-            int ladoAtaque = (arma.Loc == 2 || arma.Loc == 3) ? vectorEstados[jugadorActual].ladoHex : vectorEstados[jugadorActual].ladoTorso;
+            int ladoAtaque = (arma.Loc == (int)partesMech.PI || arma.Loc == (int)partesMech.PD) ? vectorEstados[jugadorActual].ladoHex : vectorEstados[jugadorActual].ladoTorso;
             anguloDisparo anguloHexObjetivo = mapaJuego.anguloDeDisparo(vectorEstados[jugadorActual].filaMapa, vectorEstados[jugadorActual].columnaMapa, ladoAtaque, filaObjetivo, columnaObjetivo);
-            if ((int)anguloHexObjetivo == 0)
+            if (anguloHexObjetivo == anguloDisparo.Frontal)
                 Result++;
             else
                 Result += 2;

@@ -278,7 +278,7 @@ namespace BattleTech
 							datosAccionMov = new DatosAccionMovimiento();
 							datosAccionMov.filaDestino = vectorEstados[ Jugador ].filaMapa;
 							datosAccionMov.columnaDestino = vectorEstados[ Jugador ].columnaMapa;
-							datosAccionMov.ladoDestino = ( int )( vectorEstados[ Jugador ].ladoHex );
+							datosAccionMov.ladoDestino = vectorEstados[ Jugador ].ladoHex;
 							vectorEstados[ Jugador ].MovimientoTurno = new DatosMovimiento( datosAccionMov );													
 							vectorEstados[ Jugador ].mechOperativo = false;
 							vectorEstados[ Jugador ].ultimaFase = faseActual;
@@ -389,10 +389,10 @@ namespace BattleTech
 					string numHex = "";
 					if ( vectorEstados[ i ].columnaMapa < 9 )
 						numHex += "0";
-					numHex += Convert.ToString( ( Int32 )( vectorEstados[ i ].columnaMapa + 1 ) );
+					numHex += Convert.ToString( vectorEstados[ i ].columnaMapa + 1 );
 					if ( vectorEstados[ i ].filaMapa < 9 )
 						numHex += "0";
-					numHex += Convert.ToString( ( Int32 )( vectorEstados[ i ].filaMapa + 1 ) );			
+					numHex += Convert.ToString( vectorEstados[ i ].filaMapa + 1 );			
 					EventoTextoLog( "\t- Jugador " + i.ToString() + ": Hexágono " + numHex + ", Lado " +
 						( vectorEstados[ i ].ladoHex + 1 ) + Environment.NewLine );
 					if ( vectorEstados[ i ].ultimoTurno != -1 )
@@ -527,10 +527,10 @@ namespace BattleTech
 					string num = "";
 					if ( vectorEstados[ Jugador ].columnaMapa < 9 )
 						num += "0";
-					num += Convert.ToString( ( Int32 )( vectorEstados[ Jugador ].columnaMapa + 1 ) );
+					num += Convert.ToString( vectorEstados[ Jugador ].columnaMapa + 1 );
 					if ( vectorEstados[ Jugador ].filaMapa < 9 )
 						num += "0";
-					num += Convert.ToString( ( Int32 )( vectorEstados[ Jugador ].filaMapa + 1 ) );
+					num += Convert.ToString( vectorEstados[ Jugador ].filaMapa + 1 );
 					EventoTextoLog( "\t\t  Hexágono " + num + ", Lado: " + ( vectorEstados[ Jugador ].ladoHex + 1 ) );
 					if ( !vectorEstados[ Jugador ].mechWarrior.consciente )
 						EventoTextoLog( ". (Mech Warrior inconsciente)." + Environment.NewLine );
@@ -577,7 +577,7 @@ namespace BattleTech
 			int filaOrigen, columnaOrigen, ladoOrigen;
 			filaOrigen = vectorEstados[ Jugador ].filaMapa;
 			columnaOrigen = vectorEstados[ Jugador ].columnaMapa;
-			ladoOrigen = ( int )( vectorEstados[ Jugador ].ladoHex );
+			ladoOrigen = vectorEstados[ Jugador ].ladoHex;
 			tempFila = datosAccionMov.filaDestino;
 			tempCol = datosAccionMov.columnaDestino;
 			dist = Mapa.distanciaHexagonos( filaOrigen, columnaOrigen, tempFila, tempCol );
