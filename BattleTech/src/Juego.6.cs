@@ -12,14 +12,14 @@ namespace BattleTech
 
             if (vectorEstados[Jugador].AtaqueArmasTurno != null)
             {
-                ((delegadoTextoLog)EventoTextoLog).Invoke("	- Jugador " + Jugador
+                EventoTextoLog.Invoke("	- Jugador " + Jugador
                     + ":" + Environment.NewLine);
 
                 if (vectorEstados[Jugador].AtaqueArmasTurno.cogerGarrote)
                 {
                     vectorEstados[Jugador].cogioGarroteTurno = true;
-                    Hexagono hex = ((Hexagono)mapaJuego.MapaHex[vectorEstados[Jugador].filaMapa,
-                        vectorEstados[Jugador].columnaMapa]);
+                    Hexagono hex = mapaJuego.MapaHex[vectorEstados[Jugador].filaMapa,
+                        vectorEstados[Jugador].columnaMapa];
 
                     if (hex.NumGarrotes > 0)
                     {
@@ -27,12 +27,12 @@ namespace BattleTech
                         vectorEstados[Jugador].tipoGarrote = 0;
                         hex.NumGarrotes--;
 
-                        ((delegadoHexagonoModificado)EventoHexagonoModificado).Invoke(
+                        EventoHexagonoModificado.Invoke(
                             vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
-                        ((delegadoPintarHexagono)EventoPintarHexagono).Invoke(
+                        EventoPintarHexagono.Invoke(
                             vectorEstados[Jugador].filaMapa, vectorEstados[Jugador].columnaMapa);
 
-                        ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
+                        EventoTextoLog.Invoke("	  >> Garrote"
                             + " listo para usar." + Environment.NewLine);
                     }
                     else if (hex.Objeto == tipoObjeto.BosqueLigero
@@ -41,7 +41,7 @@ namespace BattleTech
                         vectorEstados[Jugador].conGarrote = true;
                         vectorEstados[Jugador].tipoGarrote = 1;
 
-                        ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
+                        EventoTextoLog.Invoke("	  >> Garrote"
                             + " listo para usar (1 sólo impacto)." + Environment.NewLine);
                     }
                     else if (hex.edificioDerrumbado && hex.Objeto != tipoObjeto.EdificioLigero)
@@ -63,11 +63,11 @@ namespace BattleTech
                             vectorEstados[Jugador].conGarrote = true;
                             vectorEstados[Jugador].tipoGarrote = 0;
 
-                            ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> Garrote"
+                            EventoTextoLog.Invoke("	  >> Garrote"
                                 + " listo para usar." + Environment.NewLine);
                         }
                         else
-                            ((delegadoTextoLog)EventoTextoLog).Invoke("	  >> No se"
+                            EventoTextoLog.Invoke("	  >> No se"
                                 + " encontro un Garrote adecuado entre los"
                                 + " escombros del edificio."
                                 + Environment.NewLine);
@@ -83,15 +83,15 @@ namespace BattleTech
                         i < vectorEstados[Jugador]
                         .AtaqueArmasTurno.vectorArmas.Length; i++)
                     {
-                        InfoEquipo arma = (InfoEquipo)vectorEstados[Jugador]
+                        InfoEquipo arma = vectorEstados[Jugador]
                             .AtaqueArmasTurno.vectorArmas[i];
-                        InfoEquipo munDisp = (InfoEquipo)vectorEstados[Jugador]
+                        InfoEquipo munDisp = vectorEstados[Jugador]
                             .AtaqueArmasTurno.vectorMunicion[i];
 
                         if (vectorEstados[Jugador]
                             .AtaqueArmasTurno.vectorDisparadas[i])
                         {
-                            ((delegadoTextoLog)EventoTextoLog).Invoke("		·" + " " +
+                            EventoTextoLog.Invoke("		·" + " " +
                                 arma.ToString() + " :" + Environment.NewLine);
 
                             int jugObjDisparo = -1;
@@ -112,9 +112,9 @@ namespace BattleTech
 
                             bool disparoImpactado = false;
 
-                            if (jugObjDisparo != -1 && (int)(vectorEstados[Jugador]
-                                .AtaqueArmasTurno.vectorTipoObjetivos[i])
-                                == (int)(tipoObjetivo.Mech))
+                            if (jugObjDisparo != -1 && vectorEstados[Jugador]
+                                .AtaqueArmasTurno.vectorTipoObjetivos[i]
+                                == tipoObjetivo.Mech)
                                 if (munDisp == null || (munDisp != null && munDisp
                                     .MunEspecial != "Incendiario"))
                                 {
@@ -131,7 +131,7 @@ namespace BattleTech
                                         if (arma.Especial == "Focal_OS")
                                             arma.Operativo = false;
 
-                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		" +
+                                        EventoTextoLog.Invoke("		" +
                                             "  ¡¡El disparo" +
                                             " impactó!! al Jugador " + jugObjDisparo
                                             + " (Tirada: "
@@ -174,7 +174,7 @@ namespace BattleTech
                                                     .parteConNarcTurnoJugador
                                                     [jugObjDisparo,
                                                     indiceParteImpLoc] = Turno;
-                                                ((delegadoTextoLog)EventoTextoLog).Invoke(
+                                                EventoTextoLog.Invoke(
                                                     "		  > Radiobaliza Narc"
                                                     + " colocada en "
                                                     + parteImpLoc.ToString()
@@ -188,7 +188,7 @@ namespace BattleTech
                                                     .parteConiNarcTurnoJugador
                                                     [jugObjDisparo,
                                                     indiceParteImpLoc] = Turno;
-                                                ((delegadoTextoLog)EventoTextoLog).Invoke(
+                                                EventoTextoLog.Invoke(
                                                     "		  > Radiobaliza iNarc"
                                                     + " colocada en "
                                                     + parteImpLoc.ToString()
@@ -208,7 +208,7 @@ namespace BattleTech
 
                                             if (tiradaImpUltra == 2)
                                             {
-                                                ((delegadoTextoLog)EventoTextoLog)
+                                                EventoTextoLog
                                                     .Invoke("		  > Arma"
                                                     + " DESTRUIDA a causa de"
                                                     + " un disparo a doble"
@@ -248,7 +248,7 @@ namespace BattleTech
 
                                                     int pupaAusar = arma.Pupa;
 
-                                                    ((delegadoTextoLog)EventoTextoLog)
+                                                    EventoTextoLog
                                                         .Invoke("		  > Impacto"
                                                         + " " + (j + 1)
                                                         + " de la doble cadencia: "
@@ -302,7 +302,7 @@ namespace BattleTech
                                                         vectorEstados[Jugador]
                                                         .vectorListasHexLDV[jugObjDisparo]))
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
+                                                        EventoTextoLog.Invoke("		  >>"
                                                        + " Impactos incrementados"
                                                        + " por Artemis IV."
                                                        + Environment.NewLine);
@@ -311,7 +311,7 @@ namespace BattleTech
                                                             = Math.Min(tiradaImpactosMis + 2, 12);
                                                     }
                                                     else
-                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
+                                                        EventoTextoLog.Invoke("		  >>"
                                                         + " Incremento en impactos por"
                                                         + " Artemis IV interferido por"
                                                         + " Guardián ECM."
@@ -329,7 +329,7 @@ namespace BattleTech
                                                         vectorEstados[Jugador]
                                                         .vectorListasHexLDV[jugObjDisparo]))
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
+                                                        EventoTextoLog.Invoke("		  >>"
                                                         + " Impactos incrementados por"
                                                         + " Narc."
                                                         + Environment.NewLine);
@@ -338,7 +338,7 @@ namespace BattleTech
                                                             = Math.Min(tiradaImpactosMis + 2, 12);
                                                     }
                                                     else
-                                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>"
+                                                        EventoTextoLog.Invoke("		  >>"
                                                         + " Incremento en impactos por"
                                                         + " Narc interferido por"
                                                         + " Guardián ECM."
@@ -354,18 +354,18 @@ namespace BattleTech
                                             }
                                             else
                                             {
-                                                int tiradaImpactosMisOs =
+                                                int tiradaImpactosMisPrim =
                                                     generador.Next(1, 7)
                                                     + generador.Next(1, 7);
-                                                int tiradaImpactosMisls =
+                                                int tiradaImpactosMisSec =
                                                     generador.Next(1, 7)
                                                     + generador.Next(1, 7);
 
                                                 impactosMis
                                                     = calculaImpactosMisiles(
                                                     arma.DisparosTurno,
-                                                    tiradaImpactosMisOs,
-                                                    tiradaImpactosMisls);
+                                                    tiradaImpactosMisPrim,
+                                                    tiradaImpactosMisSec);
                                             }
 
                                             // Embalado (CLUSTER)
@@ -406,7 +406,7 @@ namespace BattleTech
 
                                                     if (numSubMun > 1)
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog)
+                                                        EventoTextoLog
                                                             .Invoke("		  > Grupo"
                                                             + " de " + numSubMun
                                                             + " submuniciones: "
@@ -419,7 +419,7 @@ namespace BattleTech
                                                     }
                                                     else
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog)
+                                                        EventoTextoLog
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 submunición: "
                                                             + pupa + " Punto de Daño en "
@@ -459,7 +459,7 @@ namespace BattleTech
                                                     vectorEstados[jugObjDisparo]
                                                         .turnosArdiendo = 3 * impactosMis;
 
-                                                    ((delegadoTextoLog)EventoTextoLog).Invoke("		  >"
+                                                    EventoTextoLog.Invoke("		  >"
                                                         + " Mech del Jugador "
                                                         + jugObjDisparo.ToString()
                                                         + " INCENDIADO "
@@ -496,7 +496,7 @@ namespace BattleTech
 
                                                         int pupa = arma.Pupa;
 
-                                                        ((delegadoTextoLog)EventoTextoLog)
+                                                        EventoTextoLog
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 misil: " + pupa
                                                             + " Puntos de Daño en "
@@ -560,7 +560,7 @@ namespace BattleTech
 
                                                     if (numMis > 1)
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog)
+                                                        EventoTextoLog
                                                             .Invoke("		  > Grupo"
                                                             + " de " + numMis
                                                             + " misiles: "
@@ -574,7 +574,7 @@ namespace BattleTech
                                                     }
                                                     else
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog)
+                                                        EventoTextoLog
                                                             .Invoke("		  > Grupo"
                                                             + " de 1 misil: "
                                                             + pupa + " Puntos de"
@@ -629,7 +629,7 @@ namespace BattleTech
 
                                             int pupaArma = arma.Pupa;
 
-                                            ((delegadoTextoLog)EventoTextoLog)
+                                            EventoTextoLog
                                                 .Invoke("		  > "
                                                 + pupaArma + " Puntos de Daño en "
                                                 + parteImpLoc.ToString()
@@ -660,7 +660,7 @@ namespace BattleTech
                                     else if (arma.Especial != "Focal"
                                         && arma.Especial != "Focal_OS")
                                     {
-                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  El disparo"
+                                        EventoTextoLog.Invoke("		  El disparo"
                                             + " no impactó al Jugador "
                                             + jugObjDisparo + " (Tirada: "
                                             + tiradaImpactarMech
@@ -672,7 +672,7 @@ namespace BattleTech
                                     }
                                     else
                                     {
-                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  El dispositivo"
+                                        EventoTextoLog.Invoke("		  El dispositivo"
                                             + " de apuntado focal no ha podido fijar al"
                                             + " jugador " + jugObjDisparo + " (Tirada: "
                                             + tiradaImpactarMech
@@ -684,8 +684,8 @@ namespace BattleTech
                                     }
                                 }
 
-                            if (!disparoImpactado && (int)(vectorEstados[Jugador]
-                                .AtaqueArmasTurno.vectorTipoObjetivos[i]) == (int)(tipoObjetivo.Mech)
+                            if (!disparoImpactado && vectorEstados[Jugador]
+                                .AtaqueArmasTurno.vectorTipoObjetivos[i] == tipoObjetivo.Mech
                                 && arma.Especial != "Focal" && arma.Especial != "Focal_OS"
                                 || (vectorEstados[Jugador]
                                 .AtaqueArmasTurno.vectorTipoObjetivos[i]
@@ -728,12 +728,12 @@ namespace BattleTech
                                     .vectorTiradasImpactarHexagono[i]) || distHex == 1)
                                 {
                                     if (distHex == 1)
-                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  ¡"
+                                        EventoTextoLog.Invoke("		  ¡"
                                        + "¡El disparo impactó!! al hexágono "
                                        + infoHex
                                        + " (Hexágono adyacente)." + Environment.NewLine);
                                     else
-                                        ((delegadoTextoLog)EventoTextoLog).Invoke("		  ¡"
+                                        EventoTextoLog.Invoke("		  ¡"
                                      + "¡El disparo impactó!! al hexágono "
                                      + infoHex + " (Tirada: " + tiradaImpactarHex
                                      + ", Tirada necesaria para impactar: "
@@ -756,29 +756,29 @@ namespace BattleTech
                                             posibleIncendio(filaObj, columnaObj,
                                                 arma, munDisp);
                                     }
-                                    else if ((((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                    else if ((mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .edificioDerrumbado == false
-                                        && (((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        && (mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.EdificioLigero
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.EdificioMedio
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.EdificioPesado
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.EdificioReforzado
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.Bunker))
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.BosqueLigero
-                                        || ((Hexagono)mapaJuego
-                                        .MapaHex[filaObj, columnaObj])
+                                        || mapaJuego
+                                        .MapaHex[filaObj, columnaObj]
                                         .Objeto == tipoObjeto.BosqueDenso)
                                     {
                                         int pupa = arma.Pupa;
@@ -811,21 +811,21 @@ namespace BattleTech
                                                         EstadoMech estMechJug
                                                             = vectorEstados[Jugador];
                                                         int nivelMechJug
-                                                            = ((Hexagono)mapaJuego
+                                                            = mapaJuego
                                                             .MapaHex[estMechJug
                                                             .filaMapa,
-                                                            estMechJug.columnaMapa])
+                                                            estMechJug.columnaMapa]
                                                             .Nivel + 1;
 
-                                                        if (!((Hexagono)mapaJuego
+                                                        if (!mapaJuego
                                                             .MapaHex[estMechJug
                                                             .filaMapa,
-                                                            estMechJug.columnaMapa])
+                                                            estMechJug.columnaMapa]
                                                             .ConCarretera
-                                                            && ((Hexagono)mapaJuego
+                                                            && mapaJuego
                                                             .MapaHex[estMechJug
                                                             .filaMapa,
-                                                            estMechJug.columnaMapa])
+                                                            estMechJug.columnaMapa]
                                                             .ConRio)
                                                             nivelMechJug--;
 
@@ -834,15 +834,15 @@ namespace BattleTech
 
                                                         ArrayList
                                                             listaHexLDVArtemis
-                                                            = ((Mapa)mapaJuego)
+                                                            = mapaJuego
                                                             .HexagonosLdV(
                                                             estMechJug.filaMapa,
                                                             estMechJug.columnaMapa,
                                                             nivelMechJug, filaObj,
                                                             columnaObj, 
-                                                            ((Hexagono)mapaJuego
+                                                            mapaJuego
                                                             .MapaHex[filaObj,
-                                                            columnaObj])
+                                                            columnaObj]
                                                             .Nivel);
 
                                                         if (!interferenciaECMGuardian(Jugador,
@@ -863,18 +863,18 @@ namespace BattleTech
                                                 }
                                                 else
                                                 {
-                                                    int tiradaImpactosMisOs =
+                                                    int tiradaImpactosMisPrim =
                                                         generador.Next(1, 7)
                                                         + generador.Next(1, 7);
-                                                    int tiradaImpactosMisls =
+                                                    int tiradaImpactosMisSec =
                                                         generador.Next(1, 7)
                                                         + generador.Next(1, 7);
 
                                                     impactosMis
                                                         = calculaImpactosMisiles(
                                                         arma.DisparosTurno,
-                                                        tiradaImpactosMisOs,
-                                                        tiradaImpactosMisls);
+                                                        tiradaImpactosMisPrim,
+                                                        tiradaImpactosMisSec);
                                                 }
 
                                                 if (arma.TipoArma == "Balística"
@@ -886,9 +886,9 @@ namespace BattleTech
                                         }
 
                                         // Si hemos disparado a un hexágono forestal atacamos al bosque
-                                        if (((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj])
+                                        if (mapaJuego.MapaHex[filaObj, columnaObj]
                                             .Objeto == tipoObjeto.BosqueLigero
-                                            || ((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj])
+                                            || mapaJuego.MapaHex[filaObj, columnaObj]
                                             .Objeto == tipoObjeto.BosqueDenso)
                                         {
                                             if (vectorEstados[Jugador]
@@ -903,7 +903,7 @@ namespace BattleTech
 
                                                     if (tiradaImpBosque > 5)
                                                     {
-                                                        ((delegadoTextoLog)EventoTextoLog).Invoke(
+                                                        EventoTextoLog.Invoke(
                                                             "		  > " + pupa
                                                             + " Puntos de Daño en el"
                                                             + " bosque del hexágono "
@@ -917,22 +917,22 @@ namespace BattleTech
                                                         if (tiradaDev <= pupa)
                                                         {
                                                             if
-                            (((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj]).Objeto
+                            (mapaJuego.MapaHex[filaObj, columnaObj].Objeto
                             == tipoObjeto.BosqueDenso)
-                                ((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj]).Objeto
+                                mapaJuego.MapaHex[filaObj, columnaObj].Objeto
                                 = tipoObjeto.BosqueLigero;
-                            else if (((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj])
+                            else if (mapaJuego.MapaHex[filaObj, columnaObj]
                                 .Objeto == tipoObjeto.BosqueLigero)
-                                ((Hexagono)mapaJuego.MapaHex[filaObj, columnaObj]).Objeto
+                                mapaJuego.MapaHex[filaObj, columnaObj].Objeto
                                 = tipoObjeto.Escombros;
 
-                            ((delegadoTextoLog)EventoTextoLog).Invoke("		  >>> Bosque del"
+                            EventoTextoLog.Invoke("		  >>> Bosque del"
                                 + " hexágono " + infoHex
                                 + " devastado." + Environment.NewLine);
 
-                            ((delegadoHexagonoModificado)EventoHexagonoModificado)
+                            EventoHexagonoModificado
                                 .Invoke(filaObj, columnaObj);
-                            ((delegadoPintarHexagono)EventoPintarHexagono)
+                            EventoPintarHexagono
                                 .Invoke(filaObj, columnaObj);
                                                         }
                                                     }
@@ -940,15 +940,15 @@ namespace BattleTech
 
                                                 // Sólo se puede producir incendios
                                                 // si no hay ya uno
-                                                if (((Hexagono)mapaJuego
-                                                    .MapaHex[filaObj, columnaObj])
+                                                if (mapaJuego
+                                                    .MapaHex[filaObj, columnaObj]
                                                     .ConFuego == false)
                                                     if (configJuego.Incendios)
                                                         posibleIncendio(filaObj,
                                                             columnaObj, arma, munDisp);
                                             }
-                                            else if (((Hexagono)mapaJuego
-                                                .MapaHex[filaObj, columnaObj])
+                                            else if (mapaJuego
+                                                .MapaHex[filaObj, columnaObj]
                                                 .ConFuego == false)
                                             {
                                                 // Sólo se puede producir incendios
@@ -961,7 +961,6 @@ namespace BattleTech
 
                                                     // Si lo ha incendiado propagamos posible incendio
                                                     if (tiradaIncendioBosque <= 3)
-                                                        // Map fire
                                                         posibleIncendio(filaObj,
                                                             columnaObj, arma,
                                                             munDisp);
@@ -970,7 +969,7 @@ namespace BattleTech
                                         }
                                         else
                                         {
-                                            ((delegadoTextoLog)EventoTextoLog)
+                                            EventoTextoLog
                                                 .Invoke("		  > " + pupa
                                                 + " Puntos de Daño en el edificio"
                                                 + " del hexágono " + infoHex + "."
@@ -978,16 +977,16 @@ namespace BattleTech
 
                                             if (configJuego.DerrumbarEdificios)
                                             {
-                                                ((Hexagono)mapaJuego
-                                                    .MapaHex[filaObj, columnaObj])
+                                                mapaJuego
+                                                    .MapaHex[filaObj, columnaObj]
                                                     .FCEdificio -= pupa;
 
-                                                if (((Hexagono)mapaJuego
-                                                    .MapaHex[filaObj, columnaObj])
+                                                if (mapaJuego
+                                                    .MapaHex[filaObj, columnaObj]
                                                     .FCEdificio <= 0)
                                                 {
-                                                    ((Hexagono)mapaJuego
-                                                        .MapaHex[filaObj, columnaObj])
+                                                    mapaJuego
+                                                        .MapaHex[filaObj, columnaObj]
                                                         .FCEdificio = 0;
 
                                                     // Destruimos el edificio
@@ -996,7 +995,7 @@ namespace BattleTech
                                                 }
                                                 else
                                                 {
-                                                    ((delegadoHexagonoModificado)EventoHexagonoModificado)
+                                                    EventoHexagonoModificado
                                                         .Invoke(filaObj, columnaObj);
                                                 }
                                             }
@@ -1005,8 +1004,8 @@ namespace BattleTech
                                             if (vectorEstados[Jugador]
                                                 .AtaqueArmasTurno.vectorTipoObjetivos[i]
                                                 == tipoObjetivo.Hexagono
-                                                && ((Hexagono)mapaJuego
-                                                .MapaHex[filaObj, columnaObj])
+                                                && mapaJuego
+                                                .MapaHex[filaObj, columnaObj]
                                                 .ConFuego == false)
                                                 // Sólo se puede producir incendios
                                                 // si no hay ya uno
@@ -1018,7 +1017,7 @@ namespace BattleTech
                                 }
                                 else
                                 {
-                                    ((delegadoTextoLog)EventoTextoLog).Invoke("		  El disparo"
+                                    EventoTextoLog.Invoke("		  El disparo"
                                        + " no impactó en el hexágono " + infoHex
                                        + " (Tirada: " + tiradaImpactarHex
                                        + ", Tirada necesaria para impactar: "
@@ -1030,19 +1029,19 @@ namespace BattleTech
                             }
                             // Si no hemos fijado a nadie con un arma Focal
                             // el arma no se ha disparado
-                            else if (!disparoImpactado && (int)(vectorEstados[Jugador]
-                                .AtaqueArmasTurno.vectorTipoObjetivos[i]) == (int)(tipoObjetivo.Mech)
+                            else if (!disparoImpactado && vectorEstados[Jugador]
+                                .AtaqueArmasTurno.vectorTipoObjetivos[i] == tipoObjetivo.Mech
                                 && (arma.Especial == "Focal" || arma.Especial == "Focal_OS"))
-                                ((delegadoTextoLog)EventoTextoLog).Invoke("		  " +
+                                EventoTextoLog.Invoke("		  " +
                                     "Al ser un arma Focal y no haberse" +
                                     " fijado el objetivo, el arma no" +
                                     " se ha disparado." + Environment.NewLine);
 
-                            else if ((int)(vectorEstados[Jugador]
-                                .AtaqueArmasTurno.vectorTipoObjetivos[i]) != (int)(tipoObjetivo.Mech)
+                            else if (vectorEstados[Jugador]
+                                .AtaqueArmasTurno.vectorTipoObjetivos[i] != tipoObjetivo.Mech
                                 && vectorEstados[Jugador]
                                 .AtaqueArmasTurno.vectorTipoObjetivos[i] != tipoObjetivo.Hexagono)
-                                ((delegadoTextoLog)EventoTextoLog).Invoke("		  " +
+                                EventoTextoLog.Invoke("		  " +
                                     "Disparada sin objetivo."
                                     + Environment.NewLine);
 
@@ -1074,7 +1073,7 @@ namespace BattleTech
                     }
                 }
 
-                ((delegadoTextoLog)EventoTextoLog).Invoke("		  ## Calor generado por"
+                EventoTextoLog.Invoke("		  ## Calor generado por"
                     + " el ataque con armas: "
                     + vectorEstados[Jugador].calorArmas + "."
                     + Environment.NewLine);
@@ -1092,8 +1091,8 @@ namespace BattleTech
                 for (int i = 0; i < numJugadores; i++)
                     if (vectorEstados[i].ultimoTurno != -1)
                     {
-                        ((delegadoEstadoMechModificado)EventoEstadoMechModificado).Invoke(i, ref vectorEstados[i]);
-                        ((delegadoEstadoMechModificado)EventoVidaMechModificada).Invoke(i, ref vectorEstados[i]);
+                        EventoEstadoMechModificado.Invoke(i, ref vectorEstados[i]);
+                        EventoVidaMechModificada.Invoke(i, ref vectorEstados[i]);
                     }
 
                 if (jugadoresOperativos <= 1) terminarJuego();
@@ -1124,7 +1123,7 @@ namespace BattleTech
                             }
 
                     for (int i = 0; i < numJugadores; i++)
-                        ((delegadoActualizarFormulario)EventoActualizarFormulario).Invoke(i,
+                        EventoActualizarFormulario.Invoke(i,
                             ref vectorEstados[i]);
 
                     // Volvemos a comenzar con el primer jugador

@@ -74,15 +74,15 @@ namespace BattleTech
 								}
 								int pupa=ie.Pupa;	//Equipo
 								if(ie.Nombre=="Puño") {
-									if(ie.Loc==0)
+									if(ie.Loc==(int)partesMech.BI)
 										pupa=(int)(pupa*vectorEstados[Jugador].modPupaPunetazosI);
-									else if(ie.Loc==5)
+									else if(ie.Loc==(int)partesMech.BD)
 										pupa=(int)(pupa*vectorEstados[Jugador].modPupaPunetazosD);
 								}
 								else if(ie.Nombre=="Pierna") {
-									if(ie.Loc==2)
+									if(ie.Loc==(int)partesMech.PI)
 										pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasI);
-									else if(ie.Loc==3)
+									else if(ie.Loc==(int)partesMech.PD)
 										pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasD);
 								}
 								if(vectorEstados[Jugador].mech.MiometroTripleFuerza == true && vectorEstados[Jugador].calorActual >= 9) {
@@ -126,15 +126,15 @@ namespace BattleTech
 								{
 									int pupa=ie.Pupa;	//Armamento
 									if(ie.Nombre=="Puño") {
-										if(ie.Loc==0)
+										if(ie.Loc==(int)partesMech.BI)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPunetazosI);
-										else if(ie.Loc==5)
+										else if(ie.Loc==(int)partesMech.BD)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPunetazosD);
 									}
 									else if(ie.Nombre=="Pierna") {
-										if(ie.Loc==2)
+										if(ie.Loc==(int)partesMech.PI)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasI);
-										else if(ie.Loc==3)
+										else if(ie.Loc==(int)partesMech.PD)
 											pupa=(int)(pupa*vectorEstados[Jugador].modPupaPatadasD);
 									}
 									EventoTextoLog("		  > " + pupa +
@@ -642,13 +642,13 @@ namespace BattleTech
 					numPM=(int)pm;
 					}
 			// Selecciona el número de impactos que debe recibir la parte 
-			int tirada2=generador.Next(1,7)+generador.Next(1,7);
+			int tirada=generador.Next(1,7)+generador.Next(1,7);
 			int numImp=0;
-			if(tirada2<8)
+			if(tirada<8)
 				return;
-			else if(tirada2<10)
+			else if(tirada<10)
 				numImp=1;
-			else if(tirada2<12)
+			else if(tirada<12)
 				numImp=2;
 			else {
 				switch(pm) {
@@ -697,7 +697,7 @@ namespace BattleTech
 			do {
 				for(int i=0;i<vectorEstados[jugadorObjetivo].mech.Slots[numPM].Length;i++)
 					if(vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Impactado==false &&
-						((int)vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Clase)!=0 &&
+						vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Clase!=claseSlot.NADA &&
 						vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Clase!=claseSlot.ARMADURA &&
 						vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Nombre != "DACM" &&
 					    vectorEstados[jugadorObjetivo].mech.Slots[numPM][i].Nombre != "Miómetro Triple Fuerza")
@@ -812,7 +812,7 @@ namespace BattleTech
 			System.Collections.ArrayList libres=new System.Collections.ArrayList();
 			for(int i=0;i<estado.mech.Slots[numPM].Length;i++)
 				if(estado.mech.Slots[numPM][i].Impactado==false &&
-					((int)estado.mech.Slots[numPM][i].Clase)!=0 &&
+					estado.mech.Slots[numPM][i].Clase!=claseSlot.NADA &&
 					estado.mech.Slots[numPM][i].Clase!=claseSlot.ARMADURA &&
 					estado.mech.Slots[numPM][i].Nombre != "DACM" &&
 					estado.mech.Slots[numPM][i].Nombre != "Miómetro Triple Fuerza")

@@ -109,10 +109,10 @@ namespace BattleTech
 			// Empezamos por el lado del golpe.
 			for(i = 0; (i < numPuntos) && (vectorEstados[jugadorObjetivo].mechOperativo); i += 5)
 			{
-				int solPartesAfectadas = generador.Next(1, 7) + 
+				int tiradaLocalizacion = generador.Next(1, 7) + 
 					generador.Next(1, 7);
 				partesMech partImpacto = calculaParteImpactoArma(
-					angImpacto, solPartesAfectadas);
+					angImpacto, tiradaLocalizacion);
 				int puntosSustraer = 0;
 				if((numPuntos - i) >= 5)
 				{
@@ -125,7 +125,7 @@ namespace BattleTech
 				quitaPuntosLocalizacion(jugadorObjetivo,
 					angImpacto, partImpacto, puntosSustraer, false);
 				// Comprobamos si ha habido impacto crítico y repercutimos.
-				if((solPartesAfectadas == 2) && (configJuego.ImpactosCriticos))
+				if((tiradaLocalizacion == 2) && (configJuego.ImpactosCriticos))
 				{
 					posibleImpactoCritico(partImpacto, jugadorObjetivo);
 				}
@@ -133,8 +133,8 @@ namespace BattleTech
 			if(configJuego.ChequeosPilotaje)
 			{
 				// Comprobamos si es necesario tirada de concusión del piloto.
-				int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-				if(soldsTirada < (vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje + altura))
+				int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+				if(tirada < (vectorEstados[jugadorObjetivo].mechWarrior.habilidadPilotaje + altura))
 				{
 					heridasMechWarrior(jugadorObjetivo, 1);
 				}
@@ -250,35 +250,35 @@ namespace BattleTech
 				// o se reconecta.
 				if(configJuego.ChequeosDesconexion)
 				{
-					int limiteSolsTiradaDesconex = 0;
+					int limiteTiradaDesconex = 0;
 					if(vectorEstados[Jugador].calorActual >= 30)
 					{
-						limiteSolsTiradaDesconex = int.MaxValue;
+						limiteTiradaDesconex = int.MaxValue;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 26)
 					{
-						limiteSolsTiradaDesconex = 10;
+						limiteTiradaDesconex = 10;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 22)
 					{
-						limiteSolsTiradaDesconex = 8;
+						limiteTiradaDesconex = 8;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 18)
 					{
-						limiteSolsTiradaDesconex = 6;
+						limiteTiradaDesconex = 6;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 14)
 					{
-						limiteSolsTiradaDesconex = 4;
+						limiteTiradaDesconex = 4;
 					}
 					if( (vectorEstados[Jugador].mechDesconectado) &&
 						(vectorEstados[Jugador].calorActual < 30))
 					{
 						// El mech está desconectado, y está dentro de los límites
 						// de calor como para poder volver a conectarse.
-						int soldsTiradaDesconex = generador.Next(1, 7) +
+						int tiradaDesconex = generador.Next(1, 7) +
 							generador.Next(1, 7);
-						if(soldsTiradaDesconex >= limiteSolsTiradaDesconex)
+						if(tiradaDesconex >= limiteTiradaDesconex)
 						{
 							vectorEstados[Jugador].mechDesconectado = false;
 							EventoTextoLog.Invoke("\t\t  >> Mech conectado de nuevo." + Environment.NewLine);
@@ -291,8 +291,8 @@ namespace BattleTech
 						(vectorEstados[Jugador].calorActual >= 14))
 					{
 						// El mech no está desconectado, y está en el límite.
-						int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-						if(soldsTirada < limiteSolsTiradaDesconex)
+						int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+						if(tirada < limiteTiradaDesconex)
 						{
 							// El mech se ha desconectado.
 							EventoTextoLog.Invoke("\t\t  >> Mech DESCONECTADO a causa del calor." + 
@@ -316,24 +316,24 @@ namespace BattleTech
 				if(configJuego.ExplosionMunicion)
 				{
 					bool explosionNoInflamable = false, explosionInflamable = false;
-					int solsTominoNoInflamable = 0;
+					int limiteTiradaExplosion = 0;
 					if(vectorEstados[Jugador].calorActual >= 28)
 					{
-						solsTominoNoInflamable = 10;
+						limiteTiradaExplosion = 10;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 23)
 					{
-						solsTominoNoInflamable = 6;
+						limiteTiradaExplosion = 6;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 19)
 					{
-						solsTominoNoInflamable = 4;
+						limiteTiradaExplosion = 4;
 					}
 					if(vectorEstados[Jugador].calorActual >= 19)
 					{
-						// Generamos el tomin de la explosión no inflamable.
-						int solsExplosion = generador.Next(1, 7) + generador.Next(1, 7);
-						if(solsExplosion < solsTominoNoInflamable)
+						// Generamos la tirada de la explosión no inflamable.
+						int tiradaExplosion = generador.Next(1, 7) + generador.Next(1, 7);
+						if(tiradaExplosion < limiteTiradaExplosion)
 						{
 							int pupaExplosion = 0, cantDano = 0;
 							int locExplosion = -1, slotExplosion = -1;
@@ -393,32 +393,32 @@ namespace BattleTech
 						}
 					} // if(vectorEstados[Jugador].calorActual >= 19)
 					// Ahora comprobamos la explosión de inflamables.
-					solsTominoNoInflamable = 0;
+					limiteTiradaExplosion = 0;
 					if(vectorEstados[Jugador].calorActual >= 28)
 					{
-						solsTominoNoInflamable = 12;
+						limiteTiradaExplosion = 12;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 23)
 					{
-						solsTominoNoInflamable = 10;
+						limiteTiradaExplosion = 10;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 19)
 					{
-						solsTominoNoInflamable = 8;
+						limiteTiradaExplosion = 8;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 14)
 					{
-						solsTominoNoInflamable = 6;
+						limiteTiradaExplosion = 6;
 					}
 					else if(vectorEstados[Jugador].calorActual >= 10)
 					{
-						solsTominoNoInflamable = 4;
+						limiteTiradaExplosion = 4;
 					}
 					if(vectorEstados[Jugador].calorActual >= 10)
 					{
-						// Generamos el tomin de la explosión inflamable.
-						int solsExplosion = generador.Next(1, 7) + generador.Next(1, 7);
-						if(solsExplosion < solsTominoNoInflamable)
+						// Generamos la tirada de la explosión inflamable.
+						int tiradaExplosion = generador.Next(1, 7) + generador.Next(1, 7);
+						if(tiradaExplosion < limiteTiradaExplosion)
 						{
 							int pupaExplosion = 0, cantDano = 0;
 							int locExplosion = -1, slotExplosion = -1;
@@ -528,14 +528,14 @@ namespace BattleTech
 			}
 			// Esta función la llama faseFinalTurnoJugador.
 			ArrayList nuevaListaFuegos = new ArrayList();
-			IEnumerator direccion = listaFuego.GetEnumerator();
-			while(direccion.MoveNext())
+			IEnumerator enumerador = listaFuego.GetEnumerator();
+			while(enumerador.MoveNext())
 			{
-				DatosFuego elementoListaFuego = (DatosFuego)direccion.Current;
+				DatosFuego elementoListaFuego = (DatosFuego)enumerador.Current;
 				int f = elementoListaFuego.fila;
 				int c = elementoListaFuego.columna;
 				if( (mapaJuego.MapaHex[f, c].Objeto == tipoObjeto.Nada) ||
-					(((int)mapaJuego.MapaHex[f, c].Objeto) == 0) ||
+					(mapaJuego.MapaHex[f, c].Objeto == tipoObjeto.Escombros) ||
 					(mapaJuego.MapaHex[f, c].edificioDerrumbado) )
 				{
 					// El hexágono se ha quedado sin ningún elemento inflamable.
@@ -692,12 +692,12 @@ namespace BattleTech
 						}
 						if(!mapaJuego.MapaHex[fN, cN].ConFuego &&
 							!(mapaJuego.MapaHex[fN, cN].Objeto == tipoObjeto.Nada) &&
-							!(((int)mapaJuego.MapaHex[fN, cN].Objeto) == 0) &&
+							!(mapaJuego.MapaHex[fN, cN].Objeto == tipoObjeto.Escombros) &&
 							!mapaJuego.MapaHex[fN, cN].edificioDerrumbado)
 						{
 							// No hay fuego y hay elementos inflamables.
-							int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-							if(soldsTirada >= 9)
+							int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+							if(tirada >= 9)
 							{
 								mapaJuego.MapaHex[fN, cN].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fN, cN, Turno, "Normal"));
@@ -734,12 +734,12 @@ namespace BattleTech
 						}
 						if(!mapaJuego.MapaHex[fNO, cNO].ConFuego &&
 							!(mapaJuego.MapaHex[fNO, cNO].Objeto == tipoObjeto.Nada) &&
-							!(((int)mapaJuego.MapaHex[fNO, cNO].Objeto) == 0) &&
+							!(mapaJuego.MapaHex[fNO, cNO].Objeto == tipoObjeto.Escombros) &&
 							!mapaJuego.MapaHex[fNO, cNO].edificioDerrumbado)
 						{
 							// No hay fuego y hay elementos inflamables.
-							int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-							if(soldsTirada >= 11)
+							int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+							if(tirada >= 11)
 							{
 								mapaJuego.MapaHex[fNO, cNO].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fNO, cNO, Turno, "Normal"));
@@ -776,12 +776,12 @@ namespace BattleTech
 						}
 						if(!mapaJuego.MapaHex[fSO, cSO].ConFuego &&
 							!(mapaJuego.MapaHex[fSO, cSO].Objeto == tipoObjeto.Nada) &&
-							!(((int)mapaJuego.MapaHex[fSO, cSO].Objeto) == 0) &&
+							!(mapaJuego.MapaHex[fSO, cSO].Objeto == tipoObjeto.Escombros) &&
 							!mapaJuego.MapaHex[fSO, cSO].edificioDerrumbado)
 						{
 							// No hay fuego y hay elementos inflamables.
-							int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-							if(soldsTirada >= 11)
+							int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+							if(tirada >= 11)
 							{
 								mapaJuego.MapaHex[fSO, cSO].ConFuego = true;
 								nuevaListaFuegos.Add(new DatosFuego(fSO, cSO, Turno, "Normal"));
@@ -797,12 +797,12 @@ namespace BattleTech
 						c2 <= mapaJuego.Ancho - 1 &&
 							!mapaJuego.MapaHex[f2, c2].ConFuego &&
 							!(mapaJuego.MapaHex[f2, c2].Objeto == tipoObjeto.Nada) &&
-							!(((int)mapaJuego.MapaHex[f2, c2].Objeto) == 0) &&
+							!(mapaJuego.MapaHex[f2, c2].Objeto == tipoObjeto.Escombros) &&
 							!mapaJuego.MapaHex[f2, c2].edificioDerrumbado)
 					{
 						// No hay fuego y hay elementos inflamables.
-						int soldsTirada = generador.Next(1, 7) + generador.Next(1, 7);
-						if(soldsTirada >= 12)
+						int tirada = generador.Next(1, 7) + generador.Next(1, 7);
+						if(tirada >= 12)
 						{
 							mapaJuego.MapaHex[f2, c2].ConFuego = true;
 							nuevaListaFuegos.Add(new DatosFuego(f2, c2, Turno, "Normal"));
@@ -825,7 +825,7 @@ namespace BattleTech
 						}
 					}
 				} // else if(configJuego.Viento)
-			} // while(direccion.MoveNext())
+			} // while(enumerador.MoveNext())
 			listaFuego = nuevaListaFuegos;
 		}
 
