@@ -124,41 +124,41 @@ namespace BattleTech
                 if (numArmasContadas >= 0)
                 {
                     // Localizaciones ya usadas en la Fase de Ataque con Armas
-                    bool brazoIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[0];
-                    bool brazoDIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[5];
-                    bool piernaIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[2];
-                    bool piernaDIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[3];
+                    bool brazoIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[(int)partesMech.BI];
+                    bool brazoDIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[(int)partesMech.BD];
+                    bool piernaIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[(int)partesMech.PI];
+                    bool piernaDIntocable = vectorEstados[Jugador].vectorLocDisparadasTurno[(int)partesMech.PD];
 
                     bool usarPDerecho = false;
                     bool usarPIzquierdo = false;
-                    bool usarPType2Derecho = false;
-                    bool usarPType2Izquierdo = false;
-                    bool usarPType3 = false;
+                    bool usarPatadaDerecha = false;
+                    bool usarPatadaIzquierda = false;
+                    bool usarGarrote = false;
 
-                    if (vectorEstados[Jugador].parteMechOperativa[0] &&
+                    if (vectorEstados[Jugador].parteMechOperativa[(int)partesMech.BI] &&
                         vectorEstados[Jugador].mech.HombroIzdo &&
                         !brazoIntocable && vectorEstados[Jugador].puedeAtacarPunetazosI)
                         usarPIzquierdo = true;
 
-                    if (vectorEstados[Jugador].parteMechOperativa[5] &&
+                    if (vectorEstados[Jugador].parteMechOperativa[(int)partesMech.BD] &&
                         vectorEstados[Jugador].mech.HombroDcho &&
                         !brazoDIntocable && vectorEstados[Jugador].puedeAtacarPunetazosD)
                         usarPDerecho = true;
 
-                    if (vectorEstados[Jugador].parteMechOperativa[2] &&
+                    if (vectorEstados[Jugador].parteMechOperativa[(int)partesMech.PI] &&
                         !piernaIntocable && vectorEstados[Jugador].puedeAtacarPatadasI)
-                        usarPType2Izquierdo = true;
+                        usarPatadaIzquierda = true;
 
-                    if (vectorEstados[Jugador].parteMechOperativa[3] &&
+                    if (vectorEstados[Jugador].parteMechOperativa[(int)partesMech.PD] &&
                         !piernaDIntocable && vectorEstados[Jugador].puedeAtacarPatadasD)
-                        usarPType2Derecho = true;
+                        usarPatadaDerecha = true;
 
-                    if (vectorEstados[Jugador].conGarrote && vectorEstados[Jugador].parteMechOperativa[0] &&
-                        vectorEstados[Jugador].parteMechOperativa[5] && vectorEstados[Jugador].mech.HombroIzdo &&
+                    if (vectorEstados[Jugador].conGarrote && vectorEstados[Jugador].parteMechOperativa[(int)partesMech.BI] &&
+                        vectorEstados[Jugador].parteMechOperativa[(int)partesMech.BD] && vectorEstados[Jugador].mech.HombroIzdo &&
                         !brazoIntocable && vectorEstados[Jugador].mech.HombroDcho &&
                         !brazoDIntocable && vectorEstados[Jugador].puedeAtacarArmasFisicasI &&
                         vectorEstados[Jugador].puedeAtacarArmasFisicasD)
-                        usarPType3 = true;
+                        usarGarrote = true;
 
                     vectorArmas = new int[numArmasContadas];
                     vectorObjetivos = new Point[numArmasContadas];
@@ -284,7 +284,7 @@ namespace BattleTech
                             case 2000:
                                 if (spl == 2000)
                                     if (loc == 2)
-                                        if (usarPType2Izquierdo)
+                                        if (usarPatadaIzquierda)
                                         {
                                             vectorArmas[numeroAtaque] = 2001;
                                             equipo = new InfoEquipo();
@@ -305,7 +305,7 @@ namespace BattleTech
                                             throw excepcion;
                                         }
                                     else if (loc == 3)
-                                        if (usarPType2Derecho)
+                                        if (usarPatadaDerecha)
                                         {
                                             vectorArmas[numeroAtaque] = 2002;
                                             equipo = new InfoEquipo();
@@ -334,7 +334,7 @@ namespace BattleTech
                             case 3000:
                                 if (spl == 3000)
                                     if (loc == 6)
-                                        if (usarPType3)
+                                        if (usarGarrote)
                                         {
                                             vectorArmas[numeroAtaque] = 3000;
                                             equipo = new InfoEquipo();
@@ -789,7 +789,7 @@ namespace BattleTech
                             bool enc = false;
                             // Chequeo de que no se haya elegido antes esa Munición
                             foreach (InfoEquipo elemento in vectorEstados[Jugador].listaMunicionExpulsar)
-                                if ((object)elemento == (object)copia)
+                                if (elemento == copia)
                                     enc = true;
                             if (enc)
                             {

@@ -346,7 +346,7 @@ namespace BattleTech
 						int indiceInfoEquipo = -1;
 						for(int k=0; k<this.mech.NumEquipo && indiceInfoEquipo==-1; k++)
 						{
-							if((object)this.mech.Equipo[k] == (object)ie)
+							if(this.mech.Equipo[k] == ie)
 								indiceInfoEquipo = k;
 						}
 						bool encontrado = false;
