@@ -13,13 +13,13 @@ namespace BattleTech
 	public partial class DBReader
 	{
 		// Atributos estáticos
-		private static string s = System.Windows.Forms.Application.StartupPath;
+		private static string directorioAplicacion = System.Windows.Forms.Application.StartupPath;
 
 		// Instanciamos el objeto conexion a esa BD, extrayendo el directorio de la aplicación.
 		private System.Data.OleDb.OleDbConnection conexion = new System.Data.OleDb.OleDbConnection
 			("Provider=Microsoft.Jet.OLEDB.4.0;Jet OLEDB:System database=" + 
-			Path.Combine(s, "bd", "BATTLETECH.mdw") + ";Password=<PASSWORD>;User ID=usuario_bd;Data Source=" + 
-			Path.Combine(s, "bd", "BattleTechBD.mdb"));
+			Path.Combine(directorioAplicacion, "bd", "BATTLETECH.mdw") + ";Password=<PASSWORD>;User ID=usuario_bd;Data Source=" + 
+			Path.Combine(directorioAplicacion, "bd", "BattleTechBD.mdb"));
 		private System.Data.OleDb.OleDbDataReader myDataReader = null;
 
 		private Mech mech;		// El mech por defecto con el que vamos a trabajar.

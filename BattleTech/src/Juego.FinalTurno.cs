@@ -5,7 +5,7 @@ namespace BattleTech
 {
     public partial class Juego
     {
-        private static string s = System.Windows.Forms.Application.StartupPath;
+        private static string directorioAplicacion = System.Windows.Forms.Application.StartupPath;
 
         /// <summary>Método que finaliza el turno de un jugador</summary>
         public void aceptarFinalTurnoJugador()
